@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace BRASATEC.Analysis.CBC.LatentClass
+{
+    using BRASATEC.Application;
+    using BRASATEC.Data.Conjoint;
+    using BRASATEC.Data.CBC;
+
+    using CoLClassEngineLib;
+    using CoLegacyFileLib;
+
+
+    /// <summary>
+    /// Writes one legacy probability file per solution size, named with the size as a two-digit
+    /// extension, e.g. .p02 for two groups.
+    /// </summary>
+    internal class PXXFileExport
+    {
+        public static void Write(string strBaseFile, ILClassResults results, IInterfaceRequest request)
+        {
+            try
+            {
+                int nMinGroups = 0;
+                int nMaxGroups = 0;
+
+                results.GetNumGroups(ref nMinGroups, ref nMaxGroups);
+                int nRespondents = results.GetNumRespondents();
+
+                var aPXXFile = new IPxxFile[(nMaxGroups - nMinGroups) + 1];
+
+                for (int i = 0; i < aPXXFile.Length; i++)
+                {
+                    aPXXFile[i] = new CoPxxFileClass();
+                    var n = i + nMinGroups;
+                    aPXXFile[i].CreateNew(
+                        Path.ChangeExtension(strBaseFile, ".p" + ((n).ToString()).PadLeft(2, '0')).ToString(),
+                        ENUM_LEGACY_FILE_ENCODING.ENUM_LEGACY_FILE_ENCODING_UTF8,
+                        ENUM_LEGACY_FILE_LINEFEED.ENUM_LEGACY_FILE_LINEFEED_CRLF);
+                }
+
+                for (int i = 0; i < nRespondents; i++)
+                {
+                    string strName = String.Empty;
+                    double nWeight = 0;
+                    double[] adProb = null;
+
+                    results.GetNextRespondent(i, ref strName, ref nWeight, ref adProb);
+
+                    // The probabilities are stored size after size, so n runs through all blocks
+                    // for one respondent.
+                    int n = 0;
+                    for (int j = nMinGroups; j <= nMaxGroups; j++)
+                    {
+                        var m = new double[j];
+                        for (int k = 0; k < j; k++)
+                        {
+                            m[k] = adProb[n];
+                            n++;
+                        }
+
+                        // Numeric names are stored as their value; any other name gets the 1-based
+                        // row position as its ID.
+                        if (strName.IsInteger())
+                        {
+                            aPXXFile[j - nMinGroups].AddRespondent(Convert.ToInt32(strName), ref m);
+                        }
+                        else
+                        {
+                            aPXXFile[j - nMinGroups].AddRespondent(i + 1, ref m);
+                        }
+                    }
+                }
+
+                // Files are closed only after every respondent is written; an exception leaves
+                // them open.
+                for (int i = 0; i < aPXXFile.Length; i++)
+                {
+                    aPXXFile[i].Close();
+                }
+            }
+            catch (Exception e)
+            {
+                if (request != null)
+                {
+                    request.Request("An error occurred writing the probability file:\n\n" +
+                        e.Message, "File creation error",
+                        MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
+            }
+        }
+    }
+}
