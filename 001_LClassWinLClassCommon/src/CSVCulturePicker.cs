@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Globalization;
 
-namespace LClassWin.LClassCommon
+namespace BRASATEC.Forms.Controls
 {
 	public class CSVCulturePicker : UserControl
 	{

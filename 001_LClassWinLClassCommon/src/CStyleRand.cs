@@ -1,4 +1,4 @@
-namespace LClassWin.LClassCommon
+namespace BRASATEC.Application.Licensing
 {
 	public sealed class CStyleRand
 	{

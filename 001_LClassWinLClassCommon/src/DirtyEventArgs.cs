@@ -1,4 +1,4 @@
-namespace LClassWin.LClassCommon
+namespace BRASATEC.Application
 {
 	/// <summary>
 	///  DirtyEventArgs.cs State of data file: dirty or clean

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-namespace LClassWin.LClassCommon
+namespace BRASATEC.Forms
 {
 	[ProvideProperty("Enabled",typeof(TextBox))]
 	[ProvideProperty("ErrorColor",typeof(TextBox))]

@@ -1,6 +1,6 @@
 using System;
 
-namespace LClassWin.LClassCommon
+namespace BRASATEC.Application.Licensing
 {
 	public class UnlockModule
 	{

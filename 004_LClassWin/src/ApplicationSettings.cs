@@ -15,6 +15,12 @@ using Microsoft.Win32;
 
 namespace LClassWin
 {
+	/// <summary>
+	/// The settings this application offers to the parts it loads.
+	/// </summary>
+	public interface ILClassSettings : IApplicationSettings, IOptionalFiles
+	{}
+
 	public partial class ApplicationSettings : ILClassSettings, IApplicationSettings, IOptionalFiles
 	{
 		/// <summary>
