@@ -24,8 +24,8 @@ namespace LClassWin
         /// arguments are ignored.
         /// </summary>
         public ApplicationForm(string[] astrArguments)
+            : this()
         {
-            InitializeComponent();            
             this.astrArguments = astrArguments;
         }
 
