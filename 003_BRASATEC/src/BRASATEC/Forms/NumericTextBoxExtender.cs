@@ -38,6 +38,15 @@ namespace BRASATEC.Forms
             oContainer.Add(this);
         }
 
+        protected override void Dispose(bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                oToolTip.Dispose();
+            }
+            base.Dispose(bDisposing);
+        }
+
         #endregion
         #region Extended properties
 

@@ -46,7 +46,10 @@ namespace BRASATEC.Forms.Controls
         protected override void OnClientSizeChanged(System.EventArgs e)
         {
             base.OnClientSizeChanged(e);
-            Columns[1].Width = System.Math.Max(100, ClientSize.Width - Columns[0].Width - 4);
+            if (Columns.Count > 1)
+            {
+                Columns[1].Width = System.Math.Max(100, ClientSize.Width - Columns[0].Width - 4);
+            }
         }
 
         protected override void Dispose(bool bDisposing)

@@ -254,6 +254,7 @@ namespace BRASATEC.Forms.Controls.Analysis
                 }
             }
             oGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+            oGrid.ClearSelection();
         }
 
         private void PaintRightBorder(Sheet oSheet, DataGridViewCellPaintingEventArgs e)
