@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using BRASATEC.Application;
+using BRASATEC.Application.Licensing;
 using BRASATEC.Forms;
 
 namespace LClassWin
@@ -144,7 +145,7 @@ namespace LClassWin
 			// going any further.
 			if (e.KeyCode == Keys.F1) 
 			{
-				LClassApplication.ShowHelpTopic(this, "tabPageAttributes");
+				BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.ShowHelpTopic(this, "tabPageAttributes");
 
 				e.Handled = true;
 			}
