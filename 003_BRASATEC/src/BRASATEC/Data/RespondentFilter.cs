@@ -1,22 +1,45 @@
-using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
-using System.Collections;
-using System.Xml.Schema;
+using BRASATEC.Application;
 
-namespace LClassWin.LClassProject
+namespace BRASATEC.Data
 {
     /// <summary>
-    /// Comparators for filtering respondents.
+    /// Comparators for filtering respondents. The order is the one projects of v4.0 stored
+    /// (Equal, NotEqual, GreaterThan, LessThan, GreaterThanOrEqual, LessThanOrEqual), so the stored
+    /// values map by name and by number alike.
     /// </summary>
     public enum RespondentFilterComparator
     {
-        Equal,
-        NotEqual,
+        EqualTo,
+        NotEqualTo,
         GreaterThan,
         LessThan,
-        GreaterThanOrEqual,
-        LessThanOrEqual
-    };
+        GreaterThanOrEqualTo,
+        LessThanOrEqualTo
+    }
+
+    /// <summary>
+    /// The respondent filters of a project, as estimation and the filter view read them.
+    /// </summary>
+    public interface IRespondentFilterInfo
+    {
+        bool Enabled { get; }
+
+        int FilterCount { get; }
+
+        bool IsFilterValid(int iFilter);
+
+        /// <summary>
+        /// The variable comes back 1-based into the demographic labels.
+        /// </summary>
+        void GetRespondentFilter(int iFilter, ref int iVariable, ref RespondentFilterComparator comparator, ref double dValue);
+
+        /// <summary>
+        /// True when the respondent with these demographics passes every filter.
+        /// </summary>
+        bool IsQualified(double[] adDemographics);
+    }
 
     #region Object RespondentFilter
     /// <summary>
@@ -28,7 +51,7 @@ namespace LClassWin.LClassProject
     {
         #region Member Variables
         /// <summary>
-        /// 1-based index into the respondent's demographic values, as Qualify subtracts 1 before
+        /// 1-based index into the respondent's demographic values, as IsQualified subtracts 1 before
         /// indexing.
         /// </summary>
         public int Variable;
@@ -55,168 +78,106 @@ namespace LClassWin.LClassProject
     /// <summary>
     /// Object represents a list of demographic respondent filters.
     /// </summary>
-    public class RespondentFilterList
+    public class RespondentFilterList : DirtyEventSource, IRespondentFilterInfo, ISupportErrorQueries
     {
-        #region Member Variables
-        ArrayList aoRespFilters = new ArrayList();
-        bool bEnabled;
-        #endregion
-
         #region Properties
         /// <summary>
-        /// Returns the array of respondent filters in the list.
+        /// The respondent filters in the list.
         /// </summary>
-        public RespondentFilter[] Filters
-        {
-            get
-            {
-                // Returns a new empty array rather than null so XML serialization and callers can
-                // always enumerate the result.
-                if (aoRespFilters.Count == 0)
-                {
-                    return new RespondentFilter[0];
-                }
-
-                RespondentFilter[] filters = new RespondentFilter[aoRespFilters.Count];
-                // The array is a copy, so changing its length does not change the list, though the
-                // filter objects inside are shared.
-                aoRespFilters.CopyTo(filters);
-
-                return filters;
-
-            }
-            // Appends to the existing filters rather than replacing them, which is what the XML
-            // deserializer relies on when it sets this property.
-            set
-            {
-                foreach ( RespondentFilter filter in value )
-                {
-                    Add(filter);
-                }
-            }
-        }
+        public List<RespondentFilter> Filters { get; } = new List<RespondentFilter>();
 
         /// <summary>
         /// Gets and Sets the filter to use when filtering the
         /// respondents.
         /// </summary>
-        public bool Enabled
-        {
-            get
-            {
-                return bEnabled;
-            }
-            set
-            {
-                bEnabled = value;
-            }
-        }
-        /// <summary>
-        /// Gets/sets the item at the specified index.
-        /// </summary>
-        [XmlIgnore]
-        public RespondentFilter this[int iIdx]
-        {
-            get
-            {
-                return (RespondentFilter)aoRespFilters[iIdx];
-            }
-            set
-            {
-                aoRespFilters[iIdx] = value;
-            }
-        }
+        public bool Enabled { get; set; }
+
         /// <summary>
         /// Gets the count of respondent filters.
         /// </summary>
         [XmlIgnore]
         public int FilterCount
         {
-            get
-            {
-                return aoRespFilters.Count;
-            }
+            get { return Filters.Count; }
         }
         #endregion
 
         #region Methods
+        public void AddRespondentFilter(RespondentFilter filter)
+        {
+            // Duplicates are allowed.
+            Filters.Add(filter);
+            SetDirty();
+        }
+
+        /// <summary>
+        /// A filter needs a variable; the demographic labels are not known here.
+        /// </summary>
+        public bool IsFilterValid(int iFilter)
+        {
+            return Filters[iFilter].Variable > 0;
+        }
+
+        public void GetRespondentFilter(int iFilter, ref int iVariable, ref RespondentFilterComparator comparator, ref double dValue)
+        {
+            iVariable = Filters[iFilter].Variable;
+            comparator = Filters[iFilter].Comparator;
+            dValue = Filters[iFilter].CompareValue;
+        }
+
         /// <summary>
         /// Qualifes a respondent's demographics based upon
         /// an existing filter.
         /// </summary>
-        public bool Qualify(double[] adRespondentValues)
+        public bool IsQualified(double[] adRespondentValues)
         {
             bool bQualified = true;
-
             // Filters combine with AND; the loop stops at the first failing filter, and an empty
             // list qualifies every respondent.
-            for (int i = 0; bQualified && i < aoRespFilters.Count; i++)
+            for (int i = 0; bQualified && i < Filters.Count; i++)
             {
-                RespondentFilter filter = (RespondentFilter)aoRespFilters[i];
-
+                RespondentFilter filter = Filters[i];
+                // Variable is 1-based here: Variable 3 tests adRespondentValues[2]; a Variable of 0
+                // or past the array length throws.
+                double dValue = adRespondentValues[filter.Variable - 1];
                 switch (filter.Comparator)
                 {
-                    case RespondentFilterComparator.Equal:
-                        // Variable is 1-based here: Variable 3 tests adRespondentValues[2]; a
-                        // Variable of 0 or past the array length throws.
-                        if (adRespondentValues[filter.Variable - 1] != filter.CompareValue)
-                        {
-                            bQualified = false;
-                        }
+                    case RespondentFilterComparator.EqualTo:
+                        bQualified = dValue == filter.CompareValue;
                         break;
-                    case RespondentFilterComparator.NotEqual:
-                        if (adRespondentValues[filter.Variable - 1] == filter.CompareValue)
-                        {
-                            bQualified = false;
-                        }
+                    case RespondentFilterComparator.NotEqualTo:
+                        bQualified = dValue != filter.CompareValue;
                         break;
-
+                    // The ordered tests fail for a NaN value rather than passing it.
                     case RespondentFilterComparator.GreaterThan:
-                        // Written as a negated test so a NaN value fails the filter rather than
-                        // passing it.
-                        if (!(adRespondentValues[filter.Variable - 1] > filter.CompareValue))
-                        {
-                            bQualified = false;
-                        }
+                        bQualified = dValue > filter.CompareValue;
                         break;
-
                     case RespondentFilterComparator.LessThan:
-                        if (!(adRespondentValues[filter.Variable - 1] < filter.CompareValue))
-                        {
-                            bQualified = false;
-                        }
+                        bQualified = dValue < filter.CompareValue;
                         break;
-                    case RespondentFilterComparator.GreaterThanOrEqual:
-                        if (!(adRespondentValues[filter.Variable - 1] >= filter.CompareValue))
-                        {
-                            bQualified = false;
-                        }
+                    case RespondentFilterComparator.GreaterThanOrEqualTo:
+                        bQualified = dValue >= filter.CompareValue;
                         break;
-                    case RespondentFilterComparator.LessThanOrEqual:
-                        if (!(adRespondentValues[filter.Variable - 1] <= filter.CompareValue))
-                        {
-                            bQualified = false;
-                        }
+                    case RespondentFilterComparator.LessThanOrEqualTo:
+                        bQualified = dValue <= filter.CompareValue;
                         break;
-
                 }
             }
 
             return bQualified;
         }
 
-        public int Add(RespondentFilter filter)
+        public IEnumerable<ErrorQueryInfo> QueryErrors(object obj = null)
         {
-            // Duplicates are allowed; returns the index of the new entry.
-            return aoRespFilters.Add(filter);
-        }
+            ErrorQueryList list = new ErrorQueryList();
+            if (Enabled && Filters.Count == 0)
+            {
+                list.Add(ErrorQueryType.Warning, "Warning: Respondent filters are enabled, but will be ignored because none are defined.");
+            }
 
-        public void Remove (int iIdx)
-        {
-            // Later filters shift down one index after a removal.
-            aoRespFilters.RemoveAt(iIdx);
+            return list;
         }
         #endregion
     }
     #endregion
-} // namespace LClassWin.LClassProject
+}

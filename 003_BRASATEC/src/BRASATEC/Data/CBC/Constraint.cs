@@ -1,353 +1,276 @@
-using System.Collections;
+using System.Collections.Generic;
 using System.Xml.Serialization;
+using BRASATEC.Application;
+using BRASATEC.Data.IO;
 
-namespace LClassWin.LClassProject
+namespace BRASATEC.Data.CBC
 {
-	/// <summary>
-	/// Maintains a list of constraints
-	/// </summary>
-	public class ConstraintList
-	{
-		private ArrayList aoConstraints = new ArrayList();
-		private bool bEnabled;
+    /// <summary>
+    /// The types of constraints to be used in estimation; the engine receives these numbers.
+    /// </summary>
+    public enum ConstraintType
+    {
+        /// <summary>
+        /// The constraint is between two levels within an attribute.
+        /// </summary>
+        Level = 0,
+        /// <summary>
+        /// The utility of one linear attribute has a sign.
+        /// </summary>
+        OneLinearZero = 1,
+        /// <summary>
+        /// The utilities of two linear attributes are ordered.
+        /// </summary>
+        TwoLinears = 2
+    }
 
-		/// <summary>
-		/// The array of constraints
-		/// </summary>
-		public Constraint[] Constraints
-		{
-			get
-			{
-				if(aoConstraints.Count == 0)
-					return new Constraint[0];
+    /// <summary>
+    /// How the constraint compares; LessThan and GreaterThan of v4.0 projects and .con files map
+    /// by position.
+    /// </summary>
+    public enum ConstraintComparator
+    {
+        LessEqual = 0,
+        GreaterEqual = 1
+    }
 
-				Constraint[] aConstraints = new Constraint[aoConstraints.Count];
-				aoConstraints.CopyTo(aConstraints);
-				return aConstraints;
-			}
-			set
-			{
-				// The setter appends to the existing constraints rather than replacing them, as
-				// XmlSerializer needs when deserializing.
-				foreach(Constraint constraint in value)
-				{
-					this.Add(constraint);
-				}
-			}
-		}
+    /// <summary>
+    /// The constraints of a project. Attributes and levels come back 0-based; the list stores
+    /// them 1-based, as .con files and v4.0 projects do.
+    /// </summary>
+    public interface IConstraintInfo
+    {
+        int ConstraintCount { get; }
 
-		/// <summary>
-		/// Flags as to whether these constraints are enabled or not
-		/// </summary>
-		public bool Enabled
-		{
-			get
-			{
-				return bEnabled;
-			}
-			set
-			{
-				bEnabled = value;
-			}
-		}
+        ConstraintType GetConstraintType(int iIdx);
 
-		/// <summary>
-		/// A particular constraint by index
-		/// </summary>
-		[XmlIgnore]
-		public Constraint this[int iIdx]
-		{
-			get
-			{
-				return (Constraint)aoConstraints[iIdx];
-			}
-			set
-			{
-				aoConstraints[iIdx] = value;
-			}
-		}
+        void GetLevelConstraint(int iIdx, ref int iAttribute, ref int iLevel1, ref int iLevel2);
 
-		/// <summary>
-		/// The number of constraints
-		/// </summary>
-		[XmlIgnore]
-		public int ConstraintCount
-		{
-			get
-			{
-				return aoConstraints.Count;
-			}
-		}
+        void GetLinearZeroConstraint(int iIdx, ref int iAttribute, ref ConstraintComparator comparator);
 
-		/// <summary>
-		/// Adds a contraint to the list
-		/// </summary>
-		/// <param name="item">The constraint to add</param>
-		/// <returns>The index at which the constraint was added</returns>
-		public int Add(Constraint item)
-		{
-			return aoConstraints.Add(item);
-		}
+        void GetTwoLinearsConstraint(int iIdx, ref int iAttribute1, ref ConstraintComparator comparator, ref int iAttribute2);
+    }
 
-		/// <summary>
-		/// Removes a constraint from the list
-		/// </summary>
-		/// <param name="iIdx">The index of the constraint to remove</param>
-		public void Remove(int iIdx)
-		{
-			aoConstraints.RemoveAt(iIdx);
-		}
-	}
+    /// <summary>
+    /// Maintains a list of constraints
+    /// </summary>
+    public class ConstraintList : DirtyEventSource, IConstraintInfo, ISupportErrorQueries
+    {
+        /// <summary>
+        /// The constraints, attributes and levels 1-based.
+        /// </summary>
+        public List<Constraint> Constraints { get; } = new List<Constraint>();
 
-	/// <summary>
-	/// Base type for all three constraint classes
-	/// </summary>
-	[System.Xml.Serialization.XmlInclude (typeof(LevelConstraint))]
-	[System.Xml.Serialization.XmlInclude (typeof(LinearZeroConstraint))]
-	[System.Xml.Serialization.XmlInclude (typeof(TwoLinearsConstraint))]
-	public abstract class Constraint
-	{
-		/// <summary>
-		/// The type of constraint
-		/// </summary>
-		protected ConstraintType enumType;
+        /// <summary>
+        /// Flags as to whether these constraints are enabled or not
+        /// </summary>
+        public bool Enabled { get; set; }
 
-		/// <summary>
-		/// The relationship of the constraint
-		/// </summary>
-		ConstraintComparator enumComparator;
+        [XmlIgnore]
+        public int ConstraintCount
+        {
+            get { return Constraints.Count; }
+        }
 
-		/// <summary>
-		/// Gets or sets the constraint comparator
-		/// </summary>
-		public ConstraintComparator Comparator
-		{
-			get
-			{
-				return enumComparator;
-			}
-			set
-			{
-				enumComparator = value;
-			}
-		}
+        public void AddConstraint(Constraint item)
+        {
+            Constraints.Add(item);
+            SetDirty();
+        }
 
-		/// <summary>
-		/// Gets the constraint type
-		/// </summary>
-		[XmlIgnore]
-		public ConstraintType Type
-		{
-			// Type is not serialized. Each derived constructor, including the parameterless one
-			// the serializer calls, sets it again.
-			get
-			{
-				return enumType;
-			}
-		}
+        public ConstraintType GetConstraintType(int iIdx)
+        {
+            return Constraints[iIdx].Type;
+        }
 
-		/// <summary>
-		/// Import a constraint
-		/// </summary>
-		/// <param name="iField1">Input field 1</param>
-		/// <param name="iField2">Input field 2</param>
-		/// <param name="iField3">Input field 3</param>
-		/// <returns>The new Constraint object</returns>
-		public static Constraint Import(int iField1, int iField2, int iField3)
-		{
-			// Constraint Type is dependent upon the combination of integers
-			if(iField3 == 0)
-			{
-				// A zero third field selects a linear constraint on iField1. The comparator
-				// becomes enum value 1 when iField2 is positive and 0 otherwise. Import never
-				// produces a TwoLinearsConstraint.
-				return new LinearZeroConstraint(iField1, (ConstraintComparator)((iField2 > 0) ? 1:0));
-			}
-			else
-			{
-				// A nonzero third field means attribute iField1 with levels iField2 and iField3.
-				return new LevelConstraint(iField1, iField2, iField3);
-			}
-		}
-	}
+        public void GetLevelConstraint(int iIdx, ref int iAttribute, ref int iLevel1, ref int iLevel2)
+        {
+            LevelConstraint con = (LevelConstraint)Constraints[iIdx];
+            iAttribute = con.Attribute - 1;
+            iLevel1 = con.Level1 - 1;
+            iLevel2 = con.Level2 - 1;
+        }
 
-	/// <summary>
-	/// Represents a utility order constraint between levels
-	/// </summary>
-	public class LevelConstraint : Constraint
-	{
-		int iAtt;
-		int iLev1;
-		int iLev2;
+        public void GetLinearZeroConstraint(int iIdx, ref int iAttribute, ref ConstraintComparator comparator)
+        {
+            LinearZeroConstraint con = (LinearZeroConstraint)Constraints[iIdx];
+            iAttribute = con.Attribute - 1;
+            comparator = con.Comparator;
+        }
 
-		/// <summary>
-		/// Gets or sets the attribute of the constraint
-		/// </summary>
-		public int Attribute
-		{
-			get
-			{
-				return iAtt;
-			}
-			set
-			{
-				iAtt = value;
-			}
-		}
+        public void GetTwoLinearsConstraint(int iIdx, ref int iAttribute1, ref ConstraintComparator comparator, ref int iAttribute2)
+        {
+            TwoLinearsConstraint con = (TwoLinearsConstraint)Constraints[iIdx];
+            iAttribute1 = con.Attribute1 - 1;
+            comparator = con.Comparator;
+            iAttribute2 = con.Attribute2 - 1;
+        }
 
-		/// <summary>
-		/// Gets or sets the first level
-		/// </summary>
-		public int Level1
-		{
-			get
-			{
-				return iLev1;
-			}
-			set
-			{
-				iLev1 = value;
-			}
-		}
+        /// <summary>
+        /// The project checks each constraint against the attribute table; nothing is left to
+        /// check here.
+        /// </summary>
+        public IEnumerable<ErrorQueryInfo> QueryErrors(object obj = null)
+        {
+            return new ErrorQueryList();
+        }
+    }
 
-		/// <summary>
-		/// Gets or sets the second level
-		/// </summary>
-		public int Level2
-		{
-			get
-			{
-				return iLev2;
-			}
-			set
-			{
-				iLev2 = value;
-			}
-		}
+    /// <summary>
+    /// Base type for all three constraint classes
+    /// </summary>
+    [XmlInclude(typeof(LevelConstraint))]
+    [XmlInclude(typeof(LinearZeroConstraint))]
+    [XmlInclude(typeof(TwoLinearsConstraint))]
+    public abstract class Constraint
+    {
+        /// <summary>
+        /// Gets or sets the constraint comparator
+        /// </summary>
+        public ConstraintComparator Comparator { get; set; }
 
-		/// <summary>
-		/// Default ctor
-		/// </summary>
-		public LevelConstraint()
-		{
-			enumType = ConstraintType.Level;
-			// Both constructors start as GreaterThan; the Comparator setter can still change it
-			// afterwards.
-			this.Comparator = ConstraintComparator.GreaterThan;
-		}
+        /// <summary>
+        /// Gets the constraint type. It is not serialized: each derived constructor, including the
+        /// parameterless one the serializer calls, sets it.
+        /// </summary>
+        [XmlIgnore]
+        public ConstraintType Type { get; protected set; }
 
-		/// <summary>
-		/// Main ctor
-		/// </summary>
-		public LevelConstraint(int iAtt, int iLev1, int iLev2)
-		{
-			enumType = ConstraintType.Level;
-			this.Comparator = ConstraintComparator.GreaterThan;
+        /// <summary>
+        /// Import a constraint
+        /// </summary>
+        /// <param name="iField1">Input field 1</param>
+        /// <param name="iField2">Input field 2</param>
+        /// <param name="iField3">Input field 3</param>
+        /// <returns>The new Constraint object</returns>
+        public static Constraint Import(int iField1, int iField2, int iField3)
+        {
+            // Constraint Type is dependent upon the combination of integers
+            if (iField3 == 0)
+            {
+                // A zero third field selects a linear constraint on iField1. The comparator
+                // becomes enum value 1 when iField2 is positive and 0 otherwise. Import never
+                // produces a TwoLinearsConstraint.
+                return new LinearZeroConstraint(iField1, (ConstraintComparator)((iField2 > 0) ? 1 : 0));
+            }
+            else
+            {
+                // A nonzero third field means attribute iField1 with levels iField2 and iField3.
+                return new LevelConstraint(iField1, iField2, iField3);
+            }
+        }
+    }
 
-			this.iAtt = iAtt;
-			this.iLev1 = iLev1;
-			this.iLev2 = iLev2;
-		}
-	}
+    /// <summary>
+    /// Represents a utility order constraint between levels
+    /// </summary>
+    public class LevelConstraint : Constraint
+    {
+        public int Attribute { get; set; }
+        public int Level1 { get; set; }
+        public int Level2 { get; set; }
 
-	/// <summary>
-	/// Represents a utility order constraint on one attribute
-	/// </summary>
-	public class LinearZeroConstraint : Constraint
-	{
-		int iAtt;
+        /// <summary>
+        /// Default ctor
+        /// </summary>
+        public LevelConstraint()
+        {
+            Type = ConstraintType.Level;
+            // Both constructors start as GreaterEqual; the Comparator setter can still change it
+            // afterwards.
+            Comparator = ConstraintComparator.GreaterEqual;
+        }
 
-		/// <summary>
-		/// Gets or sets the constraint attribute
-		/// </summary>
-		public int Attribute
-		{
-			get
-			{
-				return iAtt;
-			}
-			set
-			{
-				iAtt = value;
-			}
-		}
+        /// <summary>
+        /// Main ctor
+        /// </summary>
+        public LevelConstraint(int iAtt, int iLev1, int iLev2) : this()
+        {
+            Attribute = iAtt;
+            Level1 = iLev1;
+            Level2 = iLev2;
+        }
+    }
 
-		/// <summary>
-		/// Default ctor
-		/// </summary>
-		public LinearZeroConstraint()
-		{
-			// The comparator keeps its default enum value until it is set, for example by
-			// deserialization.
-			enumType = ConstraintType.LinearZero;
-		}
+    /// <summary>
+    /// Represents a utility order constraint on one attribute
+    /// </summary>
+    public class LinearZeroConstraint : Constraint
+    {
+        public int Attribute { get; set; }
 
-		/// <summary>
-		/// Main ctor
-		/// </summary>
-		public LinearZeroConstraint(int iAtt, ConstraintComparator enumComparator)
-		{
-			enumType = ConstraintType.LinearZero;
-			this.Comparator = enumComparator;
-			this.iAtt = iAtt;
-		}
-	}
+        /// <summary>
+        /// Default ctor
+        /// </summary>
+        public LinearZeroConstraint()
+        {
+            Type = ConstraintType.OneLinearZero;
+        }
 
-	/// <summary>
-	/// Represents a utility order constraint on an attribute and an attribute
-	/// </summary>
-	public class TwoLinearsConstraint : Constraint
-	{
-		int iAtt1;
-		int iAtt2;
+        /// <summary>
+        /// Main ctor
+        /// </summary>
+        public LinearZeroConstraint(int iAtt, ConstraintComparator enumComparator) : this()
+        {
+            Comparator = enumComparator;
+            Attribute = iAtt;
+        }
+    }
 
-		/// <summary>
-		/// Gets or sets Attribute1
-		/// </summary>
-		public int Attribute1
-		{
-			get
-			{
-				return iAtt1;
-			}
-			set
-			{
-				iAtt1 = value;
-			}
-		}
+    /// <summary>
+    /// Represents a utility order constraint on an attribute and an attribute
+    /// </summary>
+    public class TwoLinearsConstraint : Constraint
+    {
+        public int Attribute1 { get; set; }
+        public int Attribute2 { get; set; }
 
-		/// <summary>
-		/// Gets or sets Attribute2
-		/// </summary>
-		public int Attribute2
-		{
-			get
-			{
-				return iAtt2;
-			}
-			set
-			{
-				iAtt2 = value;
-			}
-		}
+        /// <summary>
+        /// Default ctor
+        /// </summary>
+        public TwoLinearsConstraint()
+        {
+            Type = ConstraintType.TwoLinears;
+        }
 
-		/// <summary>
-		/// Default ctor
-		/// </summary>
-		public TwoLinearsConstraint()
-		{
-			enumType = ConstraintType.TwoLinears;
-		}
+        /// <summary>
+        /// Main ctor
+        /// </summary>
+        public TwoLinearsConstraint(int iAtt1, ConstraintComparator enumComparator, int iAtt2) : this()
+        {
+            Comparator = enumComparator;
+            Attribute1 = iAtt1;
+            Attribute2 = iAtt2;
+        }
+    }
 
-		/// <summary>
-		/// Main ctor
-		/// </summary>
-		public TwoLinearsConstraint(int iAtt1, ConstraintComparator enumComparator, int iAtt2)
-		{
-			enumType = ConstraintType.TwoLinears;
-			this.Comparator = enumComparator;
-			this.iAtt1 = iAtt1;
-			this.iAtt2 = iAtt2;
-		}
-	}
+    #region LegacyConstraintFileReader
+    /// <summary>
+    /// CON legacy file: integer triples, all 1-based. A third field of 0 makes a linear-zero
+    /// constraint on attribute f1 (f2 > 0 greater, else less); otherwise a level constraint on
+    /// attribute f1 between levels f2 and f3 (see Constraint.Import).
+    /// </summary>
+    public class LegacyConstraintFileReader
+    {
+        public Constraint[] Constraints { get; private set; }
+
+        /// <summary>
+        /// Reads the file; a token count that is not a multiple of three throws on the last
+        /// partial read.
+        /// </summary>
+        public static LegacyConstraintFileReader Read(string strFile)
+        {
+            List<Constraint> lstConstraints = new List<Constraint>();
+            using (TokenFileReader filData = TokenFileReader.Open(strFile))
+            {
+                while (filData.PeekToken())
+                {
+                    lstConstraints.Add(Constraint.Import(filData.ReadInt32(), filData.ReadInt32(), filData.ReadInt32()));
+                }
+            }
+
+            return new LegacyConstraintFileReader { Constraints = lstConstraints.ToArray() };
+        }
+    }
+    #endregion
 }

@@ -1,176 +1,94 @@
-namespace LClassWin.LClassProject
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace BRASATEC.Data.Conjoint
 {
-	/*************************/
-	/*** Attribute class ***/
-	/************************/
+    /// <summary>
+    /// How an attribute enters the model. PartWorth gives one parameter per level (dummy coded),
+    /// Linear and Quadratic one parameter on the level values, Specified takes the values the
+    /// data file holds, Exclude leaves the attribute out; PairedComparisons is only named by the
+    /// legacy utility file. Projects of v4.0 stored PartWorth, Linear, UserSpecified and Excluded,
+    /// which are the first four values here.
+    /// </summary>
+    public enum AttributeCodingMethod
+    {
+        PartWorth,
+        Linear,
+        Specified,
+        Exclude,
+        Quadratic,
+        PairedComparisons
+    }
 
-	public enum AttributeCodingMethod: int
-	{
-		PartWorth, Linear, UserSpecified, Excluded
-	}
+    /// <summary>
+    /// The expected order of an attribute's levels, as projects of v4.0 stored it.
+    /// </summary>
+    public enum AttributeRankOrder
+    {
+        None,
+        BestToWorst,
+        WorstToBest
+    }
 
-	public enum AttributeRankOrder: int
-	{
-		None, BestToWorst, WorstToBest
-	}
+    /// <summary>
+    /// One level of an attribute.
+    /// </summary>
+    public class AttributeLevel
+    {
+        public string Label { get; set; } = string.Empty;
 
-	public class AttributeLevel
-	{
-		private string strLabel = string.Empty;
-		private double dVal;
+        public double Value { get; set; }
+    }
 
-		public string Label {
-			get {
-				if(strLabel == null) return null;
-				return string.Copy(strLabel);
-			}
-			// A label that is blank after trimming is stored as null, and the getter then returns
-			// null.
-			set {
-				if(value.Trim().Length > 0)
-					strLabel = value.Trim();
-				else strLabel = null;
-			}
-		}
+    /// <summary>
+    /// An attribute with its levels.
+    /// </summary>
+    public class Attribute
+    {
+        public Attribute()
+        {
+        }
 
-		public double Value {
-			get {
-				return dVal;
-			}
-			set {
-				dVal = value;
-			}
-		}
+        public Attribute(string strLabel, AttributeCodingMethod enumCoding, AttributeRankOrder enumOrder)
+        {
+            Label = strLabel;
+            CodingMethod = enumCoding;
+            RankOrder = enumOrder;
+        }
 
-		public AttributeLevel() {}
-		public AttributeLevel(string strLabel, double dVal)
-		{
-			Label = strLabel;
-			Value = dVal;
-		}
-	}
+        public string Label { get; set; } = string.Empty;
 
-	public class Attribute
-	{
-		private string strLabel = string.Empty;
-		private AttributeCodingMethod enumCoding;
-		private AttributeRankOrder enumOrder;
+        public AttributeCodingMethod CodingMethod { get; set; }
 
-		private System.Collections.ArrayList aoLevels = new System.Collections.ArrayList();
+        public AttributeRankOrder RankOrder { get; set; }
 
-		public AttributeLevel[] Levels
-		{
-			get {
-				// The array is a new copy, but the level objects in it are the same ones held
-				// here.
-				if(aoLevels.Count == 0) return new AttributeLevel[0];
+        public List<AttributeLevel> Levels { get; } = new List<AttributeLevel>();
 
-				AttributeLevel[] clevs = new AttributeLevel[aoLevels.Count];
-				aoLevels.CopyTo(clevs);
+        [XmlIgnore]
+        public AttributeLevel this[int iIndex]
+        {
+            get { return Levels[iIndex]; }
+        }
 
-				return clevs;
-			}
-			// Assigning appends each level to the existing list rather than replacing it, so XML
-			// deserialization fills an empty list.
-			set {
-				foreach(AttributeLevel lev in value)
-					AddLevel(lev);
-			}
-		}
+        [XmlIgnore]
+        public int LevelCount
+        {
+            get { return Levels.Count; }
+        }
 
-		public string Label {
-			get {
-				if(strLabel == null) return null;
-				return string.Copy(strLabel);
-			}
-			set {
-				if(value.Trim().Length > 0)
-					strLabel = value.Trim();
-				else strLabel = null;
-			}
-		}
+        /// <summary>
+        /// A level whose value is exactly zero counts as unset, so an attribute whose levels are
+        /// all zero reports false.
+        /// </summary>
+        [XmlIgnore]
+        public bool LevelValuesInitialized
+        {
+            get { return Levels.Exists(l => l.Value != 0); }
+        }
 
-		public AttributeCodingMethod CodingMethod
-		{
-			get { return enumCoding; }
-			set { enumCoding = value; }
-		}
-
-		public AttributeRankOrder RankOrder
-		{
-			get { return enumOrder; }
-			set { enumOrder = value; }
-		}
-
-		/// <summary>
-		/// Kept out of XML so that only Levels, Label, CodingMethod and RankOrder are saved.
-		/// </summary>
-		[System.Xml.Serialization.XmlIgnore]
-		public AttributeLevel this[int iIndex]
-		{
-			get { return (AttributeLevel)(aoLevels[iIndex]); }
-			set { aoLevels[iIndex] = value; }
-		}
-
-		[System.Xml.Serialization.XmlIgnore]
-		public int LevelCount
-		{
-			get { return aoLevels.Count; }
-		}
-
-		[System.Xml.Serialization.XmlIgnore]
-		public bool LevelValuesInitialized
-		{
-			// A level whose value is exactly zero counts as unset, so an attribute whose levels
-			// are all zero reports false.
-			get {
-				for(int i=0; i<this.LevelCount; i++)
-					if(this[i].Value != 0)
-						return true;
-				return false;
-			}
-		}
-
-		public Attribute() { }
-
-		public Attribute(string strLabel,
-						AttributeCodingMethod enumCoding,
-						AttributeRankOrder enumOrder)
-		{
-			Label = strLabel;
-			CodingMethod = enumCoding;
-			RankOrder = enumOrder;
-		}
-	
-		public Attribute(string strLabel,
-						AttributeCodingMethod enumCoding,
-						AttributeRankOrder enumOrder,
-						System.Collections.ArrayList aoLevels)
-		{
-			Label = strLabel;
-			CodingMethod = enumCoding;
-			RankOrder = enumOrder;
-			// The caller's list is stored as is, so later changes through either reference show in
-			// both.
-			this.aoLevels = aoLevels;
-		}
-
-		/// <summary>
-		/// Returns the index of the new level.
-		/// </summary>
-		public int AddLevel(AttributeLevel lev)
-		{
-			return aoLevels.Add(lev);
-		}
-
-		public void RemoveLevel(int iIndex)
-		{
-			aoLevels.RemoveAt(iIndex);
-		}
-
-		public void RemoveAllLevels()
-		{
-			aoLevels.Clear();
-		}
-	}
+        public void AddLevel(AttributeLevel lev)
+        {
+            Levels.Add(lev);
+        }
+    }
 }

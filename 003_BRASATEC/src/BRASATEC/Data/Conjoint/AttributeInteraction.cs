@@ -1,7 +1,10 @@
-namespace LClassWin.LClassProject
+namespace BRASATEC.Data.Conjoint
 {
     using System;
 
+    /// <summary>
+    /// Two attributes, 0-based, whose effects interact; the smaller index is kept first.
+    /// </summary>
     public class AttributeInteraction : IComparable
     {
         private int iAttribute1;

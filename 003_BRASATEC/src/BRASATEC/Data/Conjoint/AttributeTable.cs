@@ -1,308 +1,183 @@
 using System.Collections.Generic;
-using System.Collections;
-using System;
-using BRASATEC.Data.ConjointAttributes;
-using BRASATEC.Data;
+using System.Linq;
 using System.Xml.Serialization;
+using BRASATEC.Application;
+using BRASATEC.Data.CBC;
 
-namespace LClassWin.LClassProject
+namespace BRASATEC.Data.Conjoint
 {
-	/// <summary>
-	/// Encapsulates the attribute table functionality
-	/// </summary>
-	public class AttributeTable
-	{
+    /// <summary>
+    /// Encapsulates the attribute table functionality: the attributes in order, with their
+    /// levels, and the interactions between them.
+    /// </summary>
+    public class AttributeTable : DirtyEventSource, IAttributeInfo, ISupportErrorQueries
+    {
         /// <summary>
-        /// Attribute positions in this list are the indexes that interactions and
-        /// AttLevelToVariableIdx refer to.
+        /// Attribute positions in this list are the indexes that interactions refer to.
         /// </summary>
-        private List<BRASATEC.Data.ConjointAttributes.Attribute> lstAttributes = new List<BRASATEC.Data.ConjointAttributes.Attribute>();
-		/// <summary>
-		/// Each interaction is its own key, so interactions must be comparable, and Interactions
-		/// returns them in sorted order rather than insertion order.
-		/// </summary>
-		private SortedList aoInteractions = new SortedList();
+        public List<Attribute> Attributes { get; } = new List<Attribute>();
 
-		/// <summary>
-		/// Gets the attributes
-		/// </summary>
-		public BRASATEC.Data.ConjointAttributes.Attribute[] Attributes
-		{
-			get
-			{
-                // Converts the list to an array of attributes
-                return lstAttributes.ToArray();
-			}
-			set
-			{
-				// The setter appends the attributes, as XmlSerializer needs when deserializing.
-				this.AddAttributeArray(value);
-			}
-		}
+        public List<AttributeInteraction> Interactions { get; } = new List<AttributeInteraction>();
 
-		/// <summary>
-		/// Gets the interactions
-		/// </summary>
-		public AttributeInteraction[] Interactions
-		{
-			get
-			{
-				if(aoInteractions.Count == 0)
-					return new AttributeInteraction[0];
+        /// <summary>
+        /// Gets a particular attribute
+        /// </summary>
+        [XmlIgnore]
+        public Attribute this[int iIdx]
+        {
+            get { return Attributes[iIdx]; }
+        }
 
-				AttributeInteraction[] aInteractions = new AttributeInteraction[aoInteractions.Count];
-				aoInteractions.Values.CopyTo(aInteractions, 0);
-				return aInteractions;
-			}
-			set
-			{
-				foreach(AttributeInteraction ai in value)
-				{
-					this.AddInteraction(ai);
-				}
-			}
-		}
+        [XmlIgnore]
+        public int AttributeCount
+        {
+            get { return Attributes.Count; }
+        }
 
-		/// <summary>
-		/// Gets or sets a particular attribute
-		/// </summary>
-		[XmlIgnore]
-        public BRASATEC.Data.ConjointAttributes.Attribute this[int iIdx]
-		{
-			get
-			{
-                return lstAttributes[iIdx];
-			}
-			set
-			{
-                lstAttributes[iIdx] = value;
-			}
-		}
+        [XmlIgnore]
+        public int InteractionCount
+        {
+            get { return Interactions.Count; }
+        }
 
-		/// <summary>
-		/// Gets the number of attributes
-		/// </summary>
-		[XmlIgnore]
-		public int AttributeCount
-		{
-			get
-			{
-                return lstAttributes.Count;
-			}
-		}
+        /// <summary>
+        /// True when every attribute has level values.
+        /// </summary>
+        [XmlIgnore]
+        public bool AttributeLevelValuesInitialized
+        {
+            get { return Attributes.All(a => a.LevelValuesInitialized); }
+        }
 
-		/// <summary>
-		/// Returns true or false depending upon whether the level values for ALL attributes
-		/// have been initialized
-		/// </summary>
-		/// <exception>Throws an exception if one attribute is initialized and not another</exception>
-		[XmlIgnore]
-		public bool AttributeLevelValuesInitialized
-		{
-			get
-			{
-				int iInitialized = 0;
-                for (int i = 0; i < lstAttributes.Count; i++)
-				{
-					if(this[i].LevelValuesInitialized)
-						iInitialized++;
-				}
+        /// <summary>
+        /// True when every attribute has a label.
+        /// </summary>
+        [XmlIgnore]
+        public bool AttributeLabelsInitialized
+        {
+            get { return Attributes.All(a => a.Label.Length > 0); }
+        }
 
-                // The levels must be initialized for all attributes or for none; a mix throws. An
-                // empty table returns false.
-                if ((iInitialized != 0) && (iInitialized != lstAttributes.Count))
-					throw new Exception("Some attributes have initialized level values while others do not.  This is usually caused by an invalid ATT file.");
+        [XmlIgnore]
+        public AttributeCodingMethod[] AvailableCodingMethods { get; set; }
 
-				// Returns true if at LEAST one attribute is initialized
-				return iInitialized > 0;
-			}
-		}
+        public void AddAttribute(Attribute att)
+        {
+            Attributes.Add(att);
+            SetDirty();
+        }
 
-		/// <summary>
-		/// Returns true or false depending upon whether the labels for ALL attributes
-		/// have been initialized
-		/// </summary>
-		/// <exception>Throws an exception if one attribute is initialized and not another</exception>
-		[XmlIgnore]
-		public bool AttributeLabelsInitialized
-		{
-			get
-			{
-				int iInitialized = 0;
-				for(int i = 0; i < lstAttributes.Count; i++)
-				{
-					if(this[i].Label != null && this[i].Label.Length > 0)
-						iInitialized++;
-				}
+        /// <summary>
+        /// Adds an interaction of two 0-based attributes; one already there is not added again.
+        /// </summary>
+        public void AddInteraction(int iAtt1, int iAtt2)
+        {
+            AttributeInteraction ai = new AttributeInteraction(iAtt1, iAtt2);
+            if (!Interactions.Contains(ai))
+            {
+                Interactions.Add(ai);
+                SetDirty();
+            }
+        }
 
-				// Labels must be set for all attributes or for none; a mix throws. An empty table
-				// returns false.
-				if((iInitialized != 0) && (iInitialized != lstAttributes.Count))
-					throw new Exception("Some attributes have initialized labels while others do not.  This is usually caused by an invalid ATT file.");
+        #region IAttributeInfo Members
 
-				// Returns true if at LEAST one attribute is initialized
-				return iInitialized > 0;
-			}
-		}
+        public string GetAttributeLabel(int iAtt)
+        {
+            return Attributes[iAtt].Label;
+        }
 
-		/// <summary>
-		/// Gets the number of interactions
-		/// </summary>
-		[XmlIgnore]
-		public int InteractionCount
-		{
-			get
-			{
-				return aoInteractions.Count;
-			}
-		}
+        public AttributeCodingMethod GetAttributeCodingMethod(int iAtt)
+        {
+            return Attributes[iAtt].CodingMethod;
+        }
 
-		/// <summary>
-		/// Gets the number of variables represented by the table
-		/// </summary>
-		[XmlIgnore]
-		public int VariableCount
-		{
-			get
-			{
-				int iVars = 0;
+        public int GetAttributeLevelCount(int iAtt)
+        {
+            return Attributes[iAtt].LevelCount;
+        }
 
-                foreach (BRASATEC.Data.ConjointAttributes.Attribute att in lstAttributes)
-				{
-					// Effects coding adds levels minus 1 variables, Linear and Quadratic add one
-					// each, and any other coding method adds none.
-					if(att.CodingMethod == AttributeCodingMethod.EffectsCoded)
-					{
-						iVars += att.LevelCount - 1;
-					}
-					else if(att.CodingMethod == AttributeCodingMethod.Linear ||
-						att.CodingMethod == AttributeCodingMethod.Quadratic)
-					{
-						iVars++;
-					}
-				}
+        public string GetAttributeLevelLabel(int iAtt, int iLev)
+        {
+            return Attributes[iAtt][iLev].Label;
+        }
 
-				int a = 0;
-				int b = 0;
-				foreach(AttributeInteraction ai in aoInteractions.Values)
-				{
-					a = 0;
-					b = 0;
+        public double GetAttributeLevelValue(int iAtt, int iLev, bool bCentered)
+        {
+            return Attributes[iAtt][iLev].Value - (bCentered ? Attributes[iAtt].Levels.Average(l => l.Value) : 0);
+        }
 
-					// Attribute1 and Attribute2 must be valid indexes into the attribute list, or
-					// the indexer throws.
-					if(this[ai.Attribute1].CodingMethod == AttributeCodingMethod.EffectsCoded)
-					{
-						a = this[ai.Attribute1].LevelCount - 1;
-					}
-					else if(this[ai.Attribute1].CodingMethod == AttributeCodingMethod.Linear ||
-						this[ai.Attribute1].CodingMethod == AttributeCodingMethod.Quadratic)
-					{
-						a = 1;
-					}
+        public void SetAttributeLevelLabel(int iAtt, int iLev, string strLabel)
+        {
+            if (Attributes[iAtt][iLev].Label != strLabel)
+            {
+                Attributes[iAtt][iLev].Label = strLabel;
+                SetDirty();
+            }
+        }
 
-					if(this[ai.Attribute2].CodingMethod == AttributeCodingMethod.EffectsCoded)
-					{
-						b = this[ai.Attribute2].LevelCount - 1;
-					}
-					else if(this[ai.Attribute2].CodingMethod == AttributeCodingMethod.Linear ||
-						this[ai.Attribute2].CodingMethod == AttributeCodingMethod.Quadratic)
-					{
-						b = 1;
-					}
+        public void SetAttributeLevelValue(int iAtt, int iLev, double dValue)
+        {
+            if (Attributes[iAtt][iLev].Value != dValue)
+            {
+                Attributes[iAtt][iLev].Value = dValue;
+                SetDirty();
+            }
+        }
 
-					// An interaction adds the product of the two attributes' counts. Example: 4
-					// effects-coded levels with one linear attribute gives 3 for the main effect,
-					// 1 for the linear one and 3 × 1 for the interaction, 7 in total.
-					iVars += a * b;
-				}
+        public void GetInteraction(int iIdx, out int iAtt1, out int iAtt2)
+        {
+            iAtt1 = Interactions[iIdx].Attribute1;
+            iAtt2 = Interactions[iIdx].Attribute2;
+        }
 
-				return iVars;
-			}
-		}
+        /// <summary>
+        /// Dummy coding counts the estimated parameters (CBCEstimationHelpers), Index coding one
+        /// column per attribute not excluded.
+        /// </summary>
+        public int GetCodedParameterCount(VariableCodingMethod coding, bool bWithNone)
+        {
+            if (coding == VariableCodingMethod.Dummy)
+                return CBCEstimationHelpers.GetExpandedVariableLabels(this, bWithNone).Count();
+            return Attributes.Count(a => a.CodingMethod != AttributeCodingMethod.Exclude) + (bWithNone ? 1 : 0);
+        }
 
-		public AttributeTable()
-		{	
-		}
+        #endregion
 
-		/// <summary>
-		/// Adds an attribute
-		/// </summary>
-		/// <param name="att">The attribute to add</param>
-		public void AddAttribute(BRASATEC.Data.ConjointAttributes.Attribute att)
-		{
-            lstAttributes.Add(att);
-		}
+        #region ISupportErrorQueries Members
 
-		/// <summary>
-		/// Adds an array of attributes
-		/// </summary>
-		/// <param name="aoAtts">The array of Attribute objects</param>
-		public void AddAttributeArray(BRASATEC.Data.ConjointAttributes.Attribute[] aoAtts)
-		{
-			foreach(BRASATEC.Data.ConjointAttributes.Attribute att in aoAtts)
-				lstAttributes.Add(att);
-		}
+        public IEnumerable<ErrorQueryInfo> QueryErrors(object obj = null)
+        {
+            ErrorQueryList list = new ErrorQueryList();
 
-		/// <summary>
-		/// Removes an attribute
-		/// </summary>
-		/// <param name="iAtt">The attribute to remove</param>
-		public void RemoveAttribute(int iAtt)
-		{
-			lstAttributes.RemoveAt(iAtt);
-		}
-		
-		/// <summary>
-		/// Adds an attribute interaction
-		/// </summary>
-		/// <param name="ai">The AttributeInteraction to add</param>
-		/// <returns>True if added and false if not (attribute interaction is already added</returns>
-		public bool AddInteraction(AttributeInteraction ai)
-		{
-			for(int i = 0; i < aoInteractions.Count; i++)
-			{
-				// The == comparison decides what counts as a duplicate. SortedList.Add also throws
-				// on a key that compares equal.
-				if(ai == (AttributeInteraction)aoInteractions.GetByIndex(i))
-				{
-					return false;	// exists
-				}
-			}
+            // Check out the attribute table
+            if (Attributes.Count == 0)
+                list.Add("Error: There are no defined attributes.");
+            foreach (Attribute att in Attributes)
+            {
+                // Specified and excluded attributes need no level checks.
+                if ((att.CodingMethod == AttributeCodingMethod.PartWorth || att.CodingMethod == AttributeCodingMethod.Linear) && att.LevelCount < 2)
+                    list.Add("Error: '{0}' [{1}] requires at least two levels to be defined.", att.Label, att.CodingMethod.ToDescription());
+                else if (att.CodingMethod == AttributeCodingMethod.Linear && !att.LevelValuesInitialized)
+                    list.Add("Error: '{0}' [Linear] requires the level values to be defined.", att.Label);
+            }
 
-			aoInteractions.Add(ai, ai);
-			return true;
-		}
+            // Check out the interactions
+            for (int i = 0; i < Interactions.Count; i++)
+            {
+                AttributeInteraction ai = Interactions[i];
+                if (ai.Attribute1 < 0 || ai.Attribute2 >= Attributes.Count)
+                    list.Add(ErrorQueryType.Warning, "Warning: Ignoring interaction #{0} because one of the attributes does not exist.", i + 1);
+                else if (Attributes[ai.Attribute1].CodingMethod == AttributeCodingMethod.Exclude || Attributes[ai.Attribute2].CodingMethod == AttributeCodingMethod.Exclude)
+                    list.Add(ErrorQueryType.Warning, "Warning: Ignoring interaction #{0} because one of the attributes is excluded.", i + 1);
+            }
 
-		/// <summary>
-		/// Removes an attribute interaction from the list
-		/// </summary>
-		/// <param name="iIdx">The attribute index</param>
-		public void RemoveInteraction(int iIdx)
-		{
-			aoInteractions.RemoveAt(iIdx);
-		}
+            if (Attributes.Count > 0 && GetCodedParameterCount(VariableCodingMethod.Dummy, false) == 0)
+                list.Add("Error: The number of parameters to estimate is zero.");
 
-		/// <summary>
-		/// Gets the variable index that corresponds represents an attribute and level that is one of
-		/// the "variable producers" in the table (i.e., a level that is coded (besides the base level))
-		/// </summary>
-		/// <param name="iAtt">The attribute index</param>
-		/// <param name="iLev">The level index (real)</param>
-		/// <returns>The variable index</returns>
-		public int AttLevelToVariableIdx(int iAtt, int iLev)
-		{
-			int iVarIdx = 0;
+            return list;
+        }
 
-			// Only LevelCount - 1 of each earlier attribute is summed, whatever its coding method,
-			// and iLev is not used. Example: level counts 3 and 4 give attribute 2 a start index
-			// of 5.
-			for(int i = 0; i < iAtt; i++)
-			{
-				iVarIdx += this[i].LevelCount-1;
-			}
-
-			return iVarIdx;
-		}
-	}
+        #endregion
+    }
 }
