@@ -63,7 +63,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         // ones a single column; other codings add no header column.
                         switch (coding)
                         {
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 for (int j = 0; j < anAttLevelCount[i]; j++)
                                 {
                                     var attLabel = project.AttributeInfo.GetAttributeLevelLabel(i, j);
@@ -85,7 +85,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         var coding = project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2]);
                         switch (coding)
                         {
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 for (int j = 0; j < anAttLevelCount[anInteractions[i * 2]]; j++)
                                 {
                                     labels1.Add(project.AttributeInfo.GetAttributeLevelLabel(anInteractions[i * 2], j));
@@ -103,7 +103,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         coding = project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2 + 1]);
                         switch (coding)
                         {
-                            case AttributeCodingMethod.Categorical:
+                            case AttributeCodingMethod.PartWorth:
                                 for (int j = 0; j < anAttLevelCount[anInteractions[i * 2 + 1]]; j++)
                                 {
                                     labels2.Add(project.AttributeInfo.GetAttributeLevelLabel(anInteractions[i * 2 + 1], j));
@@ -129,7 +129,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
 
                     // The NONE column appears only when the task offers a None option and None is
                     // estimated; it must match the utilities the engine returns.
-                    if (enumNone != ChoiceTaskNoneOption.NoneNotOffered && ((IEstimationSettings)project).EstimateNone)
+                    if (enumNone != ChoiceTaskNoneOption.NotPresent && ((IEstimationSettings)project).EstimateNone)
                     {
                         file.Write(sListSep + " NONE");
                     }

@@ -41,7 +41,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 throw new Exception("The response file is invalid.");
             }
 
-            newProject.CBCData.SetFileType(DataFileTypes.DualCSVFiles);
+            newProject.CBCData.SetFileType(DataFileTypes.DualCSV);
             newProject.CBCData.SetDataFile(strDesignFile);
             newProject.CBCData.SetRespondentFile(strResponseFile);
             // The None option and response type are only stored here, because the design read
@@ -63,7 +63,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 if (attLabels != null)
                     label = attLabels[i];
 
-                Attribute newAttribute = new Attribute(label, codingMethods[i], AttributeRankOrder.Best);
+                Attribute newAttribute = new Attribute(label, codingMethods[i], AttributeRankOrder.BestToWorst);
                 for (int j = 0; j < nLevelsPer[i]; j++)
                     newAttribute.AddLevel(new AttributeLevel() { Label = string.Format("Level {0}", (j + 1)), Value = j + 1 });
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using BRASATEC;
-using BRASATEC.IO;
 using BRASATEC.Application.Extensions;
 using BRASATEC.Analysis.CBC;
 using System.Windows.Forms;

@@ -64,7 +64,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         var columns = new List<string>();
                         columns.AddRange(new string[] { "Respondent", "Respondent Weight" });
                         columns.AddRange(CBCEstimationHelpers.GetExpandedVariableLabels(project.AttributeInfo, 
-                            ((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != ChoiceTaskNoneOption.NoneNotOffered));
+                            ((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != ChoiceTaskNoneOption.NotPresent));
                         file.WriteLine(columns.FormatLine(locale));
 
                         for (i = 0; i < nRespondents; i++)
@@ -105,7 +105,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 {
                     OnlineSimulatorLayoutFile.Create(strFile.ToLower().Replace(".indv", "_utility_layout.xml"), "Latent Class",
                         Path.GetFileNameWithoutExtension(project.GetProjectFileName()), "RespID", null, new[] { "Respondent Weight" }, project.AttributeInfo,
-                        ((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != ChoiceTaskNoneOption.NoneNotOffered);
+                        ((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != ChoiceTaskNoneOption.NotPresent);
                 }
             }
             catch (Exception e)

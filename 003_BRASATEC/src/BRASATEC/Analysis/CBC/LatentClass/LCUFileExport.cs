@@ -40,7 +40,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     anAttLevelCount[i] = project.AttributeInfo.GetAttributeLevelCount(i);
                     switch (project.AttributeInfo.GetAttributeCodingMethod(i))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             aenAttCoding[i] = ENUM_LEGACY_FILE_ATT_CODING.ENUM_LEGACY_FILE_ATT_CODING_CATEGORICAL;
                             // The label count matches the utility layout: categorical attributes
                             // add one per level, linear and quadratic one each, paired comparisons
@@ -69,7 +69,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     int n = 0;
                     switch (project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2]))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             n = anAttLevelCount[anInteractions[i * 2]];
                             break;
                         case AttributeCodingMethod.Linear:
@@ -81,7 +81,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     int m = 0;
                     switch (project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2 + 1]))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             m = anAttLevelCount[anInteractions[i * 2 + 1]];
                             break;
                         case AttributeCodingMethod.Linear:
@@ -103,7 +103,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 {
                     switch (project.AttributeInfo.GetAttributeCodingMethod(i))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             for (int j = 0; j < anAttLevelCount[i]; j++)
                             {
                                 aLabels[nLabel] = project.AttributeInfo.GetAttributeLevelLabel(i, j);
@@ -124,7 +124,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
 
                     switch (project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2]))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             for (int j = 0; j < anAttLevelCount[anInteractions[i * 2]]; j++)
                             {
                                 labels1.Add(project.AttributeInfo.GetAttributeLevelLabel(anInteractions[i * 2], j));
@@ -140,7 +140,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     var labels2 = new List<string>();
                     switch (project.AttributeInfo.GetAttributeCodingMethod(anInteractions[i * 2 + 1]))
                     {
-                        case AttributeCodingMethod.Categorical:
+                        case AttributeCodingMethod.PartWorth:
                             for (int j = 0; j < anAttLevelCount[anInteractions[i * 2 + 1]]; j++)
                             {
                                 labels2.Add(project.AttributeInfo.GetAttributeLevelLabel(anInteractions[i * 2 + 1], j));
@@ -162,7 +162,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 }
 
 
-                if (enumNone != ChoiceTaskNoneOption.NoneNotOffered && ((IEstimationSettings)project).EstimateNone)
+                if (enumNone != ChoiceTaskNoneOption.NotPresent && ((IEstimationSettings)project).EstimateNone)
                 {
                     // Counted after the array is allocated, so aLabels holds one more element than
                     // labels written when None is estimated.
@@ -170,7 +170,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 }
 
                 pLCUFile.WriteHeader(nAttributes, ref anAttLevelCount, ref aenAttCoding, ref anInteractions, ref aLabels,
-                    enumNone != ChoiceTaskNoneOption.NoneNotOffered && ((IEstimationSettings)project).EstimateNone, nMinGroups, nMaxGroups);
+                    enumNone != ChoiceTaskNoneOption.NotPresent && ((IEstimationSettings)project).EstimateNone, nMinGroups, nMaxGroups);
 
                 for (int nSize = nMinGroups; nSize <= nMaxGroups; nSize++)
                 {

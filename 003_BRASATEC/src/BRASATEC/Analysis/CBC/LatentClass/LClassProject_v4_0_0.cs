@@ -2,10 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
-using BRASATEC.ModuleFramework;
-using BRASATEC.DataStructures;
-using BRASATEC.Utility;
-
 using BRASATEC.Data;
 using CoLClassEngineLib;
 using BRASATEC.Data.CBC;
@@ -280,7 +276,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     break;
             }
 
-            reportgrid.Write(obj, sAlign, sStyle, cstyle);
+            reportgrid.Write(obj, sAlign, sStyle, (ReportGridCellStyles)cstyle);
         }
         #endregion
     }

@@ -8,8 +8,6 @@ using BRASATEC.Analysis.CBC;
 
 using BRASATEC.Application;
 
-using SdfLib;
-
 using BRASATEC.Data;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Data.CBC;
@@ -37,7 +35,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             LegacyConstraintFileReader con = null;          // part-worth constraints
             LegacyData.LegacyTaskFilterFileReader sub = null;           // task subset
             LegacyData.LegacyRespondentFilterFileReader qal = null;           // respondent filters
-            int nRespWtVar = -1;
+            int nRespWtVar = 0;
             
             if (status != null)
             {
@@ -49,7 +47,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             if (String.Compare(strEx, ".cho", true) == 0 || 
                 String.Compare(strEx, ".chs", true) == 0)
             {
-                newProject.CBCData.SetFileType(DataFileTypes.Choices);
+                newProject.CBCData.SetFileType(DataFileTypes.CHO);
                 newProject.CBCData.SetDataFile(strDataFile);
             }
             else
@@ -153,7 +151,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 for (int i = 0; i < nLevelsPer.Length; i++)
                 {
                     Attribute newAttribute = new Attribute(String.Format("Attribute {0}", (i + 1)),
-                        codingMethods[i], AttributeRankOrder.Best);
+                        codingMethods[i], AttributeRankOrder.BestToWorst);
                     for (int j = 0; j < nLevelsPer[i]; j++)
                         newAttribute.AddLevel(new AttributeLevel() { Label = String.Format("Level {0}", (j + 1)), Value = j + 1 });
                     newProject.AttributeTable.AddAttribute(newAttribute);
@@ -227,7 +225,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     // stay numeric. An exception is swallowed and leaves the codings assigned up
                     // to that point.
                     for (int i = 0; i < newProject.AttributeTable.AttributeCount; i++)
-                        newProject.AttributeTable[i].CodingMethod = AttributeCodingMethod.NumericCoded;
+                        newProject.AttributeTable[i].CodingMethod = AttributeCodingMethod.PartWorth;
 
                     for (int i = 0; i < eff.Codings.Length; i++)
                     {
@@ -249,7 +247,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             // The ATT task list takes precedence. The choice file is only scanned when the ATT
             // gives no tasks.
             if (att != null && att.TaskListInfo.Count() > 0)
-                newProject.CBCData.TaskInfoList = att.TaskListInfo.ToCBCChoiceTaskListItemList().ToArray();
+                newProject.CBCData.TaskInfoList = att.TaskListInfo.ToArray();
             else if (File.Exists(newProject.CBCData.DataFile))
                 newProject.CBCData.TaskInfoList = LegacyChoiceFileReader.BuildTaskList(newProject.CBCData.DataFile).ToArray();
 
@@ -291,7 +289,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     newProject.RespondentFilterList.AddRespondentFilter(filter);
                 }
             }
-            if (nRespWtVar != -1)
+            if (nRespWtVar != 0)
                 newProject.RespondentWeightInfo.SetRespondentWeightingVariable(nRespWtVar);
             //adjust values based on .par file, if it exists (not available prior to v2.2)
             if (prm != null)
@@ -301,7 +299,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 // The .par file can switch off the weighting variable set from the .wt file,
                 // because it is processed afterwards.
                 if (!prm.UseRespondentWeights)
-                    newProject.RespondentWeightInfo.SetRespondentWeightingVariable(-1);
+                    newProject.RespondentWeightInfo.SetRespondentWeightingVariable(0);
                 newProject.ReportStandardErrors.Value = prm.ReportStandardErrors;
                 newProject.TabulateSolutions.Value = prm.TabulateSolutions;
                 newProject.DisplayRescaledUtils.Value = prm.DisplayRescaledUtils;

@@ -31,7 +31,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             //Choice data file
             if (String.Compare(Path.GetExtension(strDataFile), ".csv", true) == 0)
             {
-                newProject.CBCData.SetFileType(DataFileTypes.SingleCSVFile);
+                newProject.CBCData.SetFileType(DataFileTypes.SingleCSV);
                 newProject.CBCData.SetDataFile(strDataFile);
 
                 int[] nLevelsPer = null;
@@ -48,7 +48,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     if (attLabels != null)
                         label = attLabels[i];
 
-                    Attribute newAttribute = new Attribute(label, codingMethods[i], AttributeRankOrder.Best);
+                    Attribute newAttribute = new Attribute(label, codingMethods[i], AttributeRankOrder.BestToWorst);
                     for (int j = 0; j < nLevelsPer[i]; j++)
                         newAttribute.AddLevel(new AttributeLevel() { Label = string.Format("Level {0}", (j + 1)), Value = j + 1 });
 

@@ -21,7 +21,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             
             for (int i = 0; i < nAttributes && !foundNonLevelContinuousAttribute; i++)
             {
-                if (attTable.GetAttributeCodingMethod(i) == AttributeCodingMethod.ContinuousAttribute)
+                if (attTable.GetAttributeCodingMethod(i) == AttributeCodingMethod.Specified)
                 {
                     foundNonLevelContinuousAttribute = true;
                 }
@@ -55,7 +55,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                             {
                                 // The coding is looked up by the task's attribute index, so the
                                 // data's attribute columns must line up with the attribute table.
-                                if (attTable.GetAttributeCodingMethod(att) == AttributeCodingMethod.ContinuousAttribute)
+                                if (attTable.GetAttributeCodingMethod(att) == AttributeCodingMethod.Specified)
                                 {
                                     nonLevelMins[att] = Math.Min(nonLevelMins[att], resp.Tasks[task].Concepts[conc, att]);
                                     nonLevelMaxes[att] = Math.Max(nonLevelMaxes[att], resp.Tasks[task].Concepts[conc, att]);
@@ -85,8 +85,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 switch (coding)
                 {
                     //user coded, numeric coded, all will just be 1, 2, ... n
-                    case AttributeCodingMethod.UserCoded:
-                    case AttributeCodingMethod.NumericCoded:
+                    case AttributeCodingMethod.PartWorth:
+                    case AttributeCodingMethod.Exclude:
                         levels = new double[attTable.GetAttributeLevelCount(i)];
                         for (int j = 0; j < attTable.GetAttributeLevelCount(i); j++)
                         {
@@ -94,7 +94,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         }
                         break;
 
-                    case AttributeCodingMethod.LevelValuedContinuousAttribute:
+                    case AttributeCodingMethod.Linear:
                         levels = new double[attTable.GetAttributeLevelCount(i)];
                         for (int j = 0; j < attTable.GetAttributeLevelCount(i); j++)
                         {
@@ -103,7 +103,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         break;
 
                     //non level-valued continuous attribute only contains the min and max
-                    case AttributeCodingMethod.ContinuousAttribute:
+                    case AttributeCodingMethod.Specified:
                         levels = new double[2];
                         levels[0] = nonLevelMins[i];
                         levels[1] = nonLevelMaxes[i];
