@@ -218,14 +218,14 @@ namespace LClassWin
                         // generic "project could not be created" message.
                         switch (eType)
                         {
-                            case DataFileTypes.LegacyCho:
+                            case DataFileTypes.CHO:
                                 lcproj = LClassProject.CreateFromLegacyCho(strDataFile, oProjectWizard.ImportFiles, 
                                     oProjectWizard.BackupLegacyImportFiles, null, this,BRASATECApplication<LClassAppInfo,LClassv4License,LicenseManagerSingleton,ILClassSettings,ApplicationSettings,ApplicationForm>.AppSettings);
                                 break;
-                            case DataFileTypes.SingleCsv:
+                            case DataFileTypes.SingleCSV:
                                 lcproj = LClassProject.CreateFromSingleCSV(strDataFile, null, this, BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings);
                                 break;
-                            case DataFileTypes.DualCsv:
+                            case DataFileTypes.DualCSV:
                                 // The DualCsv type also needs the response file and the
                                 // none-option and response-type settings from the wizard.
                                 lcproj = LClassProject.CreateFromDualCSV(oProjectWizard.DataFile, oProjectWizard.ResponseFile,

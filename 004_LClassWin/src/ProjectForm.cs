@@ -262,7 +262,7 @@ namespace LClassWin
 						{
 							// Only apply it to continuous and effects type attributes
 							if (Project.AttributeInfo.GetAttributeCodingMethod(i) !=
-								AttributeCodingMethod.Unique)
+								AttributeCodingMethod.Specified)
 							{
 								for (int j = 0;
 									j < Project.AttributeInfo.GetAttributeLevelCount(i);
@@ -565,7 +565,7 @@ namespace LClassWin
             // For the RespOptCSVSets file type the respondent file is shown; every other type
             // shows the data file.
             if (Project.DataInfo.GetFileType() ==
-				DataFileTypes.RespOptCSVSets)
+				DataFileTypes.DualCSV)
             {
                 this.ViewDataFile(Project.DataInfo.GetRespondentFile());
             }

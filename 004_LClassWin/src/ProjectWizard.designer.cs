@@ -27,7 +27,7 @@ namespace LClassWin
         public DataFileTypes DataType {
             get {
                 if (tabStripLegacyCho == tabStripFileTypes.SelectedItem) {
-                    return DataFileTypes.LegacyChoCho;
+                    return DataFileTypes.CHO;
                 } else if (tabStripSingleCSV == tabStripFileTypes.SelectedItem) {
                     return DataFileTypes.SingleCSV;
                 } else if (tabStripDualCSV == tabStripFileTypes.SelectedItem) {
@@ -117,14 +117,14 @@ namespace LClassWin
             Application.Idle += new EventHandler(Application_Idle);
 
             viewDualCSVFile.ResponseType = ChoiceTaskResponseType.Choice;
-            viewDualCSVFile.NoneOption = ChoiceTaskNoneOption.Exclude;
+            viewDualCSVFile.NoneOption = ChoiceTaskNoneOption.NotPresent;
         }
 
         private void Application_Idle(object sender, EventArgs e) {
             bool isContinueOk = false;
             try {
                 if (rdpCreateNew.Checked) {
-                    if (DataType == DataFileTypes.LegacyChoCho) {
+                    if (DataType == DataFileTypes.CHO) {
                         isContinueOk = viewLegacyCho.IsValidDataFile;
                     } else if (tabStripSingleCSV == tabStripFileTypes.SelectedItem) {
                         isContinueOk = viewSingleCSVFile.IsValidDataFile;
@@ -144,13 +144,13 @@ namespace LClassWin
             this.Cursor = Cursors.WaitCursor;
             if (File.Exists(strFileName)) {
                 List<LegacyChoiceAdditionalImportFileInfo> importFiles = new List<LegacyChoiceAdditionalImportFileInfo>();
-                foreach (string requiredExtension in LatentClass.ImportFileInfo.RequiredExtensions) {
+                foreach (string requiredExtension in BRASATEC.Analysis.CBC.LatentClass.ImportFileInfo.RequiredExtensions) {
                     string file = Path.ChangeExtension(strFileName, requiredExtension);
                     if (File.Exists(file)) {
                         importFiles.Add(new LegacyChoiceAdditionalImportFileInfo(file + " (Required)", true, true));
                     }
                 }
-                foreach (string optionalExtension in LatentClass.ImportFileInfo.OptionalExtensions) {
+                foreach (string optionalExtension in BRASATEC.Analysis.CBC.LatentClass.ImportFileInfo.OptionalExtensions) {
                     string file = Path.ChangeExtension(strFileName, optionalExtension);
                     if (File.Exists(file)) {
                         importFiles.Add(new LegacyChoiceAdditionalImportFileInfo(file, false, true));
@@ -173,7 +173,7 @@ namespace LClassWin
         private void viewDualCSVFile_FileNameChanged(string strFileName) {
             this.Cursor = Cursors.WaitCursor;
             if (File.Exists(strFileName)) {
-                viewDualCSVFile.NoneOption = DualCSVChoiceFile.DesignHasNoneOption(strFileName, BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings.CurrentCulture) ? ChoiceTaskNoneOption.Include : ChoiceTaskNoneOption.Exclude;
+                viewDualCSVFile.NoneOption = DualCSVChoiceFile.DesignHasNoneOption(strFileName, BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings.CurrentCulture) ? ChoiceTaskNoneOption.Present : ChoiceTaskNoneOption.NotPresent;
             }
             this.Cursor = Cursors.Default;
         }

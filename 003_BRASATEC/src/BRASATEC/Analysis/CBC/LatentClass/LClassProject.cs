@@ -163,7 +163,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             // Each reader fills the level counts and coding methods. Only the CSV readers fill
             // labels, so legacy files get the default labels "Attribute n".
             switch (Parameters.CBCData.GetFileType()) {
-            case NewData.DataFileTypes.Legacy:
+            case NewData.DataFileTypes.CHO:
                 BRASATEC.Data.CBC.LegacyChoiceFileReader.BuildAttributeTable(Parameters.CBCData.DataFile,
                     ref attlevels, ref attcodings);
                 break;
@@ -187,7 +187,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 if (attlabels != null)
                     strLabel = attlabels[i];
                 // New attributes are always created with Descending rank order.
-                LegacyData.Attribute att = new LegacyData.Attribute(strLabel, attcodings[i], LegacyData.AttributeRankOrder.Descending);
+                LegacyData.Attribute att = new LegacyData.Attribute(strLabel, attcodings[i], LegacyData.AttributeRankOrder.BestToWorst);
 
                 // add the levels
                 for (int j = 0; j < attlevels[i]; ++j)
@@ -806,7 +806,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             int paramtotal = ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).GetCodedParameterCount(BRASATEC.Data.VariableCodingMethod.Dummy, false);
             // Any 'none' option adds one parameter, even when EstimateNone is off. For example, 40
             // coded parameters with a 'none' option count as 41.
-            if (Parameters.CBCData.GetNoneOption() != BRASATEC.Data.CBC.ChoiceTaskNoneOption.None) {
+            if (Parameters.CBCData.GetNoneOption() != BRASATEC.Data.CBC.ChoiceTaskNoneOption.NotPresent) {
                 // increase parameter count due to none estimation
                 ++paramtotal;
             }
@@ -857,7 +857,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             }
 
             if (DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.BestWorst &&
-                DataInfo.GetNoneOption() == BRASATEC.Data.CBC.ChoiceTaskNoneOption.AsOption &&
+                DataInfo.GetNoneOption() == BRASATEC.Data.CBC.ChoiceTaskNoneOption.DualResponse &&
                 Parameters.BestWorstTaskType == BestWorstBuildOptions.Worst && Parameters.EstimateNoneIfPresent) {
                 // warn about dual response none worst estimation
                 strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Estimating a dual response none with only worst " +
@@ -882,10 +882,10 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     case BRASATEC.Data.CBC.ConstraintType.Level:
                         int attribute = 0, fromlevel = 0, tolevel = 0;
                         ((BRASATEC.Data.CBC.IConstraintInfo)Parameters.ConstraintList).GetLevelConstraint(i, ref attribute, ref fromlevel, ref tolevel);
-                        if (attribute < 0 || attribute > ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
+                        if (attribute < 0 || attribute >= ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
                             strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because the attribute does not exist.", i + 1);
-                        } else if (fromlevel < 0 || fromlevel > Parameters.AttributeTable[attribute].LevelCount ||
-                            tolevel < 0 || tolevel > Parameters.AttributeTable[attribute].LevelCount) {
+                        } else if (fromlevel < 0 || fromlevel >= Parameters.AttributeTable[attribute].LevelCount ||
+                            tolevel < 0 || tolevel >= Parameters.AttributeTable[attribute].LevelCount) {
                                 strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because one of the levels does not exist.", i + 1);
                         } else if (Parameters.AttributeTable[attribute].CodingMethod == LegacyData.AttributeCodingMethod.Exclude) {
                             strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because the attribute is excluded.", i + 1);
@@ -899,7 +899,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                         int attribute1 = 0;
                         BRASATEC.Data.CBC.ConstraintComparator comp1 = BRASATEC.Data.CBC.ConstraintComparator.GreaterEqual;
                         ((BRASATEC.Data.CBC.IConstraintInfo)Parameters.ConstraintList).GetLinearZeroConstraint(i, ref attribute1, ref comp1);
-                        if (attribute1 < 0 || attribute1 > ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
+                        if (attribute1 < 0 || attribute1 >= ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
                             strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because the attribute does not exist.", i + 1);
                         } else if (Parameters.AttributeTable[attribute1].CodingMethod == LegacyData.AttributeCodingMethod.Exclude) {
                             strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because the attribute is excluded.", i + 1);
@@ -911,8 +911,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                         int attribute2 = 0, attribute3 = 0;
                         BRASATEC.Data.CBC.ConstraintComparator comp2 = BRASATEC.Data.CBC.ConstraintComparator.GreaterEqual;
                         ((BRASATEC.Data.CBC.IConstraintInfo)Parameters.ConstraintList).GetTwoLinearsConstraint(i, ref attribute2, ref comp2, ref attribute3);
-                        if (attribute2 < 0 || attribute2 > ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount ||
-                            attribute3 < 0 || attribute3 > ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
+                        if (attribute2 < 0 || attribute2 >= ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount ||
+                            attribute3 < 0 || attribute3 >= ((BRASATEC.Data.Conjoint.IAttributeInfo)Parameters.AttributeTable).AttributeCount) {
                                 strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because one of the attributes does not exist.", i + 1);
                         } else if (Parameters.AttributeTable[attribute2].CodingMethod == LegacyData.AttributeCodingMethod.Exclude) {
                             strErrors.Add(BRASATEC.Application.ErrorQueryType.Warning, "Warning: Ignoring constraint #{0} because one of the attributes is excluded.", i + 1);
@@ -1136,7 +1136,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 // create a temporary project file
                 CBCBuildFileWriter writer = CBCBuildFileWriter.Create(strBuildFile, project.AttributeInfo,
                     project.TaskListInfo, project.DataInfo.GetNoneOption(), builder, BRASATEC.Data.VariableCodingMethod.Dummy,
-                    project.DataInfo.GetResponseType(), false, project.DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.SingleResponse ?
+                    project.DataInfo.GetResponseType(), false, project.DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.Rating ?
                     project.TaskWeight : 1.0d, abEngineSettings, null);
                 // The using block disposes the writer on every exit path, including the early
                 // returns and exceptions inside it.
@@ -1198,7 +1198,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     // print attribute interactions
                     for (int i = 0; i < att.InteractionCount; ++i) {
                         int attribute1 = 0, attribute2 = 0;
-                        att.GetInteraction(i, ref attribute1, ref attribute2);
+                        att.GetInteraction(i, out attribute1, out attribute2);
                         logfile.AppendFormat("'{0}' interacts with '{1}'\n", att.GetAttributeLabel(attribute1), att.GetAttributeLabel(attribute2));
                         errorfile.Write(String.Format("'{0}' interacts with '{1}'", att.GetAttributeLabel(attribute1),
                             att.GetAttributeLabel(attribute2)));
@@ -1208,7 +1208,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
 
                     // print parameter count
                     int iParameterCount = att.GetCodedParameterCount(BRASATEC.Data.VariableCodingMethod.Dummy, false);
-                    if (project.EstimateNone && project.DataInfo.GetNoneOption() != BRASATEC.Data.CBC.ChoiceTaskNoneOption.None) {
+                    if (project.EstimateNone && project.DataInfo.GetNoneOption() != BRASATEC.Data.CBC.ChoiceTaskNoneOption.NotPresent) {
                         ++iParameterCount;
 
                         logfile.AppendFormat("\nThe number of parameters to be estimated (including 'None') is {0}.\n", iParameterCount);
@@ -1695,7 +1695,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             // The task weight only applies to single-response data; every other response type
             // sends 1.0. The same rule is applied to the build file writer, so the two must stay
             // in step.
-            memfile.Write(project.DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.SingleResponse ? project.TaskWeight : 1.0d);
+            memfile.Write(project.DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.Rating ? project.TaskWeight : 1.0d);
             // The constraint count is written as an Int16 prefix followed by one record per
             // constraint. A record is its type, then fields that depend on the type: 3 Int16
             // values for Level, 2 for OneLinearZero, and 3 for TwoLinears. When constraints are
