@@ -92,10 +92,10 @@ namespace BRASATEC.Analysis.CBC.LatentClass
         /// </summary>
         public bool AddRespondent(CBCRespondent resp, double dWeight, ref string strReason)
         {
-            List<CBCEstimationHelpers.CodedTask> lstTasks = CBCEstimationHelpers.CodeRespondent(resp, tasks.TaskInfoList, enumNone, options, enumResponse, dTaskWeight);
+            List<CBCEstimationHelpers.CodedTask> lstTasks = null;
             if (filter != null && !filter.IsQualified(resp.Demographics))
                 strReason = string.Format("**Respondent '{0}' was excluded by the respondent filters.", resp.ID);
-            else if (lstTasks.Count == 0)
+            else if ((lstTasks = CBCEstimationHelpers.CodeRespondent(resp, tasks.TaskInfoList, enumNone, options, enumResponse, dTaskWeight)).Count == 0)
                 strReason = string.Format("**Respondent '{0}' was dropped because none of its tasks can be used.", resp.ID);
             else
             {
