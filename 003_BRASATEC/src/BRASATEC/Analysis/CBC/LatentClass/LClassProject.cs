@@ -177,8 +177,11 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 break;
             }
 
-            // start filling in
-            LegacyData.AttributeTable table = new LegacyData.AttributeTable();
+            // start filling in: the project's table is emptied and refilled, so it keeps its dirty
+            // hook and its coding methods
+            LegacyData.AttributeTable table = Parameters.AttributeTable;
+            table.Attributes.Clear();
+            table.Interactions.Clear();
             // Every level is given a default label "Level n" and the value n, starting at 1. For
             // example, 3 levels give the values 1, 2 and 3.
             for (int i = 0; i < attlevels.Length; ++i) {
@@ -196,9 +199,6 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 // add to table
                 ((LegacyData.IAttributeInfo)table).AddAttribute(att);
             }
-
-            // commit
-            Parameters.AttributeTable = table;
         }
 
         /// <summary>
