@@ -1,0 +1,242 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BRASATEC.Analysis;
+using BRASATEC.Analysis.CBC.LatentClass;
+using BRASATEC.Application.Licensing;
+using BRASATEC.Data;
+using BRASATEC.Data.CBC;
+using BRASATEC.Data.Conjoint;
+using BRASATEC.Forms;
+using BRASATEC.Forms.CBC.LatentClass;
+using BRASATEC.Forms.Controls;
+using BRASATEC.Forms.Controls.Analysis;
+using BRASATEC.Forms.Controls.CBC;
+using ClosedXML.Excel;
+using Xunit;
+
+namespace LClassWin
+{
+    /// <summary>
+    /// Stand-in for the main window, which is not in the build yet: the application facade that
+    /// ProjectForm and FormEditLevelValue call is closed over it (see LClassWin.Tests.csproj).
+    /// </summary>
+    public class ApplicationForm : Form
+    {
+    }
+}
+
+namespace LClassWin.Tests
+{
+    public class ProjectViewsTests
+    {
+        private readonly string strFolder = StudyFiles.NewFolder();
+        private readonly TestHost host = new TestHost();
+
+        private static T Get<T>(object o, string strField)
+        {
+            return (T)o.GetType().GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private static void ShowTab(ProjectForm frmProject, string strTab)
+        {
+            Get<TabStrip>(frmProject, "tabStripProject").SelectedItem = Get<TabStripItem>(frmProject, strTab);
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        private static void Call(object o, string strMethod)
+        {
+            o.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs fnOpen and answers each modal window it opens with fnAnswer.
+        /// </summary>
+        private static void Answer(Action fnOpen, Action<Form> fnAnswer)
+        {
+            using (Timer oTimer = new Timer() { Interval = 50 })
+            {
+                oTimer.Tick += delegate
+                {
+                    Form frmModal = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (frmModal != null)
+                    {
+                        fnAnswer(frmModal);
+                    }
+                };
+                oTimer.Start();
+                fnOpen();
+            }
+        }
+
+        private ILClassProject NewProject()
+        {
+            // Without the .con, .qal and .wt files the project starts with no constraint, filter or weight.
+            string[] astrImports = StudyFiles.WriteImportFiles(strFolder).Where(f => !f.EndsWith(".con") && !f.EndsWith(".qal") && !f.EndsWith(".wt")).ToArray();
+            ILClassProject project = LClassProject.CreateFromLegacyCho(StudyFiles.WriteCho(strFolder), astrImports, false, null, host, host);
+            project.Save();
+            return project;
+        }
+
+        [Fact]
+        public void ProjectFormEditsEachTabAndSavesTheProject()
+        {
+            ILClassProject project = NewProject();
+            using (ProjectForm frmProject = new ProjectForm(project))
+            {
+                frmProject.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Call(frmProject, "timerUpdate_Tick");
+                Assert.False(frmProject.Text.EndsWith(" *"));
+
+                // Attributes: build from the data file, edit a value, change a coding, add an interaction.
+                ShowTab(frmProject, "tabAttributes");
+                AttributeView viewAttributes = Get<AttributeView>(frmProject, "viewAttributes");
+                ToolStripDropDownButton ddAttributes = Get<ToolStripDropDownButton>(viewAttributes, "ddAttributes");
+                Answer(() => ddAttributes.DropDownItems[0].PerformClick(), f => f.DialogResult = DialogResult.Yes);
+                Assert.Equal("Attribute 1", project.AttributeInfo.GetAttributeLabel(0));
+                Assert.Equal(0, project.AttributeInfo.InteractionCount);
+                ListView lvLevels = Get<ListView>(viewAttributes, "lvLevels");
+                lvLevels.Items[1].Selected = true;
+                Answer(() => Get<ToolStripButton>(viewAttributes, "tsbtEditValue").PerformClick(), f =>
+                {
+                    f.Controls.OfType<TextBox>().Single().Text = 7.5.ToString(CultureInfo.CurrentCulture);
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal(7.5, project.AttributeInfo.GetAttributeLevelValue(0, 1, false));
+                Get<ToolStripDropDownButton>(viewAttributes, "ddCoding").DropDownItems[1].PerformClick();
+                Assert.Equal(AttributeCodingMethod.Linear, project.AttributeInfo.GetAttributeCodingMethod(0));
+                Get<ComboBox>(viewAttributes, "cbInteraction1").SelectedIndex = 0;
+                Get<ComboBox>(viewAttributes, "cbInteraction2").SelectedIndex = 2;
+                Get<Button>(viewAttributes, "btAddInteraction").PerformClick();
+                int iAtt1, iAtt2;
+                project.AttributeInfo.GetInteraction(0, out iAtt1, out iAtt2);
+                Assert.Equal(new[] { 0, 2 }, new[] { iAtt1, iAtt2 });
+
+                // Task filter: build the list and exclude the first task.
+                ShowTab(frmProject, "tabTaskFilter");
+                TaskFilterView viewTasks = Get<TaskFilterView>(frmProject, "viewTaskList");
+                Answer(() => viewTasks.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single().PerformClick(), f => f.DialogResult = DialogResult.Yes);
+                ListView lvTasks = Get<ListView>(viewTasks, "lvTasks");
+                Assert.Equal(2, lvTasks.Items.Count);
+                lvTasks.Items[0].Checked = false;
+                Assert.Equal(1, project.TaskListInfo.IncludedTaskCount);
+
+                // Settings: a constraint, a respondent filter, the weighting variable and the maximum number of groups.
+                ShowTab(frmProject, "tabSettings");
+                object viewSettings = Get<object>(frmProject, "viewEstimationSettings");
+                Get<CheckBoxPanel>(viewSettings, "ckpUseConstraints").Checked = true;
+                Get<CheckBoxPanel>(viewSettings, "ckpRespFilters").Checked = true;
+                ConstraintView viewConstraints = Get<ConstraintView>(viewSettings, "viewConstraints");
+                Get<Button>(viewConstraints, "btAdd").PerformClick();
+                int iAtt = -1, iLevel1 = -1, iLevel2 = -1;
+                project.ConstraintInfo.GetLevelConstraint(0, ref iAtt, ref iLevel1, ref iLevel2);
+                Assert.Equal(new[] { 0, 0, 1 }, new[] { iAtt, iLevel1, iLevel2 });
+                RespondentFilterView viewFilters = Get<RespondentFilterView>(viewSettings, "viewRespondentFilters");
+                Get<ComboBox>(viewFilters, "cbComparator").SelectedValue = RespondentFilterComparator.GreaterThan;
+                Get<TextBox>(viewFilters, "txValue").Text = "4";
+                Get<Button>(viewFilters, "btAdd").PerformClick();
+                Assert.False(project.RespondentFilterInfo.IsQualified(new[] { 3.0 }));
+                Assert.True(project.RespondentFilterInfo.IsQualified(new[] { 5.0 }));
+                RespondentWeightView viewWeights = Get<RespondentWeightView>(viewSettings, "viewRespondentWeights");
+                Assert.Equal(2, viewWeights.Items.Count);
+                viewWeights.SelectedIndex = 1;
+                Assert.Equal(1, project.RespondentWeightInfo.GetRespondentWeightingVariable());
+                Get<NumberSetting>(viewSettings, "numMaxGroups").Controls.OfType<TextBox>().Single().Text = "5";
+                Assert.Equal(5, project.MaxGroups);
+
+                // The title shows the change until the project is saved.
+                Call(frmProject, "timerUpdate_Tick");
+                Assert.EndsWith(" *", frmProject.Text);
+                Call(frmProject, "menuItemFileSave_Click");
+                Call(frmProject, "timerUpdate_Tick");
+                Assert.Equal(project.GetProjectFileName(), frmProject.Text);
+            }
+
+            ILClassProject opened = LClassProject.OpenProject(project.GetProjectFileName(), host, host);
+            Assert.Equal(7.5, opened.AttributeInfo.GetAttributeLevelValue(0, 1, false));
+            Assert.Equal(AttributeCodingMethod.Linear, opened.AttributeInfo.GetAttributeCodingMethod(0));
+            Assert.Equal(1, opened.AttributeInfo.InteractionCount);
+            Assert.Equal(new[] { false, true }, opened.TaskListInfo.TaskInfoList.Select(t => t.IncludeTask));
+            Assert.Equal(1, opened.ConstraintInfo.ConstraintCount);
+            Assert.Equal(1, ((RespondentFilterList)opened.RespondentFilterInfo).FilterCount);
+            Assert.Equal(1, opened.RespondentWeightInfo.GetRespondentWeightingVariable());
+            Assert.Equal(5, opened.MaxGroups);
+        }
+
+        [Fact]
+        public void DataFileViewsRaiseTheirCommandsAndSetTheDemographicsFile()
+        {
+            ILClassProject project = NewProject();
+            using (Form frmHost = new Form())
+            {
+                CBCDataFileView viewData = new CBCDataFileView();
+                frmHost.Controls.Add(viewData);
+                frmHost.Show();
+            string strSummarized = null;
+            int iHeightChange = 0;
+            viewData.SummaryDataFile += s => strSummarized = s;
+            viewData.HeightChanged += (o, i) => iHeightChange = i;
+            viewData.Initialize(project.DataInfo);
+            viewData.Controls.OfType<Button>().Single(b => b.Text == "Summary...").PerformClick();
+            Assert.Equal(project.DataInfo.GetDataFile(), strSummarized);
+            Assert.NotEqual(0, iHeightChange);
+            Assert.Equal("Present", viewData.Controls.OfType<ComboBox>().Last().Text);
+            }
+
+            string strDemographics = StudyFiles.Write(strFolder, "demographics.csv", "Resp,Age,Income", "101,30,2", "102,40,3");
+            DemographicDataView viewDemographics = new DemographicDataView();
+            viewDemographics.Initialize(project.DemographicData, strFolder);
+            viewDemographics.GetType().GetMethod("SetDemographicFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewDemographics, new object[] { strDemographics });
+            Assert.Equal(strDemographics, project.DemographicData.GetDemographicFile());
+            Assert.Equal(new[] { "Age", "Income" }, project.DemographicData.DemographicLabels);
+
+            // The CSV editor writes its cells back in the culture it read them in.
+            using (CSVEditor frmEditor = new CSVEditor())
+            {
+                Assert.True(frmEditor.LoadFile(strDemographics, CultureInfo.InvariantCulture, new SilentStatus()));
+                DataGridView gridData = Get<DataGridView>(frmEditor, "gridData");
+                gridData[1, 1].Value = "31";
+                Assert.True((bool)typeof(CSVEditor).GetMethod("Save", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frmEditor, null));
+                Assert.Equal(new[] { "Resp,Age,Income", "101,31,2", "102,40,3" }, File.ReadAllLines(strDemographics));
+            }
+        }
+
+        [Fact]
+        public void BuildReportStopsTheEstimationOnNo()
+        {
+            ReportGridData data = new ReportGridData();
+            data.AddTab("Build");
+            data.Write("Respondents");
+            data.Write(2);
+            using (BuildReportForm frmReport = new BuildReportForm())
+            {
+                frmReport.Initialize(CultureInfo.InvariantCulture, data, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                DialogResult eResult = DialogResult.None;
+                Answer(() => eResult = frmReport.ShowDialog(), f => f.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "No").PerformClick());
+                Assert.Equal(DialogResult.Cancel, eResult);
+            }
+        }
+
+        [Fact]
+        public void ResultsFormReceivesTheEstimationReportAndSavesItAsXlsx()
+        {
+            ILClassProject project = NewProject();
+            string strFile = Path.Combine(strFolder, "results.xlsx");
+            using (EstimationResultsForm frmResults = new EstimationResultsForm())
+            {
+                frmResults.Initialize(project);
+                Assert.True(LClassProject.EstimateProject(project, new LClassProjectLock(), new LClassv4License(LicenseTypes.Demo), frmResults, new SilentStatus(), host, new ApplicationSettings()));
+                Assert.True(frmResults.Visible);
+                Get<ReportGrid>(frmResults, "gridReport").SaveExcel(strFile);
+            }
+            using (XLWorkbook oBook = new XLWorkbook(strFile))
+            {
+                Assert.True(oBook.Worksheets.Count >= 2);
+            }
+        }
+    }
+}
