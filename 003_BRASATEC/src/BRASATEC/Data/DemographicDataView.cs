@@ -13,8 +13,8 @@ namespace BRASATEC.Data
     /// </summary>
     public class DemographicDataView : UserControl
     {
-        private Label lblDescription = new Label() { Location = new Point(0, 0), Size = new Size(756, 26), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-        private TextBox txFile = new TextBox() { Location = new Point(0, 27), Width = 510, ReadOnly = true, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+        private Label lblDescription = new Label() { Location = new Point(0, 0), Size = new Size(756, 30), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
+        private TextBox txFile = new TextBox() { Location = new Point(0, 31), Width = 510, ReadOnly = true, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
         private DemographicData oDemographics;
         private string strProjectPath;
 
@@ -25,10 +25,10 @@ namespace BRASATEC.Data
 
         public DemographicDataView()
         {
-            Size = new Size(756, 50);
-            Button btBrowse = new Button() { Text = "Browse...", Location = new Point(520, 26), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            Button btClear = new Button() { Text = "Clear", Location = new Point(600, 26), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            Button btView = new Button() { Text = "View...", Location = new Point(680, 26), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Size = new Size(756, 54);
+            Button btBrowse = new Button() { Text = "Browse...", Location = new Point(520, 30), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Button btClear = new Button() { Text = "Clear", Location = new Point(600, 30), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            Button btView = new Button() { Text = "View...", Location = new Point(680, 30), Anchor = AnchorStyles.Top | AnchorStyles.Right };
             Controls.AddRange(new Control[] { lblDescription, txFile, btBrowse, btClear, btView });
             btBrowse.Click += new EventHandler(btBrowse_Click);
             btClear.Click += delegate { SetDemographicFile(string.Empty); };
@@ -58,6 +58,7 @@ namespace BRASATEC.Data
             oDemographics = (DemographicData)demographics;
             strProjectPath = projectPath;
             txFile.Text = demographics.GetDemographicFile();
+            Height = txFile.Bottom + 2;
         }
 
         private void SetDemographicFile(string strFile)

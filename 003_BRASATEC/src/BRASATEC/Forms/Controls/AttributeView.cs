@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,7 +28,7 @@ namespace BRASATEC.Forms.Controls
         private ToolStripDropDownButton ddRankOrder = new ToolStripDropDownButton("Rank order");
         private ToolStripButton tsbtEditValue = new ToolStripButton("Edit level value...");
         private ToolStripMenuItem miImportLevels = new ToolStripMenuItem("Import level labels and values...");
-        private SplitContainer splitMain = new SplitContainer() { Dock = DockStyle.Fill };
+        private SplitContainer splitMain = new SplitContainer() { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
         private CtrlListViewEx lvAttributes = new CtrlListViewEx() { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, HeaderStyle = ColumnHeaderStyle.Nonclickable };
         private CtrlListViewEx lvLevels = new CtrlListViewEx() { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, HeaderStyle = ColumnHeaderStyle.Nonclickable };
         private GroupBox groupInteractions = new GroupBox() { Dock = DockStyle.Bottom, Height = 130, Text = "Interactions" };
@@ -62,6 +63,8 @@ namespace BRASATEC.Forms.Controls
             Controls.Add(splitMain);
             Controls.Add(groupInteractions);
             Controls.Add(tsCommands);
+            Size = new Size(782, 521);
+            splitMain.SplitterDistance = 360;
 
             lvAttributes.SelectedIndexChanged += delegate { ShowLevels(); };
             lvAttributes.AfterLabelEdit += new LabelEditEventHandler(lvAttributes_AfterLabelEdit);

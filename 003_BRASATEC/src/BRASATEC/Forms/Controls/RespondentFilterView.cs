@@ -39,7 +39,6 @@ namespace BRASATEC.Forms.Controls
             panelEdit.Controls.AddRange(new Control[] { cbVariable, cbComparator, txValue, btAdd, btRemove });
             Controls.Add(lvFilters);
             Controls.Add(panelEdit);
-            ComboBoxHelper<RespondentFilterComparator>.CreateHelpers(ref cbComparator, EnumerationExtensions.GetValues<RespondentFilterComparator>());
             btAdd.Click += new EventHandler(btAdd_Click);
             btRemove.Click += new EventHandler(btRemove_Click);
             lvFilters.SelectedIndexChanged += delegate { btRemove.Enabled = lvFilters.SelectedIndices.Count > 0; };
@@ -66,6 +65,8 @@ namespace BRASATEC.Forms.Controls
         {
             oDemographics = demographics;
             oFilters = (RespondentFilterList)filters;
+            // Filled once the view has a parent, which binds the box even while it is hidden.
+            ComboBoxHelper<RespondentFilterComparator>.CreateHelpers(ref cbComparator, EnumerationExtensions.GetValues<RespondentFilterComparator>());
             ((ISupportDirtyEvents)demographics).DirtyChanged += delegate { RefreshDisplay(); };
             RefreshDisplay();
         }

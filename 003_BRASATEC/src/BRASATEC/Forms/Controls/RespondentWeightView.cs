@@ -41,6 +41,19 @@ namespace BRASATEC.Forms.Controls
             oWeights = oInfo;
         }
 
+        /// <summary>
+        /// Mono scrolls the item selected to the top when the list is first shown; the list starts
+        /// at NoneText instead.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && Items.Count > 0)
+            {
+                TopIndex = 0;
+            }
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);

@@ -41,8 +41,6 @@ namespace BRASATEC.Forms.Controls.CBC
         public CBCDataFileView()
         {
             Size = new Size(756, 150);
-            ComboBoxHelper<ChoiceTaskResponseType>.CreateHelpers(ref cbResponseType, EnumerationExtensions.GetValues<ChoiceTaskResponseType>());
-            ComboBoxHelper<ChoiceTaskNoneOption>.CreateHelpers(ref cbNoneOption, EnumerationExtensions.GetValues<ChoiceTaskNoneOption>());
         }
 
         /// <summary>
@@ -65,6 +63,9 @@ namespace BRASATEC.Forms.Controls.CBC
             }
             AddRow(new Label() { Text = "Response type:", Left = 8, AutoSize = true }, cbResponseType);
             AddRow(new Label() { Text = "None option:", Left = 8, AutoSize = true }, cbNoneOption);
+            // The boxes are filled once they have a parent, which binds them even while hidden.
+            ComboBoxHelper<ChoiceTaskResponseType>.CreateHelpers(ref cbResponseType, EnumerationExtensions.GetValues<ChoiceTaskResponseType>());
+            ComboBoxHelper<ChoiceTaskNoneOption>.CreateHelpers(ref cbNoneOption, EnumerationExtensions.GetValues<ChoiceTaskNoneOption>());
             cbResponseType.Enabled = cbNoneOption.Enabled = bDual;
             ShowOptions();
             cbResponseType.SelectedIndexChanged += delegate { if (bDual) oData.SetResponseType((ChoiceTaskResponseType)cbResponseType.SelectedValue); };
