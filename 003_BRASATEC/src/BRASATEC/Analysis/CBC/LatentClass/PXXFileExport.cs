@@ -5,6 +5,7 @@ using System.Windows.Forms;
 namespace BRASATEC.Analysis.CBC.LatentClass
 {
     using BRASATEC.Application;
+    using BRASATEC.Application.Extensions;
     using BRASATEC.Data.Conjoint;
     using BRASATEC.Data.CBC;
 
