@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Text;
 using System.Linq;
 using BRASATEC.Data.Conjoint;
 using BRASATEC.Data.IO;
@@ -77,6 +79,38 @@ namespace BRASATEC.Data.CBC
         {
             string[] astrHeader;
             return GroupRespondents(CSVFile.ReadNumbers(strFile, culture, out astrHeader));
+        }
+
+        /// <summary>
+        /// Writes the respondents in this layout, with a label row; demographics are left out, and
+        /// a dual-response none, which the layout cannot hold, stops the writing. Returns the
+        /// number of respondents written.
+        /// </summary>
+        public static int Write(string strFile, IEnumerable<CBCRespondent> respondents, CultureInfo culture)
+        {
+            int nRespondents = 0;
+            using (StreamWriter file = new StreamWriter(strFile, false, Encoding.UTF8))
+            {
+                foreach (CBCRespondent resp in respondents)
+                {
+                    if (resp.NoneOption == ChoiceTaskNoneOption.DualResponse)
+                        throw new InvalidDataException(string.Format("Respondent {0} has a dual-response none, which a single CSV file cannot hold.", resp.ID));
+                    for (int t = 0; t < resp.TaskCount; t++)
+                    {
+                        ChoiceTask task = resp.Tasks[t];
+                        if (nRespondents == 0 && t == 0)
+                            file.WriteLine(new[] { "Respondent", "Task", "Concept" }.Concat(Enumerable.Range(1, task.NumAttributes).Select(a => "Attribute " + a))
+                                .Concat(new[] { "Response" }).ToList().FormatLine(culture));
+                        for (int c = 0; c < task.NumConcepts; c++)
+                            file.WriteLine(new[] { resp.ID, (t + 1).ToString(culture), (c + 1).ToString(culture) }
+                                .Concat(Enumerable.Range(0, task.NumAttributes).Select(a => task.Concepts[c, a].ToString(culture)))
+                                .Concat(new[] { task.Responses[c].ToString(culture) }).ToList().FormatLine(culture));
+                    }
+                    nRespondents++;
+                }
+            }
+
+            return nRespondents;
         }
 
         /// <summary>

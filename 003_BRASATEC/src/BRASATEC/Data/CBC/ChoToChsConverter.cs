@@ -1,9 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using BRASATEC.Data;
 
-namespace LClassWin.LClassProject
+namespace BRASATEC.Data.CBC
 {
 	/// <summary>
 	/// A utility class for file manipulations
@@ -27,14 +28,13 @@ namespace LClassWin.LClassProject
 		{
 			bool bSucceeded = true;
 
-			// Both files are opened before the try block, so an error while opening either one
-			// propagates to the caller instead of returning false.
-			ChoiceDataFile choFile = new ChoiceDataFile(strCho);
+			// The output is opened before the try block, so an error while opening it propagates to
+			// the caller instead of returning false; the data file is read in the loop.
+			IEnumerable<CBCRespondent> respondents = LegacyChoiceFileReader.ReadRespondents(strCho);
 			StreamWriter sw = new StreamWriter(strChs, false);
 
 			try
 			{
-				choFile.Read();
 				string strError = string.Empty;
 				ConstantSumResponses sumResponses = null;
 				// An empty response file name means the allocation values come from each task's
@@ -53,7 +53,7 @@ namespace LClassWin.LClassProject
 
 				int iNone;
 				double dTemp;
-				foreach(CBCRespondent resp in choFile.Respondents)
+				foreach(CBCRespondent resp in respondents)
 				{
 					iNone = 0;
 					if(resp.NoneOption == ChoiceTaskNoneOption.Present)
@@ -71,10 +71,10 @@ namespace LClassWin.LClassProject
 					// Writes the respondent header: number, demographic count, attributes per
 					// concept, task count, and 1 if a none option is present. Lines end with "\n"
 					// rather than the platform newline.
-					sw.Write("{0} {1} {2} {3} {4}\n", resp.RespondentNumber, resp.NumDemographics,
-								resp.NumAttsPerConcept, resp.NumTasks, iNone);
+					sw.Write("{0} {1} {2} {3} {4}\n", resp.ID, resp.Demographics.Length,
+								resp.TaskCount > 0 ? resp.Tasks[0].NumAttributes : 0, resp.TaskCount, iNone);
 
-					if(resp.NumDemographics > 0)
+					if(resp.Demographics.Length > 0)
 					{
 						foreach(double d in resp.Demographics)
 						{
@@ -94,7 +94,7 @@ namespace LClassWin.LClassProject
 
 						for(int i = 0; i < task.NumConcepts; i++)
 						{
-							for(int j = 0; j < task.NumAttsPerConcept; j++)
+							for(int j = 0; j < task.NumAttributes; j++)
 							{
 								sw.Write("{0} ", task.Concepts[i,j].ToString());
 							}	
@@ -108,25 +108,25 @@ namespace LClassWin.LClassProject
 								// The indexer throws ArgumentException for an unknown respondent
 								// or a short line. The handler below turns that message into
 								// strResults.
-								sw.Write("{0}\n", sumResponses[resp.RespondentNumber, iRespIdx++]);
+								sw.Write("{0}\n", sumResponses[int.Parse(resp.ID), iRespIdx++]);
 							}
                         }
 
 						// Writes the first concept with a nonzero response again, followed by an
 						// all-zero none concept. WouldNotBuy gives that concept 0 and the none row
 						// 1; otherwise the values are reversed.
-						if(task.NoneOption == ChoiceTaskNoneOption.DualResponse)
+						if(resp.NoneOption == ChoiceTaskNoneOption.DualResponse)
 						{
-							for(int k = 0; k < task.NumResponses; k++)
+							for(int k = 0; k < task.Responses.Length; k++)
 							{
 								if(task.Responses[k] != 0)
 								{
-									for(int l = 0; l < task.NumAttsPerConcept; l++)
+									for(int l = 0; l < task.NumAttributes; l++)
 									{
 										sw.Write("{0} ", task.Concepts[k,l].ToString());
 									}
 									sw.Write("{0}\n", (task.DualResponseChoice == DualNoneResponse.WouldNotBuy) ? 0:1);
-									for(int l = 0; l < task.NumAttsPerConcept; l++)
+									for(int l = 0; l < task.NumAttributes; l++)
 									{
 										sw.Write("0 ");
 									}
@@ -147,9 +147,6 @@ namespace LClassWin.LClassProject
 			{
 				bSucceeded = false;
 			}
-
-			if(choFile != null)
-				choFile.Close();
 
 			if(sw != null)
 				sw.Close();
