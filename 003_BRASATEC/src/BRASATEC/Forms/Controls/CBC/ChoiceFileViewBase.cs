@@ -15,6 +15,14 @@ namespace BRASATEC.Forms.Controls.CBC
         private string strDefaultFolder = string.Empty;
         private int iNextTop = 8;
 
+        /// <summary>
+        /// The rows are laid out for this size; anchored rows follow when the host resizes it.
+        /// </summary>
+        public ChoiceFileViewBase()
+        {
+            Size = new Size(700, 200);
+        }
+
         public string DefaultFolder
         {
             set { strDefaultFolder = value; }
