@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BRASATEC.Analysis.CBC.LatentClass;
+using BRASATEC.Application.Licensing;
+using BRASATEC.Data.CBC;
+using BRASATEC.Forms.Controls;
+using Xunit;
+
+namespace LClassWin.Tests
+{
+    using LClassApp = BRASATEC.Application.BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>;
+
+    /// <summary>
+    /// The program as it starts: the main window, the wizard and batch estimation.
+    /// </summary>
+    [Collection("Settings file")]
+    public class ApplicationTests
+    {
+        private readonly string strFolder = StudyFiles.NewFolder();
+        private readonly TestHost host = new TestHost();
+
+        private static T Field<T>(object o, string strName)
+        {
+            return (T)o.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        private static void Pump(Func<bool> fnDone)
+        {
+            for (int i = 0; i < 200 && !fnDone(); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        private string SaveChoProject()
+        {
+            ILClassProject project = LClassProject.CreateFromLegacyCho(StudyFiles.WriteCho(strFolder), StudyFiles.WriteImportFiles(strFolder), false, null, host, host);
+            project.Save(host);
+            return project.GetProjectFileName();
+        }
+
+        [Fact]
+        public void StartOpensTheProjectGivenOnTheCommandLine()
+        {
+            string strProject = SaveChoProject();
+            using (ApplicationForm oForm = new ApplicationForm(new[] { strProject }))
+            {
+                oForm.Show();
+                Pump(() => oForm.MdiChildren.Length > 0);
+                Assert.EndsWith("(Demonstration)", oForm.Text);
+                Assert.Equal(strProject, ((ProjectForm)oForm.MdiChildren.Single()).ProjectFileName);
+                oForm.Close();
+            }
+            Assert.Equal(strProject, LClassApp.AppSettings.MostRecentlyUsed[0]);
+        }
+
+        [Fact]
+        public void WizardGivesTheDataOfTheChosenTab()
+        {
+            using (ProjectWizard oWizard = new ProjectWizard())
+            {
+                TabStrip oTabs = Field<TabStrip>(oWizard, "tabStripFileTypes");
+                string strCho = StudyFiles.WriteCho(strFolder);
+                StudyFiles.WriteImportFiles(strFolder);
+                Field<TextBox>(Field<Control>(oWizard, "viewLegacyCho"), "txDataFile").Text = strCho;
+                Assert.Equal(DataFileTypes.CHO, oWizard.DataType);
+                Assert.Equal(strCho, oWizard.DataFile);
+                Assert.Equal(new[] { ".att", ".con", ".eff", ".qal", ".par", ".sub", ".val", ".wt" }, oWizard.ImportFiles.Select(Path.GetExtension));
+
+                oTabs.SelectedItem = Field<TabStripItem>(oWizard, "tabStripSingleCSV");
+                string strCSV = StudyFiles.WriteSingleCSV(strFolder);
+                Field<TextBox>(Field<Control>(oWizard, "viewSingleCSVFile"), "txDataFile").Text = strCSV;
+                Assert.Equal(DataFileTypes.SingleCSV, oWizard.DataType);
+                Assert.Equal(strCSV, oWizard.DataFile);
+                Assert.Null(oWizard.ImportFiles);
+
+                oTabs.SelectedItem = Field<TabStripItem>(oWizard, "tabStripDualCSV");
+                Control oDual = Field<Control>(oWizard, "viewDualCSVFile");
+                oWizard.Show();
+                Field<TextBox>(oDual, "txDesignFile").Text = StudyFiles.WriteDesign(strFolder);
+                Field<TextBox>(oDual, "txResponseFile").Text = StudyFiles.WriteBestWorstResponses(strFolder);
+                Assert.Equal(DataFileTypes.DualCSV, oWizard.DataType);
+                Assert.Equal(Path.Combine(strFolder, "design.csv"), oWizard.DataFile);
+                Assert.Equal(new[] { Path.Combine(strFolder, "responses.csv") }, oWizard.ImportFiles);
+                Assert.Equal(ChoiceTaskNoneOption.NotPresent, oWizard.NoneOption);
+                Assert.Equal(ChoiceTaskResponseType.Choice, oWizard.ResponseType);
+            }
+        }
+
+        [Fact]
+        public void BatchEstimatesEveryProject()
+        {
+            string strFirst = SaveChoProject();
+            string strSecond = Path.Combine(strFolder, "second.lclass");
+            LClassProject.OpenProject(strFirst, host, host).SaveAs(strSecond);
+            using (BatchEstimationForm oForm = new BatchEstimationForm() { Projects = new[] { strFirst, strSecond } })
+            {
+                oForm.EstimateAll();
+            }
+            Assert.True(File.Exists(Path.ChangeExtension(strFirst, ".lcu")));
+            Assert.True(File.Exists(Path.ChangeExtension(strSecond, ".lcu")));
+        }
+    }
+}
