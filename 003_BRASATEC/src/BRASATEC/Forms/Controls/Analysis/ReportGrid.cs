@@ -119,10 +119,10 @@ namespace BRASATEC.Forms.Controls.Analysis
             oCurrent = null;
         }
 
-        /// <summary> Starts writing, on a new tab when asked or when there is none yet. </summary>
+        /// <summary> Starts writing, on a new tab when asked; otherwise the next AddTab or Write makes one. </summary>
         public void BeginWriting(bool bAddTab, string strTitle = "")
         {
-            if (bAddTab || oCurrent == null)
+            if (bAddTab)
             {
                 AddTab(strTitle);
             }
@@ -192,8 +192,10 @@ namespace BRASATEC.Forms.Controls.Analysis
             Sheet oSheet = lstSheets[iFrom];
             lstSheets.RemoveAt(iFrom);
             lstSheets.Insert(iTo, oSheet);
-            tabSheets.TabPages.Remove(oSheet.oPage);
-            tabSheets.TabPages.Insert(iTo, oSheet.oPage);
+            // The pages are laid anew rather than inserted: Mono's TabControl keeps showing the
+            // page that was selected before an insert.
+            tabSheets.TabPages.Clear();
+            tabSheets.TabPages.AddRange(lstSheets.Select(s => s.oPage).ToArray());
         }
 
         public void SetActiveSheet(int iIndex)
