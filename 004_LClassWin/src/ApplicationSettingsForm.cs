@@ -64,7 +64,12 @@ namespace LClassWin
             oSettings.SetFileOption("ID", viewSettings.ID);
             oSettings.SetFileOption("Pxx", viewSettings.Pxx);
             oSettings.SetFileOption("LOG", viewSettings.LOG);
-            oSettings.CurrentCulture = viewSettings.Locale;
+            // The picker lists specific cultures only; with none chosen (the running culture is
+            // the invariant one) the setting keeps its culture.
+            if (viewSettings.Locale != null)
+            {
+                oSettings.CurrentCulture = viewSettings.Locale;
+            }
             oSettings.StartupOption = viewSettings.StartupOption;
             oSettings.UpdateCheckOption = viewSettings.UpdateCheckOption;
             oSettings.DataEditorFont = viewSettings.DataEditorFont;
