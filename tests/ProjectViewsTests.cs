@@ -18,19 +18,12 @@ using BRASATEC.Forms.Controls.CBC;
 using ClosedXML.Excel;
 using Xunit;
 
-namespace LClassWin
-{
-    /// <summary>
-    /// Stand-in for the main window, which is not in the build yet: the application facade that
-    /// ProjectForm and FormEditLevelValue call is closed over it (see LClassWin.Tests.csproj).
-    /// </summary>
-    public class ApplicationForm : Form
-    {
-    }
-}
-
 namespace LClassWin.Tests
 {
+    /// <summary>
+    /// The project window and its views; ProjectForm reads the application settings.
+    /// </summary>
+    [Collection("Settings file")]
     public class ProjectViewsTests
     {
         private readonly string strFolder = StudyFiles.NewFolder();
@@ -230,7 +223,6 @@ namespace LClassWin.Tests
             }
         }
 
-#if PROJECT_WINDOW
         private static void ShowTab(ProjectForm frmProject, string strTab)
         {
             Get<TabStrip>(frmProject, "tabStripProject").SelectedItem = Get<TabStripItem>(frmProject, strTab);
@@ -354,6 +346,5 @@ namespace LClassWin.Tests
                 Assert.True(oBook.Worksheets.Count >= 2);
             }
         }
-#endif
     }
 }
