@@ -189,7 +189,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 string strLabel = string.Format("Attribute {0}", i + 1);
                 if (attlabels != null)
                     strLabel = attlabels[i];
-                // New attributes are always created with Descending rank order.
+                // New attributes are always created with best-to-worst rank order.
                 LegacyData.Attribute att = new LegacyData.Attribute(strLabel, attcodings[i], LegacyData.AttributeRankOrder.BestToWorst);
 
                 // add the levels
@@ -1692,8 +1692,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             memfile.Write(project.MaxIterations);
             memfile.Write(project.ConvergenceLimit);
             memfile.Write(project.EstimateNone);
-            // The task weight only applies to single-response data; every other response type
-            // sends 1.0. The same rule is applied to the build file writer, so the two must stay
+            // The task weight only applies to constant-sum (Rating) data; every other response
+            // type sends 1.0. The same rule is applied to the build file writer, so the two must stay
             // in step.
             memfile.Write(project.DataInfo.GetResponseType() == BRASATEC.Data.CBC.ChoiceTaskResponseType.Rating ? project.TaskWeight : 1.0d);
             // The constraint count is written as an Int16 prefix followed by one record per
