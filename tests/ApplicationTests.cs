@@ -53,9 +53,23 @@ namespace LClassWin.Tests
                 Pump(() => oForm.MdiChildren.Length > 0);
                 Assert.EndsWith("(Demonstration)", oForm.Text);
                 Assert.Equal(strProject, ((ProjectForm)oForm.MdiChildren.Single()).ProjectFileName);
+                oForm.Bounds = new System.Drawing.Rectangle(40, 50, 700, 500);
                 oForm.Close();
             }
             Assert.Equal(strProject, LClassApp.AppSettings.MostRecentlyUsed[0]);
+
+            // Without a command line, the startup option opens the most recent project, in the
+            // window state saved at the last close.
+            LClassApp.AppSettings.StartupOption = BRASATEC.Application.StartupOption.OpenMostRecent;
+            using (ApplicationForm oForm = new ApplicationForm(new string[0]))
+            {
+                oForm.Show();
+                Pump(() => oForm.MdiChildren.Length > 0);
+                Assert.Equal(strProject, ((ProjectForm)oForm.MdiChildren.Single()).ProjectFileName);
+                Assert.Equal(new System.Drawing.Size(700, 500), oForm.Size);
+                oForm.Close();
+            }
+            LClassApp.AppSettings.StartupOption = BRASATEC.Application.StartupOption.ShowWindow;
         }
 
         [Fact]
