@@ -21,19 +21,10 @@ namespace BRASATEC.Forms
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(470, 100);
 
-            Button btBrowse = new Button() { Text = "Browse...", Location = new Point(380, 29) };
+            Button btBrowse = BrowseButton.Create(txFile, "CSV Files (*.csv)|*.csv|All Files (*.*)|*.*", null);
+            btBrowse.Location = new Point(380, 29);
             Button btOK = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(299, 65) };
             Button btCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(380, 65) };
-            btBrowse.Click += delegate
-            {
-                using (OpenFileDialog oDialog = new OpenFileDialog() { Filter = "CSV Files (*.csv)|*.csv|All Files (*.*)|*.*" })
-                {
-                    if (oDialog.ShowDialog(this) == DialogResult.OK)
-                    {
-                        txFile.Text = oDialog.FileName;
-                    }
-                }
-            };
             Controls.AddRange(new Control[] { new Label() { Text = "Level labels file:", Location = new Point(12, 12), AutoSize = true }, txFile, btBrowse, btOK, btCancel });
             AcceptButton = btOK;
             CancelButton = btCancel;

@@ -74,17 +74,8 @@ namespace BRASATEC.Forms.CBC
         protected TextBox AddFileRow(string strLabel, string strFilter, bool bSave)
         {
             TextBox txFile = new TextBox() { Location = new Point(130, iNextTop), Width = 340 };
-            Button btBrowse = new Button() { Text = "Browse...", Location = new Point(485, iNextTop - 1) };
-            btBrowse.Click += delegate
-            {
-                using (FileDialog oDialog = bSave ? (FileDialog)new SaveFileDialog() : new OpenFileDialog())
-                {
-                    oDialog.Filter = strFilter;
-                    oDialog.InitialDirectory = strDefaultFolder;
-                    if (oDialog.ShowDialog(this) == DialogResult.OK)
-                        txFile.Text = oDialog.FileName;
-                }
-            };
+            Button btBrowse = BrowseButton.Create(txFile, strFilter, () => strDefaultFolder, bSave);
+            btBrowse.Location = new Point(485, iNextTop - 1);
             AddRow(new Label() { Text = strLabel, AutoSize = true }, txFile, btBrowse);
             return txFile;
         }

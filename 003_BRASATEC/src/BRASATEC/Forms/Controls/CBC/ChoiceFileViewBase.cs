@@ -52,17 +52,9 @@ namespace BRASATEC.Forms.Controls.CBC
         protected TextBox AddFileRow(string strLabel, string strFilter)
         {
             TextBox txFile = new TextBox() { Location = new Point(110, iNextTop), Width = 480, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-            Button btBrowse = new Button() { Text = "Browse...", Location = new Point(600, iNextTop - 1), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            btBrowse.Click += delegate
-            {
-                using (OpenFileDialog oDialog = new OpenFileDialog() { Filter = strFilter, InitialDirectory = strDefaultFolder })
-                {
-                    if (oDialog.ShowDialog(this) == DialogResult.OK)
-                    {
-                        txFile.Text = oDialog.FileName;
-                    }
-                }
-            };
+            Button btBrowse = BrowseButton.Create(txFile, strFilter, () => strDefaultFolder);
+            btBrowse.Location = new Point(600, iNextTop - 1);
+            btBrowse.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             AddRow(new Label() { Text = strLabel, Location = new Point(8, iNextTop + 3), AutoSize = true }, txFile, btBrowse);
             return txFile;
         }
