@@ -21,25 +21,11 @@ namespace BRASATEC.Forms.Controls.Analysis
     {
         #region Model
 
-        /// <summary> One written cell. </summary>
-        private class Cell
-        {
-            public object oValue;
-            public StringAlignment eAlignment;
-            public FontStyle eFontStyle;
-            public ReportGridCellStyles eCellStyle;
-
-            public FontStyle Font
-            {
-                get { return eFontStyle | ((eCellStyle & ReportGridCellStyles.Bold) != 0 ? FontStyle.Bold : FontStyle.Regular); }
-            }
-        }
-
         /// <summary> One tab: its rows of cells, a null cell being one skipped, and its grid. </summary>
         private class Sheet
         {
             public string strTitle;
-            public List<List<Cell>> lstRows = new List<List<Cell>>();
+            public List<List<ReportGridCell>> lstRows = new List<List<ReportGridCell>>();
             public TabPage oPage;
             public DataGridView oGrid;
             public bool bDirty;
@@ -151,14 +137,14 @@ namespace BRASATEC.Forms.Controls.Analysis
             }
             while (oCurrent.lstRows.Count <= iRow)
             {
-                oCurrent.lstRows.Add(new List<Cell>());
+                oCurrent.lstRows.Add(new List<ReportGridCell>());
             }
-            List<Cell> lstRow = oCurrent.lstRows[iRow];
+            List<ReportGridCell> lstRow = oCurrent.lstRows[iRow];
             while (lstRow.Count < iCol)
             {
                 lstRow.Add(null);
             }
-            lstRow.Add(new Cell() { oValue = obj, eAlignment = alignment, eFontStyle = fstyle, eCellStyle = cstyle });
+            lstRow.Add(new ReportGridCell() { Value = obj, Alignment = alignment, FontStyle = fstyle, CellStyle = cstyle });
             iCol++;
             oCurrent.bDirty = true;
         }
@@ -239,17 +225,17 @@ namespace BRASATEC.Forms.Controls.Analysis
                 oGrid.Rows[r].HeaderCell.Value = (r + 1).ToString(CultureInfo.CurrentCulture);
                 for (int c = 0; c < oSheet.lstRows[r].Count; c++)
                 {
-                    Cell oCell = oSheet.lstRows[r][c];
+                    ReportGridCell oCell = oSheet.lstRows[r][c];
                     if (oCell == null)
                     {
                         continue;
                     }
                     DataGridViewCell oGridCell = oGrid[c, r];
-                    oGridCell.Value = FormatValue(oCell.oValue);
-                    oGridCell.Style.Font = GetFont(oCell.Font);
-                    oGridCell.Style.Alignment = oCell.eAlignment == StringAlignment.Far ? DataGridViewContentAlignment.MiddleRight :
-                        oCell.eAlignment == StringAlignment.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
-                    if ((oCell.eCellStyle & ReportGridCellStyles.Tab) != 0)
+                    oGridCell.Value = FormatValue(oCell.Value);
+                    oGridCell.Style.Font = GetFont(CellFont(oCell));
+                    oGridCell.Style.Alignment = oCell.Alignment == StringAlignment.Far ? DataGridViewContentAlignment.MiddleRight :
+                        oCell.Alignment == StringAlignment.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
+                    if ((oCell.CellStyle & ReportGridCellStyles.Tab) != 0)
                     {
                         oGridCell.Style.BackColor = SystemColors.Control;
                     }
@@ -265,8 +251,8 @@ namespace BRASATEC.Forms.Controls.Analysis
             {
                 return;
             }
-            Cell oCell = oSheet.lstRows[e.RowIndex][e.ColumnIndex];
-            if (oCell != null && (oCell.eCellStyle & ReportGridCellStyles.RightBorder) != 0)
+            ReportGridCell oCell = oSheet.lstRows[e.RowIndex][e.ColumnIndex];
+            if (oCell != null && (oCell.CellStyle & ReportGridCellStyles.RightBorder) != 0)
             {
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 e.Graphics.DrawLine(SystemPens.ControlText, e.CellBounds.Right - 1, e.CellBounds.Top, e.CellBounds.Right - 1, e.CellBounds.Bottom - 1);
@@ -335,8 +321,8 @@ namespace BRASATEC.Forms.Controls.Analysis
                     {
                         for (int c = 0; c < oSheet.lstRows[r].Count; c++)
                         {
-                            Cell oCell = oSheet.lstRows[r][c];
-                            if (oCell != null && oCell.oValue != null)
+                            ReportGridCell oCell = oSheet.lstRows[r][c];
+                            if (oCell != null && oCell.Value != null)
                             {
                                 WriteCell(oWorksheet.Cell(r + 1, c + 1), oCell);
                             }
@@ -352,21 +338,27 @@ namespace BRASATEC.Forms.Controls.Analysis
             }
         }
 
-        private void WriteCell(IXLCell oXLCell, Cell oCell)
+        /// <summary> The cell's font style, made bold by cell style Bold too. </summary>
+        private static FontStyle CellFont(ReportGridCell oCell)
         {
-            if (IsNumber(oCell.oValue))
+            return oCell.FontStyle | ((oCell.CellStyle & ReportGridCellStyles.Bold) != 0 ? FontStyle.Bold : FontStyle.Regular);
+        }
+
+        private void WriteCell(IXLCell oXLCell, ReportGridCell oCell)
+        {
+            if (IsNumber(oCell.Value))
             {
-                oXLCell.Value = Convert.ToDouble(oCell.oValue, CultureInfo.InvariantCulture);
-                if (IsFraction(oCell.oValue))
+                oXLCell.Value = Convert.ToDouble(oCell.Value, CultureInfo.InvariantCulture);
+                if (IsFraction(oCell.Value))
                 {
                     oXLCell.Style.NumberFormat.Format = Precision > 0 ? "0." + new string('0', Precision) : "0";
                 }
             }
             else
             {
-                oXLCell.Value = Convert.ToString(oCell.oValue, CultureInfo.CurrentCulture);
+                oXLCell.Value = Convert.ToString(oCell.Value, CultureInfo.CurrentCulture);
             }
-            FontStyle eFont = oCell.Font;
+            FontStyle eFont = CellFont(oCell);
             oXLCell.Style.Font.Bold = (eFont & FontStyle.Bold) != 0;
             oXLCell.Style.Font.Italic = (eFont & FontStyle.Italic) != 0;
             oXLCell.Style.Font.Strikethrough = (eFont & FontStyle.Strikeout) != 0;
@@ -374,13 +366,13 @@ namespace BRASATEC.Forms.Controls.Analysis
             {
                 oXLCell.Style.Font.Underline = XLFontUnderlineValues.Single;
             }
-            oXLCell.Style.Alignment.Horizontal = oCell.eAlignment == StringAlignment.Far ? XLAlignmentHorizontalValues.Right :
-                oCell.eAlignment == StringAlignment.Center ? XLAlignmentHorizontalValues.Center : XLAlignmentHorizontalValues.Left;
-            if ((oCell.eCellStyle & ReportGridCellStyles.RightBorder) != 0)
+            oXLCell.Style.Alignment.Horizontal = oCell.Alignment == StringAlignment.Far ? XLAlignmentHorizontalValues.Right :
+                oCell.Alignment == StringAlignment.Center ? XLAlignmentHorizontalValues.Center : XLAlignmentHorizontalValues.Left;
+            if ((oCell.CellStyle & ReportGridCellStyles.RightBorder) != 0)
             {
                 oXLCell.Style.Border.RightBorder = XLBorderStyleValues.Thin;
             }
-            if ((oCell.eCellStyle & ReportGridCellStyles.Tab) != 0)
+            if ((oCell.CellStyle & ReportGridCellStyles.Tab) != 0)
             {
                 oXLCell.Style.Fill.BackgroundColor = XLColor.LightGray;
             }
