@@ -14,23 +14,16 @@ namespace BRASATEC.Forms
     /// Views and edits a CSV file in a grid, one row a line and one column a cell; Save writes it
     /// back in the culture it was read in. Closing with unsaved changes asks whether to save them.
     /// </summary>
-    public class CSVEditor : Form
+    public class CSVEditor : DataFileEditor
     {
-        private DataGridView gridData = new DataGridView() { Dock = DockStyle.Fill, BackgroundColor = SystemColors.Window, AllowUserToResizeRows = false };
-        private string strDataFile;
+        private DataGridView gridData = new DataGridView() { BackgroundColor = SystemColors.Window, AllowUserToResizeRows = false };
         private CultureInfo oCulture;
-        private bool bModified;
 
         public CSVEditor()
         {
-            ToolStrip tsCommands = new ToolStrip();
-            tsCommands.Items.Add("Save", null, delegate { Save(); });
-            Controls.Add(gridData);
-            Controls.Add(tsCommands);
-            Size = new Size(720, 520);
+            AddEditor(gridData);
             gridData.CellValueChanged += delegate { bModified = true; };
             gridData.RowsRemoved += delegate { bModified = true; };
-            FormClosing += new FormClosingEventHandler(CSVEditor_FormClosing);
         }
 
         /// <summary>
@@ -79,19 +72,9 @@ namespace BRASATEC.Forms
             return true;
         }
 
-        private bool Save()
+        protected override void WriteFile()
         {
-            try
-            {
-                File.WriteAllLines(strDataFile, gridData.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => GetCells(r).FormatLine(oCulture)));
-                bModified = false;
-                return true;
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show(this, e.Message, "Could not save the file", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return false;
-            }
+            File.WriteAllLines(strDataFile, gridData.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => GetCells(r).FormatLine(oCulture)));
         }
 
         /// <summary>
@@ -103,15 +86,6 @@ namespace BRASATEC.Forms
             List<string> lstCells = oRow.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value, oCulture)).ToList();
             int iCount = Math.Max(oRow.Tag is int ? (int)oRow.Tag : 0, lstCells.FindLastIndex(s => s.Length > 0) + 1);
             return lstCells.Take(iCount).ToList();
-        }
-
-        private void CSVEditor_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (bModified)
-            {
-                DialogResult eAnswer = MessageBox.Show(this, string.Format("Save the changes to '{0}'?", strDataFile), Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                e.Cancel = eAnswer == DialogResult.Cancel || (eAnswer == DialogResult.Yes && !Save());
-            }
         }
     }
 }

@@ -9,21 +9,14 @@ namespace BRASATEC.Forms
     /// Views and edits a text data file; Save writes it back. Closing with unsaved changes asks
     /// whether to save them.
     /// </summary>
-    public class TextFileEditor : Form
+    public class TextFileEditor : DataFileEditor
     {
-        private TextBox txData = new TextBox() { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, MaxLength = 0 };
-        private string strDataFile;
-        private bool bModified;
+        private TextBox txData = new TextBox() { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, MaxLength = 0 };
 
         public TextFileEditor()
         {
-            ToolStrip tsCommands = new ToolStrip();
-            tsCommands.Items.Add("Save", null, delegate { Save(); });
-            Controls.Add(txData);
-            Controls.Add(tsCommands);
-            Size = new Size(720, 520);
+            AddEditor(txData);
             txData.TextChanged += delegate { bModified = true; };
-            FormClosing += new FormClosingEventHandler(TextFileEditor_FormClosing);
         }
 
         /// <summary>
@@ -48,28 +41,9 @@ namespace BRASATEC.Forms
             set { txData.Font = value; }
         }
 
-        private bool Save()
+        protected override void WriteFile()
         {
-            try
-            {
-                File.WriteAllText(strDataFile, txData.Text);
-                bModified = false;
-                return true;
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show(this, e.Message, "Could not save the file", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return false;
-            }
-        }
-
-        private void TextFileEditor_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (bModified)
-            {
-                DialogResult eAnswer = MessageBox.Show(this, string.Format("Save the changes to '{0}'?", strDataFile), Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                e.Cancel = eAnswer == DialogResult.Cancel || (eAnswer == DialogResult.Yes && !Save());
-            }
+            File.WriteAllText(strDataFile, txData.Text);
         }
     }
 }
