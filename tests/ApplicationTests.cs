@@ -86,8 +86,14 @@ namespace LClassWin.Tests
                 Assert.Equal(new[] { ".att", ".con", ".eff", ".qal", ".par", ".sub", ".val", ".wt" }, oWizard.ImportFiles.Select(Path.GetExtension));
 
                 oTabs.SelectedItem = Field<TabStripItem>(oWizard, "tabStripSingleCSV");
+                TextBox txSingle = Field<TextBox>(Field<Control>(oWizard, "viewSingleCSVFile"), "txDataFile");
+                // A file with a cell that is not a number is told when the project is created.
+                string strBad = StudyFiles.Write(strFolder, "bad.csv", "1,1,1,x,1", "1,1,2,0,0");
+                txSingle.Text = strBad;
+                Assert.Equal(strBad, oWizard.DataFile);
+                Assert.Throws<FormatException>(() => LClassProject.CreateFromSingleCSV(strBad, null, host, host));
                 string strCSV = StudyFiles.WriteSingleCSV(strFolder);
-                Field<TextBox>(Field<Control>(oWizard, "viewSingleCSVFile"), "txDataFile").Text = strCSV;
+                txSingle.Text = strCSV;
                 Assert.Equal(DataFileTypes.SingleCSV, oWizard.DataType);
                 Assert.Equal(strCSV, oWizard.DataFile);
                 Assert.Null(oWizard.ImportFiles);
@@ -95,6 +101,8 @@ namespace LClassWin.Tests
                 oTabs.SelectedItem = Field<TabStripItem>(oWizard, "tabStripDualCSV");
                 Control oDual = Field<Control>(oWizard, "viewDualCSVFile");
                 oWizard.Show();
+                Field<TextBox>(oDual, "txDesignFile").Text = StudyFiles.Write(strFolder, "baddesign.csv", "1,1,1,0,0", "1,1,2,x,1");
+                Assert.Equal(ChoiceTaskNoneOption.NotPresent, oWizard.NoneOption);
                 Field<TextBox>(oDual, "txDesignFile").Text = StudyFiles.WriteDesign(strFolder);
                 Field<TextBox>(oDual, "txResponseFile").Text = StudyFiles.WriteBestWorstResponses(strFolder);
                 Assert.Equal(DataFileTypes.DualCSV, oWizard.DataType);

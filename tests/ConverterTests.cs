@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BRASATEC.Data.CBC;
 using BRASATEC.Forms.CBC;
 using Xunit;
@@ -57,6 +58,16 @@ namespace LClassWin.Tests
             // A respondent missing from the response file stops the conversion with the reason.
             oForm.ResponseFile = StudyFiles.Write(strFolder, "short.txt", "101 1 1 1 1 1 1");
             Assert.Contains("(102) was not found", oForm.Convert(strCho, strChs));
+
+            // Convert with the fields left empty reports the reason, as the other failures.
+            string strReport = null;
+            using (ChoToChsConverterForm oEmpty = new ChoToChsConverterForm())
+            {
+                oEmpty.ReportToUser += s => strReport = s;
+                oEmpty.Show();
+                oEmpty.Controls.OfType<Button>().Single(b => b.Text == "Convert").PerformClick();
+            }
+            Assert.StartsWith("'' could not be converted to ''.", strReport);
         }
     }
 }

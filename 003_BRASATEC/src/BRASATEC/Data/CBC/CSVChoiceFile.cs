@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -22,11 +23,18 @@ namespace BRASATEC.Data.CBC
     {
         /// <summary>
         /// BestWorst when a response is negative; Choice when every response is 0 or 1 with at
-        /// most one 1 per task; Rating otherwise.
+        /// most one 1 per task; Rating otherwise. Choice for a file that cannot be read as numbers.
         /// </summary>
         public static ChoiceTaskResponseType GetResponseType(string strFile, CultureInfo culture)
         {
-            return GetResponseType(ReadRespondents(strFile, culture));
+            try
+            {
+                return GetResponseType(ReadRespondents(strFile, culture));
+            }
+            catch (FormatException)
+            {
+                return ChoiceTaskResponseType.Choice;
+            }
         }
 
         internal static ChoiceTaskResponseType GetResponseType(IEnumerable<CBCRespondent> respondents)
@@ -44,12 +52,20 @@ namespace BRASATEC.Data.CBC
         }
 
         /// <summary>
-        /// Present when a concept of the first respondent has all levels 0.
+        /// Present when a concept of the first respondent has all levels 0; NotPresent also for a
+        /// file that cannot be read as numbers.
         /// </summary>
         public static ChoiceTaskNoneOption GetQuickNoneOption(string strFile, CultureInfo culture)
         {
-            CBCRespondent resp = ReadRespondents(strFile, culture).FirstOrDefault();
-            return resp != null && resp.Tasks.Any(HasNoneConcept) ? ChoiceTaskNoneOption.Present : ChoiceTaskNoneOption.NotPresent;
+            try
+            {
+                CBCRespondent resp = ReadRespondents(strFile, culture).FirstOrDefault();
+                return resp != null && resp.Tasks.Any(HasNoneConcept) ? ChoiceTaskNoneOption.Present : ChoiceTaskNoneOption.NotPresent;
+            }
+            catch (FormatException)
+            {
+                return ChoiceTaskNoneOption.NotPresent;
+            }
         }
 
         internal static bool HasNoneConcept(ChoiceTask task)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -24,9 +25,20 @@ namespace BRASATEC.Data.CBC
     /// </summary>
     public static class DualCSVChoiceFile
     {
+        /// <summary>
+        /// True when a concept of the design has all levels 0; false also for a design that cannot
+        /// be read as numbers.
+        /// </summary>
         public static bool DesignHasNoneOption(string strDesignFile, CultureInfo culture)
         {
-            return ReadDesign(strDesignFile, culture).Values.SelectMany(v => v).Any(a => CSVChoiceFile.HasNoneConcept(new ChoiceTask { Concepts = a }));
+            try
+            {
+                return ReadDesign(strDesignFile, culture).Values.SelectMany(v => v).Any(a => CSVChoiceFile.HasNoneConcept(new ChoiceTask { Concepts = a }));
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

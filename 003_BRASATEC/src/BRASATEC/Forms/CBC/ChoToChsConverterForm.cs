@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using BRASATEC.Data.CBC;
@@ -42,9 +43,17 @@ namespace BRASATEC.Forms.CBC
         public override string Convert(string strInputFile, string strOutputFile)
         {
             string strResults = string.Empty;
-            if (ChoToChsConverter.Convert(strOutputFile, strInputFile, txResponseFile.Text.Trim(), (" \t" + txDelimiters.Text).ToCharArray(), ref strResults))
+            try
             {
-                return string.Format("'{0}' was converted to '{1}'.\n{2}", strInputFile, strOutputFile, strResults);
+                if (ChoToChsConverter.Convert(strOutputFile, strInputFile, txResponseFile.Text.Trim(), (" \t" + txDelimiters.Text).ToCharArray(), ref strResults))
+                {
+                    return string.Format("'{0}' was converted to '{1}'.\n{2}", strInputFile, strOutputFile, strResults);
+                }
+            }
+            catch (Exception e)
+            {
+                // The converter lets an error in reading the data file or opening the output through.
+                strResults = e.Message;
             }
             return string.Format("'{0}' could not be converted to '{1}'.\n{2}", strInputFile, strOutputFile, strResults);
         }
