@@ -18,7 +18,10 @@ namespace LClassWin.Tests
     [Collection("Settings file")]
     public class EstimationTests
     {
-        private readonly string strFolder = StudyFiles.NewFolder();
+        /// <summary>
+        /// A folder whose name has a capital letter, so that output names must keep the path's case.
+        /// </summary>
+        private readonly string strFolder = Directory.CreateDirectory(Path.Combine(StudyFiles.NewFolder(), "Study")).FullName;
         private readonly TestHost host = new TestHost();
 
         /// <summary>
@@ -81,11 +84,10 @@ namespace LClassWin.Tests
             Assert.True(Estimate(strProject));
 
             string strBase = Path.ChangeExtension(strProject, null);
-            foreach (string strFile in new[] { "_solutions.csv", ".lcu", ".id", ".p01", ".p02", ".log", "_utility_layout.xml", "_2_groups_individual_utilities.csv" })
+            foreach (string strFile in new[] { "_solutions.csv", ".lcu", ".id", ".p01", ".p02", ".log", "_utility_layout.xml", "_2_groups_individual_utilities.csv", "_segment_membership.csv" })
             {
                 Assert.True(File.Exists(strBase + strFile), strFile);
             }
-            Assert.True(File.Exists(strBase.ToLower() + "_segment_membership.csv"));
 
             // The demonstration licence estimates from 1 group up; the .id file holds each
             // respondent's group in the 1- and the 2-group solution.

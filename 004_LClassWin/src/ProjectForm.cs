@@ -913,10 +913,9 @@ namespace LClassWin
 			if (File.Exists(strFile))
 			{
 				// Make a save file dialog to export the demographics.
-				string strFileName = Project.GetProjectFileName().ToLower();
+				string strFileName = Project.GetProjectFileName();
 				// The default name comes from the project file name. For example, "Survey.lclass"
-				// becomes "survey_demographics.csv". The whole path is lowercased and every
-				// ".lclass" in it is replaced.
+				// becomes "Survey_demographics.csv". Every ".lclass" in the path is replaced.
 				strFileName = strFileName.Replace(
 					".lclass", "_demographics.csv");
 

@@ -58,7 +58,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         i++;
                     }
 
-                    using (var file = new StreamWriter(strFile.ToLower().Replace(
+                    using (var file = new StreamWriter(strFile.Replace(
                         ".indv", string.Format("_{0}_groups_individual_utilities.csv", nSize)), false, Encoding.UTF8))
                     {
                         var columns = new List<string>();
@@ -103,7 +103,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
 
                 if (bWriteLayFile)
                 {
-                    OnlineSimulatorLayoutFile.Create(strFile.ToLower().Replace(".indv", "_utility_layout.xml"), "Latent Class",
+                    OnlineSimulatorLayoutFile.Create(strFile.Replace(".indv", "_utility_layout.xml"), "Latent Class",
                         Path.GetFileNameWithoutExtension(project.GetProjectFileName()), "RespID", null, new[] { "Respondent Weight" }, project.AttributeInfo,
                         ((IEstimationSettings)project).EstimateNone && project.DataInfo.GetNoneOption() != ChoiceTaskNoneOption.NotPresent);
                 }

@@ -30,9 +30,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 results.GetNumGroups(ref nMinGroups, ref nMaxGroups);
                 var nRespondents = results.GetNumRespondents();
 
-                // The whole path is lowercased before replacing ".prob", so the output name is
-                // always lowercase.
-                using (var file = new StreamWriter(strFile.ToLower().Replace(".prob", "_segment_membership.csv"), false, Encoding.UTF8))
+                using (var file = new StreamWriter(strFile.Replace(".prob", "_segment_membership.csv"), false, Encoding.UTF8))
                 {
                     file.Write("Respondent");
 
