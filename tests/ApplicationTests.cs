@@ -69,6 +69,25 @@ namespace LClassWin.Tests
                 Assert.Equal(new System.Drawing.Size(700, 500), oForm.Size);
                 oForm.Close();
             }
+
+            // The startup option "New Project" shows the wizard, on creating a new project.
+            LClassApp.AppSettings.StartupOption = BRASATEC.Application.StartupOption.NewProject;
+            ProjectWizard oWizard = null;
+            using (ApplicationForm oForm = new ApplicationForm(new string[0]))
+            using (Timer oTimer = new Timer() { Interval = 50 })
+            {
+                oTimer.Tick += delegate
+                {
+                    oWizard = Application.OpenForms.OfType<ProjectWizard>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (oWizard != null)
+                        oWizard.DialogResult = DialogResult.Cancel;
+                };
+                oTimer.Start();
+                oForm.Show();
+                Pump(() => oWizard != null);
+                oForm.Close();
+            }
+            Assert.Equal(ProjectWizard.OpenTypes.NewProject, oWizard.OpenType);
             LClassApp.AppSettings.StartupOption = BRASATEC.Application.StartupOption.ShowWindow;
         }
 

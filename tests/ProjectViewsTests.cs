@@ -105,6 +105,7 @@ namespace LClassWin.Tests
                 using (TextReportForm frmSummary = OpenForm<TextReportForm>())
                 {
                     Assert.Contains("Respondents: 2", frmSummary.Text);
+                    Assert.Equal(string.Format("Summary of '{0}'", project.DataInfo.GetDataFile()), ((Form)frmSummary).Text);
                 }
                 Call(Get<DemographicDataView>(frmProject, "viewDemographicData"), "SetDemographicFile", strDemographics);
                 Assert.Equal(strDemographics, project.DemographicData.GetDemographicFile());

@@ -126,7 +126,7 @@ namespace LClassWin
                 // A file that was requested but could not be found or opened still leaves strFile
                 // non-empty, so the wizard is not shown in that case. Only the message box tells
                 // the user what happened.
-                if (BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings.StartupOption == StartupOption.ShowWindow && string.IsNullOrEmpty(strFile))
+                if ((BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings.StartupOption == StartupOption.ShowWindow || BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.AppSettings.StartupOption == StartupOption.NewProject) && string.IsNullOrEmpty(strFile))
                 {
                     menuItemFileOpen_Click(this, EventArgs.Empty);                    
                 }

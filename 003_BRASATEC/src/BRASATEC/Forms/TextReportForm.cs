@@ -8,9 +8,6 @@ namespace BRASATEC.Forms
     /// </summary>
     public class TextReportForm : Form
     {
-        /// <summary>
-        /// Made before the base constructor runs, because Form sets Text while it is built.
-        /// </summary>
         private TextBox txReport = new TextBox() { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, BackColor = SystemColors.Window };
 
         public TextReportForm()
@@ -25,7 +22,7 @@ namespace BRASATEC.Forms
             set { base.Text = value; }
         }
 
-        public override string Text
+        public new string Text
         {
             get { return txReport.Text; }
             set { txReport.Text = (value ?? string.Empty).Replace("\r\n", "\n").Replace("\n", "\r\n"); }
