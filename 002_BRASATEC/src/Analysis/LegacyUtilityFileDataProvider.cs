@@ -125,10 +125,10 @@ namespace BRASATEC.Analysis
                 int nRespondentID = 0;
                 double dFitStatistic = 0;
                 int nExpNdx = 0;
+                double[] arrMergedVariables = null;
                 double[] arrUtilities = null;
-                double[] arrImportances = null;
 
-                while (reader.ReadNextRespondent(ref nRespondentID, ref dFitStatistic, ref nExpNdx, ref arrUtilities, ref arrImportances))
+                while (reader.ReadNextRespondent(ref nRespondentID, ref dFitStatistic, ref nExpNdx, ref arrMergedVariables, ref arrUtilities))
                 {
                     var uc = new UtilityCase();
 
@@ -136,7 +136,7 @@ namespace BRASATEC.Analysis
                     uc.UtilityFit = dFitStatistic;
                     // The file holds no respondent weights, so every case gets weight 1.
                     uc.Weight = 1;
-                    uc.Utilities = arrImportances;
+                    uc.Utilities = arrUtilities;
 
                     // The indexer assigns rather than adds, so a repeated respondent ID keeps the
                     // values from its last record.

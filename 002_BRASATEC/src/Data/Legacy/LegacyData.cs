@@ -108,7 +108,7 @@ namespace BRASATEC.Data.Legacy
 			{
 				string strDraw = filData.GetNextToken();
 
-				if (strNumUtilities.IsPositiveInteger())
+				if (strDraw.IsPositiveInteger())
 					iDraw = Convert.ToInt32(strDraw);
 			}
 			else if (iNumMerged > 0)
