@@ -76,6 +76,18 @@ namespace LClassWin.Tests
         }
 
         [Fact]
+        public void ChoDemographicLabelsFollowTheDataFile()
+        {
+            ILClassProject project = LClassProject.CreateFromLegacyCho(StudyFiles.WriteCho(strFolder), new string[0], false, null, host, host);
+            Assert.Equal(new[] { "Demographic 1" }, project.DemographicData.DemographicLabels);
+
+            ((CBCData)project.DataInfo).SetDataFile(StudyFiles.Write(strFolder, "plain.cho", "101 0 3 1 1", "3", "1 2 1 1", "2 1 2 0", "0 0 0 0"));
+
+            Assert.False(project.DemographicData.IsDemographicDataAvailable);
+            Assert.Empty(project.DemographicData.DemographicLabels);
+        }
+
+        [Fact]
         public void ErrorsNameSettingsOutOfRangeAndConstraintsOnMissingLevels()
         {
             LClassProject project = (LClassProject)LClassProject.CreateFromLegacyCho(StudyFiles.WriteCho(strFolder), new string[0], false, null, host, host);

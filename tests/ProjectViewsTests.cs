@@ -91,6 +91,8 @@ namespace LClassWin.Tests
         public void ProjectFormEditsEachTabAndSavesTheProject()
         {
             ILClassProject project = NewProject();
+            project.UseScaleConstraints = true;
+            project.Save();
             string strDemographics = StudyFiles.Write(strFolder, "demographics.csv", "Resp,Age,Income", "101,30,2", "102,40,3");
             using (ProjectForm frmProject = new ProjectForm(project))
             {
@@ -144,6 +146,7 @@ namespace LClassWin.Tests
                 // Settings: a constraint, a respondent filter, the weighting variable and the maximum number of groups.
                 ShowTab(frmProject, "tabSettings");
                 object viewSettings = Get<object>(frmProject, "viewEstimationSettings");
+                Assert.True(Get<CheckBox>(viewSettings, "ckUseScaleConstraints").Checked);
                 Get<CheckBoxPanel>(viewSettings, "ckpUseConstraints").Checked = true;
                 Get<CheckBoxPanel>(viewSettings, "ckpRespFilters").Checked = true;
                 ConstraintView viewConstraints = Get<ConstraintView>(viewSettings, "viewConstraints");

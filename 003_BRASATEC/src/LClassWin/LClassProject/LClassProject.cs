@@ -292,10 +292,16 @@ namespace LClassWin.LClassProject
                 XmlTextReader reader = new XmlTextReader(GetProjectFileName());
 
                 // Read the data
-                LClassProjectParams_v4_0_0 p = serializer.Deserialize(reader) as LClassProjectParams_v4_0_0;
-
-                // Close the XML file
-                reader.Close();
+                LClassProjectParams_v4_0_0 p = null;
+                try
+                {
+                    p = serializer.Deserialize(reader) as LClassProjectParams_v4_0_0;
+                }
+                finally
+                {
+                    // Close the XML file
+                    reader.Close();
+                }
 
                 // Assigning Params copies every field into the live settings. The setters bypass
                 // range checks, so out-of-range values surface only in QueryErrors.
@@ -753,9 +759,14 @@ namespace LClassWin.LClassProject
                 XmlTextWriter writer = new XmlTextWriter(GetProjectFileName(), Encoding.UTF8);
 
                 writer.Formatting = Formatting.Indented;
-                serializer.Serialize(writer, p);
-
-                writer.Close();
+                try
+                {
+                    serializer.Serialize(writer, p);
+                }
+                finally
+                {
+                    writer.Close();
+                }
 
                 // Don't need to save anymore
                 bNeedsSave = false;
@@ -2364,6 +2375,7 @@ namespace LClassWin.LClassProject
             // Captured from the data file during the build and passed to the CSV and LCU exports
             // after estimation.
             ChoiceTaskNoneOption iNoneOption = ChoiceTaskNoneOption.NotPresent;
+            ChoiceDataFile oChoiceFile = null;
 
             try
             {
@@ -2427,7 +2439,7 @@ namespace LClassWin.LClassProject
 
                 // Prepare the data file
                 if (status != null) status.SetMessage("Preparing data file...");
-                ChoiceDataFile oChoiceFile = new ChoiceDataFile(oProject.strDataFile);
+                oChoiceFile = new ChoiceDataFile(oProject.strDataFile);
                 oChoiceFile.Read((IProgressMeter)status);
                 iNoneOption = oChoiceFile.NoneOption;
 
@@ -2716,9 +2728,9 @@ namespace LClassWin.LClassProject
 
                 // Report the build results
                 bool bBad = false;
-                // The build report is marked bad only when both the error and warning counts are
-                // positive. A bad report offers OK/Cancel; otherwise only Help.
-                if (iErrors > 0 && iWarnings > 0)
+                // The build report is marked bad when there are errors or warnings. A bad report
+                // offers OK/Cancel; otherwise only Help.
+                if (iErrors > 0 || iWarnings > 0)
                 {
                     // Show the report
                     sbReport.Append(strMsg);
@@ -2761,6 +2773,9 @@ namespace LClassWin.LClassProject
             }
             catch (Exception e)
             {
+                if (oChoiceFile != null)
+                    oChoiceFile.Close();
+
                 // Report the exception
                 if (request != null)
                     request.Request(InterfaceRequestStyle.ErrorMessage, e.Message, "Build error", InterfaceRequestOptions.Help);

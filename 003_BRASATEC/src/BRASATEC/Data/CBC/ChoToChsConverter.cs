@@ -45,9 +45,9 @@ namespace BRASATEC.Data.CBC
 					if(sumResponses == null)
 					{
 						strResults = strError;
-						// strResults is set before this bare exception, so the general catch below
-						// keeps that message and only sets the failure flag.
-						throw new Exception();
+						// The general catch below sets strResults to this exception's message, the
+						// same text, and the failure flag.
+						throw new Exception(strResults);
 					}
 				}
 
@@ -65,7 +65,7 @@ namespace BRASATEC.Data.CBC
 						// A dual response none option is rejected at the respondent level before
 						// anything is written for that respondent.
 						strResults = "Using a dual response none option is not compatible with chip allocation.  Conversion cannot continue;";
-						throw new Exception();
+						throw new Exception(strResults);
 					}
 
 					// Writes the respondent header: number, demographic count, attributes per
@@ -143,8 +143,9 @@ namespace BRASATEC.Data.CBC
 				strResults = e.Message;
 				bSucceeded = false;
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				strResults = e.Message;
 				bSucceeded = false;
 			}
 

@@ -52,7 +52,7 @@ namespace BRASATEC.Forms.CBC
             }
             catch (Exception e)
             {
-                // The converter lets an error in reading the data file or opening the output through.
+                // The converter lets an error in opening the output file through.
                 strResults = e.Message;
             }
             return string.Format("'{0}' could not be converted to '{1}'.\n{2}", strInputFile, strOutputFile, strResults);

@@ -64,12 +64,9 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     if (CBCData.GetFileType() == DataFileTypes.CHO)
                     {
                         var labels = ChoDemographicExtractor.RetrieveDemographicLabels(CBCData.GetDataFile());
-                        // An empty or null label set leaves the previous cache in place instead of
-                        // clearing it.
-                        if (labels != null && labels.Count() > 0)
-                        {
-                            lstChoDemographicLabels = labels.ToList();
-                        }
+                        // A file without labels empties the cache, so no labels of the previous
+                        // file are kept.
+                        lstChoDemographicLabels = labels != null ? labels.ToList() : new List<string>();
                     }
                     else
                     {
@@ -82,10 +79,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 if (CBCData.GetFileType() == DataFileTypes.CHO)
                 {
                     var labels = ChoDemographicExtractor.RetrieveDemographicLabels(CBCData.GetDataFile());
-                    if (labels != null && labels.Count() > 0)
-                    {
-                        lstChoDemographicLabels = labels.ToList();
-                    }
+                    lstChoDemographicLabels = labels != null ? labels.ToList() : new List<string>();
                 }
                 else
                 {

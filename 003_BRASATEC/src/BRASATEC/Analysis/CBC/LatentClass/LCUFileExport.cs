@@ -19,6 +19,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
     {
         public static void Write(string strFile, ILClassProject project, ChoiceTaskNoneOption enumNone, ILClassResults results, IInterfaceRequest request)
         {
+            IUtilityFile pLCUFile = null;
             try
             {
                 int nMinGroups = 0;
@@ -27,7 +28,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 results.GetNumGroups(ref nMinGroups, ref nMaxGroups);
                 var nRespondents = results.GetNumRespondents();
 
-                IUtilityFile pLCUFile = new CoUtilityFileClass();
+                pLCUFile = new CoUtilityFileClass();
                 pLCUFile.CreateNew(strFile, ENUM_LEGACY_FILE_ENCODING.ENUM_LEGACY_FILE_ENCODING_UTF16_NOBOM, ENUM_LEGACY_FILE_LINEFEED.ENUM_LEGACY_FILE_LINEFEED_CRLF);
 
                 int nAttributes = project.AttributeInfo.AttributeCount;        
@@ -189,12 +190,14 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     pLCUFile.AddGroup(nSize, ref adWeights, ref adUtilities);
                 }
 
-                // Close is reached only on success; after an exception the legacy file is not
-                // closed here.
+                // After an exception the catch below closes the legacy file.
                 pLCUFile.Close();
             }
             catch (Exception e)
             {
+                if (pLCUFile != null)
+                    pLCUFile.Close();
+
                 if (request != null)
                 {
                     request.Request("An error occurred writing the solution file:\n\n" +

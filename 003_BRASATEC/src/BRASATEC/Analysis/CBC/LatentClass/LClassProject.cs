@@ -64,8 +64,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(GetProjectFileName());
                 // Prohibiting DTDs makes the reader reject any document that contains one.
                 xmlreader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-                LClassProjectParams_v4_7_0 oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_7_0;
-                xmlreader.Close();
+                LClassProjectParams_v4_7_0 oldparams = null;
+                try {
+                    oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_7_0;
+                } finally {
+                    xmlreader.Close();
+                }
 
                 // copy the data over
                 Parameters.CopyValues(oldparams);
@@ -86,8 +90,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     new System.Xml.Serialization.XmlSerializer(typeof(LClassProjectParams_v4_6_0), "LClassProject");
                 System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(GetProjectFileName());
                 xmlreader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-                LClassProjectParams_v4_6_0 oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_6_0;
-                xmlreader.Close();
+                LClassProjectParams_v4_6_0 oldparams = null;
+                try {
+                    oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_6_0;
+                } finally {
+                    xmlreader.Close();
+                }
 
                 // copy the data over
                 Parameters.CopyValues(oldparams);
@@ -107,8 +115,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     new System.Xml.Serialization.XmlSerializer(typeof(LClassProjectParams_v4_2_0), "LClassProject");
                 System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(GetProjectFileName());
                 xmlreader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-                LClassProjectParams_v4_2_0 oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_2_0;
-                xmlreader.Close();
+                LClassProjectParams_v4_2_0 oldparams = null;
+                try {
+                    oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_2_0;
+                } finally {
+                    xmlreader.Close();
+                }
 
                 // copy the data over
                 Parameters.CopyValues(oldparams);
@@ -126,8 +138,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     new System.Xml.Serialization.XmlSerializer(typeof(LClassProjectParams_v4_0_0), "LClassProject");
                 System.Xml.XmlTextReader xmlreader = new System.Xml.XmlTextReader(GetProjectFileName());
                 xmlreader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
-                LClassProjectParams_v4_0_0 oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_0_0;
-                xmlreader.Close();
+                LClassProjectParams_v4_0_0 oldparams = null;
+                try {
+                    oldparams = xmlserializer.Deserialize(xmlreader) as LClassProjectParams_v4_0_0;
+                } finally {
+                    xmlreader.Close();
+                }
 
                 // copy the data over
                 Parameters.CopyValues(oldparams);
@@ -266,8 +282,11 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 // older files are upgraded when saved.
                 System.Xml.XmlTextWriter xmlwriter = new System.Xml.XmlTextWriter(GetProjectFileName(), System.Text.Encoding.UTF8);
                 xmlwriter.Formatting = System.Xml.Formatting.Indented;
-                xmlserializer.Serialize(xmlwriter, par);
-                xmlwriter.Close();
+                try {
+                    xmlserializer.Serialize(xmlwriter, par);
+                } finally {
+                    xmlwriter.Close();
+                }
 
                 // restore dirty bit
                 ClearDirty();
@@ -1437,6 +1456,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                             status.End();
                             status.RestoreDefaultMessage();
                             data.CloseDataFile();
+                            writer.Dispose();
+                            try { System.IO.File.Delete(strBuildFile); } catch {}
                             return (false);
                         }
                     }
@@ -1461,8 +1482,11 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                         if (((BRASATEC.Application.IOptionalFiles)appsettings).GetFileOption("log")) {
                             System.IO.StreamWriter sw = new System.IO.StreamWriter(System.IO.Path.ChangeExtension(
                                 project.GetProjectFileName(), ".log"), true, System.Text.Encoding.UTF8);
-                            sw.Write(logfile.ToString().Replace("\n", "\r\n"));
-                            sw.Close();
+                            try {
+                                sw.Write(logfile.ToString().Replace("\n", "\r\n"));
+                            } finally {
+                                sw.Close();
+                            }
                         } else {
                             errorfile.Write("*Warning: Writing to log file has been turned off.");
                             errorfile.LineFeed();
@@ -1504,6 +1528,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                     }
                 }
             } catch (Exception e) {
+                project.DataInfo.CloseDataFile();
                 if (request != null) {
                     request.Request(e.Message, "Build error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }

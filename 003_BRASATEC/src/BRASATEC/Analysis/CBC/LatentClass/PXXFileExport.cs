@@ -21,6 +21,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
     {
         public static void Write(string strBaseFile, ILClassResults results, IInterfaceRequest request)
         {
+            IPxxFile[] aPXXFile = null;
             try
             {
                 int nMinGroups = 0;
@@ -29,7 +30,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 results.GetNumGroups(ref nMinGroups, ref nMaxGroups);
                 int nRespondents = results.GetNumRespondents();
 
-                var aPXXFile = new IPxxFile[(nMaxGroups - nMinGroups) + 1];
+                aPXXFile = new IPxxFile[(nMaxGroups - nMinGroups) + 1];
 
                 for (int i = 0; i < aPXXFile.Length; i++)
                 {
@@ -74,8 +75,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     }
                 }
 
-                // Files are closed only after every respondent is written; an exception leaves
-                // them open.
+                // Files are closed after every respondent is written; after an exception the
+                // catch below closes those that were created.
                 for (int i = 0; i < aPXXFile.Length; i++)
                 {
                     aPXXFile[i].Close();
@@ -83,6 +84,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             }
             catch (Exception e)
             {
+                foreach (IPxxFile oFile in aPXXFile ?? new IPxxFile[0])
+                {
+                    if (oFile != null)
+                        oFile.Close();
+                }
+
                 if (request != null)
                 {
                     request.Request("An error occurred writing the probability file:\n\n" +

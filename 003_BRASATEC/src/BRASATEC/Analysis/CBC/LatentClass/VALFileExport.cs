@@ -45,27 +45,32 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 }
 
                 CBCRespondent resp;
-                while (data.ReadNextRespondent(out resp))
+                try
                 {
-                    for (int task = 0; task < resp.TaskCount; task++)
+                    while (data.ReadNextRespondent(out resp))
                     {
-                        for (int conc = 0; conc < resp.Tasks[task].NumConcepts; conc++)
+                        for (int task = 0; task < resp.TaskCount; task++)
                         {
-                            for (int att = 0; att < resp.Tasks[task].NumAttributes; att++)
+                            for (int conc = 0; conc < resp.Tasks[task].NumConcepts; conc++)
                             {
-                                // The coding is looked up by the task's attribute index, so the
-                                // data's attribute columns must line up with the attribute table.
-                                if (attTable.GetAttributeCodingMethod(att) == AttributeCodingMethod.Specified)
+                                for (int att = 0; att < resp.Tasks[task].NumAttributes; att++)
                                 {
-                                    nonLevelMins[att] = Math.Min(nonLevelMins[att], resp.Tasks[task].Concepts[conc, att]);
-                                    nonLevelMaxes[att] = Math.Max(nonLevelMaxes[att], resp.Tasks[task].Concepts[conc, att]);
+                                    // The coding is looked up by the task's attribute index, so the
+                                    // data's attribute columns must line up with the attribute table.
+                                    if (attTable.GetAttributeCodingMethod(att) == AttributeCodingMethod.Specified)
+                                    {
+                                        nonLevelMins[att] = Math.Min(nonLevelMins[att], resp.Tasks[task].Concepts[conc, att]);
+                                        nonLevelMaxes[att] = Math.Max(nonLevelMaxes[att], resp.Tasks[task].Concepts[conc, att]);
+                                    }
                                 }
                             }
                         }
                     }
                 }
-
-                data.CloseDataFile();
+                finally
+                {
+                    data.CloseDataFile();
+                }
             }
 
             //build the attribute info to write to the file

@@ -331,6 +331,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             // constraints settings
             bUseConstraintsDefault = Project.GetUseConstraintsDefault();
             ckpUseConstraints.Checked = Project.UseConstraints;
+            ckUseScaleConstraints.Checked = Project.UseScaleConstraints;
             // The constraint editor is enabled only while constraints are in use.
             // ckpUseConstraints_CheckedChanged keeps the two in step after this point.
             viewConstraints.Enabled = Project.UseConstraints;
@@ -486,7 +487,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
 
         private void groupConstraints_SizeChanged(object sender, EventArgs e)
         {
-            panelScaleConstraints.Left = Math.Max((groupOther.Width - panelOther.Width + ScrollBarWidth) / 2, 0);
+            panelScaleConstraints.Left = Math.Max((groupConstraints.Width - panelScaleConstraints.Width + ScrollBarWidth) / 2, 0);
 
             // Restacks the groups that follow Constraints so the gap below it stays 5 px when its
             // height changes.
