@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -185,6 +186,31 @@ namespace LClassWin.Tests
             Assert.Equal(2, opened.RespondentWeightInfo.GetRespondentWeightingVariable());
             Assert.Equal(strDemographics, opened.DemographicData.GetDemographicFile());
             Assert.Equal(5, opened.MaxGroups);
+        }
+
+        [Fact]
+        public void FailedSaveStopsTheEstimationAndKeepsTheWindowOpen()
+        {
+            ILClassProject project = NewProject();
+            using (ProjectForm frmProject = new ProjectForm(project))
+            {
+                frmProject.Show();
+                project.MaxGroups = 5;
+                Directory.Delete(strFolder, true);
+
+                List<string> lstAnswered = new List<string>();
+                Answer(() => Call(frmProject, "btEstimate_Click", frmProject, EventArgs.Empty), f =>
+                {
+                    lstAnswered.Add(f.Text);
+                    f.DialogResult = DialogResult.Yes;
+                });
+                Assert.Contains("Saving Project", lstAnswered);
+                Assert.DoesNotContain("Build error", lstAnswered);
+
+                Answer(frmProject.Close, f => f.DialogResult = DialogResult.Yes);
+                Assert.True(frmProject.Visible);
+                Answer(frmProject.Close, f => f.DialogResult = DialogResult.No);
+            }
         }
 
         [Fact]

@@ -156,6 +156,10 @@ namespace LClassWin
         private void menuItemFileOpen_Click(object sender, EventArgs e)
         {
             ProjectWizard oProjectWizard = new ProjectWizard();            
+            oProjectWizard.HelpRequested += delegate(object o, HelpEventArgs args)
+            {
+                BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.ShowHelpTopic(this, "Projectmanagement");
+            };
             // The loop reshows the same wizard after each recoverable problem: project already
             // open, replacement declined, or creation or opening failed. It exits only on Cancel
             // or after a project window has been shown and added to the recent list.
@@ -164,10 +168,6 @@ namespace LClassWin
                 oProjectWizard.DefaultFolder = BRASATECApplication<LClassAppInfo,LClassv4License,LicenseManagerSingleton,ILClassSettings,ApplicationSettings,ApplicationForm>.AppSettings.ProjectFolder;
                 oProjectWizard.RecentFiles = oMRUManager.GetFileList();
                 oProjectWizard.StartupOption = BRASATECApplication<LClassAppInfo,LClassv4License,LicenseManagerSingleton,ILClassSettings,ApplicationSettings,ApplicationForm>.AppSettings.StartupOption;
-                oProjectWizard.HelpRequested += delegate(object o, HelpEventArgs args)
-                {
-                    BRASATECApplication<LClassAppInfo, LClassv4License, LicenseManagerSingleton, ILClassSettings, ApplicationSettings, ApplicationForm>.ShowHelpTopic(this, "Projectmanagement");
-                };
                 if (oProjectWizard.ShowDialog() == DialogResult.Cancel)
                 {
                     break;

@@ -76,8 +76,14 @@ namespace LClassWin
 				XmlSerializer oSerializer = new XmlSerializer(typeof(ApplicationSettings_v4_2_0), "ApplicationSettings");
 				XmlTextWriter oTextWriter = new XmlTextWriter(strSettingsFile, Encoding.UTF8);
 				oTextWriter.Formatting = Formatting.Indented;
-				oSerializer.Serialize(oTextWriter, oParameters);
-				oTextWriter.Close();
+				try
+				{
+					oSerializer.Serialize(oTextWriter, oParameters);
+				}
+				finally
+				{
+					oTextWriter.Close();
+				}
 			}
 			catch (Exception oException)
 			{
@@ -114,8 +120,15 @@ namespace LClassWin
 						XmlSerializer oSerializer = new XmlSerializer(typeof(ApplicationSettings_v4_2_0), "ApplicationSettings");
 						XmlTextReader oTextReader = new XmlTextReader(fileName);
 						oTextReader.XmlResolver = null;
-						ApplicationSettings_v4_2_0 oSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_2_0;
-						oTextReader.Close();
+						ApplicationSettings_v4_2_0 oSettings = null;
+						try
+						{
+							oSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_2_0;
+						}
+						finally
+						{
+							oTextReader.Close();
+						}
 
 						oParameters = oSettings;
 					}
@@ -124,8 +137,15 @@ namespace LClassWin
 						XmlSerializer oSerializer = new XmlSerializer(typeof(ApplicationSettings_v4_1_0), "ApplicationSettings");
 						XmlTextReader oTextReader = new XmlTextReader(fileName);
 						oTextReader.XmlResolver = null;
-						ApplicationSettings_v4_1_0 oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_1_0;
-						oTextReader.Close();
+						ApplicationSettings_v4_1_0 oOldSettings = null;
+						try
+						{
+							oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_1_0;
+						}
+						finally
+						{
+							oTextReader.Close();
+						}
 						// Older formats are upgraded through the explicit conversion operators on
 						// ApplicationSettings_v4_2_0.
 						oParameters = (ApplicationSettings_v4_2_0)oOldSettings;
@@ -135,8 +155,15 @@ namespace LClassWin
 						XmlSerializer oSerializer = new XmlSerializer(typeof(ApplicationSettings_v4_0_4), "ApplicationSettings");
 						XmlTextReader oTextReader = new XmlTextReader(fileName);
 						oTextReader.XmlResolver = null;
-						ApplicationSettings_v4_0_4 oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_0_4;
-						oTextReader.Close();
+						ApplicationSettings_v4_0_4 oOldSettings = null;
+						try
+						{
+							oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_0_4;
+						}
+						finally
+						{
+							oTextReader.Close();
+						}
 						oParameters = (ApplicationSettings_v4_2_0)oOldSettings;
 					}
 					else if (nodeName == typeof(ApplicationSettings_v4_0_0).Name)
@@ -144,8 +171,15 @@ namespace LClassWin
 						XmlSerializer oSerializer = new XmlSerializer(typeof(ApplicationSettings_v4_0_0), "ApplicationSettings");
 						XmlTextReader oTextReader = new XmlTextReader(fileName);
 						oTextReader.XmlResolver = null;
-						ApplicationSettings_v4_0_0 oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_0_0;
-						oTextReader.Close();
+						ApplicationSettings_v4_0_0 oOldSettings = null;
+						try
+						{
+							oOldSettings = oSerializer.Deserialize(oTextReader) as ApplicationSettings_v4_0_0;
+						}
+						finally
+						{
+							oTextReader.Close();
+						}
 						oParameters = (ApplicationSettings_v4_2_0)oOldSettings;
 					}
 				}

@@ -797,6 +797,7 @@ namespace LClassWin
 			// Edits made inside the dialog mark this control dirty too.
 			dlg.DirtyChanged += new BRASATEC.Application.DirtyEventHandler(SubForm_DirtyChanged);
 			dlg.ShowDialog();
+			dlg.Dispose();
 			// The modal dialog may add or remove items, so the counts are refreshed once it
 			// closes.
 			UpdateDataSummary(this, EventArgs.Empty);
@@ -815,6 +816,7 @@ namespace LClassWin
 			dlg.Project = IProject;
 			dlg.DirtyChanged += new BRASATEC.Application.DirtyEventHandler(SubForm_DirtyChanged);
 			dlg.ShowDialog();
+			dlg.Dispose();
 			UpdateDataSummary(this, EventArgs.Empty);
 		}
 
@@ -899,9 +901,10 @@ namespace LClassWin
 		private void UpdateSolutionsSummary(object sender, EventArgs e)
 		{
 			bool bIsValid = numericTextBoxExtender.IsValid(textBoxMinGroups) && numericTextBoxExtender.IsValid(textBoxMaxGroups) 
-				&& numericTextBoxExtender.IsValid(textBoxNumReplications);
+				&& numericTextBoxExtender.IsValid(textBoxNumReplications)
+				&& Convert.ToInt32(textBoxMinGroups.Text) <= Convert.ToInt32(textBoxMaxGroups.Text);
 			// Convert.ToInt32 runs only after the extender accepts all three boxes, so it is never
-			// given text that would fail to parse.
+			// given text that would fail to parse. A minimum above the maximum is an error.
 			if (bIsValid)
 			{
 				int nMin = Convert.ToInt32(textBoxMinGroups.Text);

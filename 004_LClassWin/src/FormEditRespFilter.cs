@@ -391,9 +391,10 @@ namespace LClassWin
 			try
 			{
 				// The pattern is unanchored, so the first match in the line is used. Both numbers
-				// are runs of digits and dots (the class also admits '|'), so a sign is never part
-				// of either. Example: "2 >= 1.5" gives "2", ">=" and "1.5".
-				Regex regex = new Regex(@"(?<variable>[\d|\.]+)\s*?(?<operator>=|!=|<|<=|>|>=)\s*?(?<value>[\d|\.]+)");
+				// are runs of digits and dots (the class also admits '|'); the value may also carry
+				// a sign and an exponent, as FormatFilter writes it. Example: "2 >= -1.5E-05" gives
+				// "2", ">=" and "-1.5E-05".
+				Regex regex = new Regex(@"(?<variable>[\d|\.]+)\s*?(?<operator>=|!=|<|<=|>|>=)\s*?(?<value>-?[\d|\.]+(?:[eE][-+]?\d+)?)");
 				Match match = regex.Match(str);
 				if (match.Success)
 				{

@@ -581,6 +581,7 @@ namespace LClassWin
       {
         this.textBoxProjectFolder.Text = dialog.SelectedPath;
       }
+      dialog.Dispose();
     }
 
     private void btManMemMangement_Click(object sender, System.EventArgs e)
@@ -593,6 +594,7 @@ namespace LClassWin
       {
         this.FileSize = form.FileSize;
       }
+      form.Dispose();
     }
 
     private void ckAutoMemManagement_CheckedChanged(object sender, System.EventArgs e)

@@ -317,6 +317,9 @@ namespace LClassWin
 					{
 						// Save the project file.
 						menuItemFileSave_Click(this, EventArgs.Empty);
+						// The save handler reports its own errors; a project still dirty was not
+						// saved, so the window stays open.
+						e.Cancel = bIsDirty;
 					}
 					catch(Exception ex)
 					{
@@ -605,6 +608,9 @@ namespace LClassWin
 					{
 						// Save the project file.
 						menuItemFileSave_Click(this, EventArgs.Empty);
+						// A project still dirty was not saved.
+						if (bIsDirty)
+							return;
 					}
 					catch(Exception ex)
 					{
@@ -639,22 +645,27 @@ namespace LClassWin
 			// unsaved edits must be written first. The call runs to completion before the window
 			// is switched back on. This form is passed as the IInterfaceRequest for any prompts
 			// the estimation needs.
-			LClassWin.LClassProject.LClassProjectEstimation.EstimateProject(
-				IProject.GetProjectFileName(),
-				new LClassProjectLock(),
-				LClassApplication.LicenseInfo,
-				form,
-				this.Handle,
-				statusProject,
-				this,
-				LClassApplication.AppSettings
-			);
-			
-			// Turn the window back on.
-			EnableWindow(this.Handle, 1);
+			try
+			{
+				LClassWin.LClassProject.LClassProjectEstimation.EstimateProject(
+					IProject.GetProjectFileName(),
+					new LClassProjectLock(),
+					LClassApplication.LicenseInfo,
+					form,
+					this.Handle,
+					statusProject,
+					this,
+					LClassApplication.AppSettings
+				);
+			}
+			finally
+			{
+				// Turn the window back on.
+				EnableWindow(this.Handle, 1);
 
-			// Let the system know work is done.
-			this.Cursor = Cursors.Default;
+				// Let the system know work is done.
+				this.Cursor = Cursors.Default;
+			}
 		}
 
 		#endregion

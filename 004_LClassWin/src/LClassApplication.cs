@@ -259,9 +259,15 @@ namespace LClassWin
                 // Save always writes the 4.1.0 class, so an older file that was loaded and
                 // upgraded is rewritten in the current format. The namespace passed above must
                 // match the one Load uses.
-                xs.Serialize(w, oParameters);
-                // Close the file.
-                w.Close();
+                try
+                {
+                    xs.Serialize(w, oParameters);
+                }
+                finally
+                {
+                    // Close the file.
+                    w.Close();
+                }
             }
             catch (Exception oException)
             {
@@ -303,9 +309,16 @@ namespace LClassWin
 							System.Xml.XmlTextReader(strSettingsFile);
 						r.XmlResolver = null;
 						// Deserialize the settings and close the file.
-						ApplicationSettings_v4_1_0 settings =
-							xs.Deserialize(r) as ApplicationSettings_v4_1_0;
-						r.Close();
+						ApplicationSettings_v4_1_0 settings = null;
+						try
+						{
+							settings =
+								xs.Deserialize(r) as ApplicationSettings_v4_1_0;
+						}
+						finally
+						{
+							r.Close();
+						}
 						oParameters = settings;
 					}
 					else if (strVersion == typeof(ApplicationSettings_v4_0_4).Name)
@@ -319,9 +332,16 @@ namespace LClassWin
 							System.Xml.XmlTextReader(strSettingsFile);
 						r.XmlResolver = null;
 						// Deserialize the settings and close the file.
-						ApplicationSettings_v4_0_4 settings =
-							xs.Deserialize(r) as ApplicationSettings_v4_0_4;
-						r.Close();
+						ApplicationSettings_v4_0_4 settings = null;
+						try
+						{
+							settings =
+								xs.Deserialize(r) as ApplicationSettings_v4_0_4;
+						}
+						finally
+						{
+							r.Close();
+						}
 						oParameters = (ApplicationSettings_v4_1_0)settings;
 					}
 					else if (strVersion == typeof(ApplicationSettings_v4_0_0).Name)
@@ -335,9 +355,16 @@ namespace LClassWin
 							System.Xml.XmlTextReader(strSettingsFile);
 						r.XmlResolver = null;
 						// Deserialize the settings and close the file.
-						ApplicationSettings_v4_0_0 settings =
-							xs.Deserialize(r) as ApplicationSettings_v4_0_0;
-						r.Close();
+						ApplicationSettings_v4_0_0 settings = null;
+						try
+						{
+							settings =
+								xs.Deserialize(r) as ApplicationSettings_v4_0_0;
+						}
+						finally
+						{
+							r.Close();
+						}
 						oParameters = (ApplicationSettings_v4_1_0)settings;
 					}
 					#endregion Read

@@ -414,6 +414,9 @@ namespace LClassWin
                     try
                     {
                         menuItemFileSave_Click(this, EventArgs.Empty);
+                        // The save handler reports its own errors; a project still dirty was not
+                        // saved, so the window stays open.
+                        e.Cancel = bIsDirty;
                     }
                     catch (Exception exc)
                     {
@@ -730,6 +733,9 @@ namespace LClassWin
                     try
                     {
                         menuItemFileSave_Click(this, EventArgs.Empty);
+                        // A project still dirty was not saved.
+                        if (bIsDirty)
+                            return;
                     }
                     catch (Exception exc)
                     {

@@ -559,8 +559,8 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
 
         private void UpdateSummary(object sender, EventArgs e)
         {
-            // make sure validation has happened
-            if (numMinGroups.IsValid() && numMaxGroups.IsValid() && numNumReplications.IsValid())
+            // make sure validation has happened, and that the minimum is not above the maximum
+            if (numMinGroups.IsValid() && numMaxGroups.IsValid() && numNumReplications.IsValid() && numMinGroups.Value <= numMaxGroups.Value)
             {
                 int minGroups = SafeConvert.ToInt32(numMinGroups.Value, 0);
                 int maxGroups = SafeConvert.ToInt32(numMaxGroups.Value, 0);
