@@ -22,11 +22,12 @@ namespace LClassWin.LClassCommon
 		/// <returns>The <see cref="ChoiceMessageBoxResult"/> indicating which button was pressed</returns>
 		public static ChoiceMessageBoxResult Show(string strText, string strCaption, string strChoiceA, string strChoiceB)
 		{
-			FormChoiceMessageBox form = new FormChoiceMessageBox(strText,strCaption,strChoiceA,strChoiceB);
+			using (FormChoiceMessageBox form = new FormChoiceMessageBox(strText,strCaption,strChoiceA,strChoiceB))
+			{
+				form.ShowDialog();
 
-			form.ShowDialog();
-
-			return form.ChoiceResult;
+				return form.ChoiceResult;
+			}
 		}
 		#endregion	
 
@@ -56,6 +57,7 @@ namespace LClassWin.LClassCommon
 				gr.Dispose();
 				this.Width = label.Width+iW;
 				this.Height = Convert.ToInt32(nsz.Height)+iH;
+				label.Dispose();
 
 				lblMessageText.Text = strText;
 				Text = strCaption;

@@ -164,6 +164,10 @@ namespace BRASATEC.Forms
 			{
 				EnsurePropertiesExist(box).Extensions = strExt.Replace(@" ",string.Empty).Split(';');
 			}
+			else
+			{
+				EnsurePropertiesExist(box).Extensions = new string[0];
+			}
 		}
 		#endregion
 

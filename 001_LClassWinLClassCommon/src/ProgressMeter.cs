@@ -32,8 +32,9 @@ namespace LClassWin.LClassCommon
 				if ( frmParent != null )
 				{
 					// Center this window in the active window
-					int xLoc = ( frmParent.Width - frmProgress.Width ) / 2;
-					int yLoc = ( frmParent.Height - frmProgress.Height ) / 2;
+					int xLoc = frmParent.Left + ( frmParent.Width - frmProgress.Width ) / 2;
+					int yLoc = frmParent.Top + ( frmParent.Height - frmProgress.Height ) / 2;
+					frmProgress.StartPosition = FormStartPosition.Manual;
 					frmProgress.Location = new Point( xLoc, yLoc );
 				}
 				frmProgress.AllowCancel = bAllowCancel;
@@ -46,7 +47,7 @@ namespace LClassWin.LClassCommon
 			// Is this the last ending progress meter?
 			if ( iRefCount == 1 )
 			{
-				frmProgress.Hide();
+				frmProgress.Close();
 				frmProgress = null;
 			}
 			iRefCount--;
