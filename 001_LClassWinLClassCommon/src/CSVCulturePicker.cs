@@ -42,8 +42,7 @@ namespace BRASATEC.Forms.Controls
 			builder.AppendFormat(culture,@"{0}",1);
 			for( int i = 0;i<sampleData.Length;i++)
 			{
-				double a = (double)sampleData[i];
-				builder.AppendFormat(culture,@"{0} {1}",culture.TextInfo.ListSeparator,a);
+				builder.AppendFormat(culture,@"{0} {1}",culture.TextInfo.ListSeparator,sampleData[i]);
 			}
 			builder.AppendFormat(@"{0} ...", culture.TextInfo.ListSeparator);
 			return builder.ToString();

@@ -67,7 +67,6 @@ namespace LClassWin.LClassCommon
 
 			private void InitializeComponent()
 			{
-				System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormChoiceMessageBox));
 				this.btChoiceA = new System.Windows.Forms.Button();
 				this.btChoiceB = new System.Windows.Forms.Button();
 				this.lblMessageText = new System.Windows.Forms.Label();

@@ -63,7 +63,7 @@ namespace LClassWin.LClassCommon
 		}
 		#endregion
 		
-		#region &InitializeComponent
+		#region InitializeComponent
 		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.

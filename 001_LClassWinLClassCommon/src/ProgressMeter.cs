@@ -7,7 +7,7 @@ namespace LClassWin.LClassCommon
 {
 	public class ProgressMeter : IProgressMeter
 	{
-		#region Varaibles
+		#region Variables
 		private Form				frmParent;
 		private FormProgressMeter	frmProgress;
 		private bool				bAllowCancel;
