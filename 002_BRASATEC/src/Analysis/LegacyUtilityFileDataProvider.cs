@@ -41,14 +41,14 @@ namespace BRASATEC.Analysis
                                             , ref arrInteractions
                                             , ref arrAttributeLabels, ref bSepEffectsForLabels);
 
-                var attrInfo = (IAttributeInfo)provider.table;
+                var attrInfo = provider.table;
 
                 // Cursor into arrAttributeLabels, shared by all attributes and read in header
                 // order. Dummy attributes use one label per level, linear attributes use one label
                 // for the attribute itself, and continuous attributes use none. With levels {3
                 // dummy, 4 linear}, the dummy levels take labels 0–2 and the linear attribute
                 // takes label 3. Reordering the cases or the increments shifts every later label.
-                int substringAttrLabel = 0;
+                int iAttributeLabel = 0;
 
                 for (int a = 0; a < nAttributeCount; a++)
                 {
@@ -66,10 +66,10 @@ namespace BRASATEC.Analysis
                             for (int iLevel = 0; iLevel < arrLevelsPerAttribute[a]; iLevel++)
                             {
                                 AttributeLevel level = new AttributeLevel();
-                                level.Label = arrAttributeLabels[substringAttrLabel++];
+                                level.Label = arrAttributeLabels[iAttributeLabel++];
                                 // Level values are always the 1-based level position, for every
                                 // coding method.
-                                level.Value = (double)(iLevel + 1);
+                                level.Value = iLevel + 1;
                                 attrDummy.AddLevel(level);
                             }
 
@@ -78,7 +78,7 @@ namespace BRASATEC.Analysis
 
                         case AttributeCodingMethod.LinearCoding:
                             Attribute attrLinear = new Attribute();
-                            attrLinear.Label = arrAttributeLabels[substringAttrLabel++];
+                            attrLinear.Label = arrAttributeLabels[iAttributeLabel++];
                             attrLinear.CodingMethod = AttributeCodingMethod.LinearCoding;
                             attrLinear.RankOrder = AttributeRankOrder.NotApplicable;
 
@@ -86,7 +86,7 @@ namespace BRASATEC.Analysis
                             {
                                 AttributeLevel level = new AttributeLevel();
                                 level.Label = string.Format("Level{0}", iLevel + 1);
-                                level.Value = (double)(iLevel + 1);
+                                level.Value = iLevel + 1;
                                 attrLinear.AddLevel(level);
                             }
 
@@ -104,7 +104,7 @@ namespace BRASATEC.Analysis
                             {
                                 AttributeLevel level = new AttributeLevel();
                                 level.Label = string.Format("Level{0}", iLevel + 1);
-                                level.Value = (double)(iLevel + 1);
+                                level.Value = iLevel + 1;
                                 attrContinuous.AddLevel(level);
                             }
 
@@ -124,11 +124,11 @@ namespace BRASATEC.Analysis
 
                 int nRespondentID = 0;
                 double dFitStatistic = 0;
-                int nExpNdx = 0;
+                int nNoneOption = 0;
                 double[] arrMergedVariables = null;
                 double[] arrUtilities = null;
 
-                while (reader.ReadNextRespondent(ref nRespondentID, ref dFitStatistic, ref nExpNdx, ref arrMergedVariables, ref arrUtilities))
+                while (reader.ReadNextRespondent(ref nRespondentID, ref dFitStatistic, ref nNoneOption, ref arrMergedVariables, ref arrUtilities))
                 {
                     var uc = new UtilityCase();
 

@@ -201,7 +201,7 @@ namespace BRASATEC.Data.Legacy
 									// index), the fit, then the utilities, all as doubles. With 10
 									// utilities: 2*4 + 11*8 = 96 bytes. Every record is assumed to
 									// carry as many utilities as the first record.
-									provider.iRecordLength = (int)(2 * sizeof(int) + (provider.iNumUtilities + 1) * sizeof(double));
+									provider.iRecordLength = 2 * sizeof(int) + (provider.iNumUtilities + 1) * sizeof(double);
 								}
 
 								// add the respondent ID to a list, add a check to see that it is not already in there
@@ -673,7 +673,7 @@ namespace BRASATEC.Data.Legacy
 		(
 			ref int iRespID,
 			ref double dFit,
-			ref int iInterviewDuration,
+			ref int iNoneOption,
 			ref double[] adMergedVariables,
 			ref double[] adUtilities
 		)
@@ -709,19 +709,19 @@ namespace BRASATEC.Data.Legacy
 			int iNumParams = filData.GetPositiveInteger("number of parameters");
 			// The fifth field is read as the none option. When the header declares a none option
 			// it must be -1, which is what WriteRespondent writes for bNone.
-			int iInteriewDuration = filData.GetInteger("none option", int.MaxValue);
+			int iNone = filData.GetInteger("none option", int.MaxValue);
 
-			if (iInteriewDuration == int.MaxValue)
+			if (iNone == int.MaxValue)
 			{
 				throw new Exception(string.Format("Unexpected end of file found on line {0}.", filData.Line));
 			}
 
-			if (bNoneOption && iInteriewDuration != -1)
+			if (bNoneOption && iNone != -1)
 			{
-				throw new Exception(string.Format("The none option ({0}) on line {1}, position {2} is not valid.", iInteriewDuration, filData.Line, filData.Token));
+				throw new Exception(string.Format("The none option ({0}) on line {1}, position {2} is not valid.", iNone, filData.Line, filData.Token));
 			}
 
-			iInterviewDuration = iInteriewDuration;
+			iNoneOption = iNone;
 
 			// When there are no merged variables, adMergedVariables keeps whatever the caller
 			// passed in.
