@@ -332,8 +332,8 @@ namespace LClassWin.LClassProject
                 RespondentFilterList oRespFilters = null;
                 PARFile.PARFileInfo oParams = null;
                 int[] aTasks = null;
-                VALFile.VALFileInfo[] aOutputs = null;
-                int iWeights = -1;
+                VALFile.VALFileInfo[] aValInfo = null;
+                int iWeightVariable = -1;
 
                 // Report start of import
                 if (IProgress != null)
@@ -404,13 +404,13 @@ namespace LClassWin.LClassProject
                             else if (importFile is VALFile)
                             {
                                 VALFile val = importFile as VALFile;
-                                aOutputs = val.Values.ToArray();
+                                aValInfo = val.Values.ToArray();
                             }
                             // Read WT file
                             else if (importFile is WTFile)
                             {
                                 WTFile wt = importFile as WTFile;
-                                iWeights = wt.Variable;
+                                iWeightVariable = wt.Variable;
                             }
                         }
 
@@ -443,17 +443,17 @@ namespace LClassWin.LClassProject
                     // Use the VAL info (if present) to set up the defaults
                     // Force the values from the VAL file to be those found when importing.  We use the VAL file to
                     // verify the information from the ATT file, so the VAL method will take priority.
-                    bUseValInfo = aOutputs != null && oAttributeTable.AttributeLevelValuesInitialized;
+                    bUseValInfo = aValInfo != null && oAttributeTable.AttributeLevelValuesInitialized;
                     // With a VAL file present, "Use" means ATT values exist and a mismatch prompts
                     // the user. "Force" means ATT values are missing and VAL values are taken
                     // outright. The same split applies to labels below.
-                    bForceValInfo = aOutputs != null && !oAttributeTable.AttributeLevelValuesInitialized;
+                    bForceValInfo = aValInfo != null && !oAttributeTable.AttributeLevelValuesInitialized;
 
-                    bUseValLabel = aOutputs != null && oAttributeTable.AttributeLabelsInitialized;
-                    bForceValLabel = aOutputs != null && !oAttributeTable.AttributeLabelsInitialized;
+                    bUseValLabel = aValInfo != null && oAttributeTable.AttributeLabelsInitialized;
+                    bForceValLabel = aValInfo != null && !oAttributeTable.AttributeLabelsInitialized;
 
                     // Default values if the table was not initialize
-                    if (!oAttributeTable.AttributeLevelValuesInitialized && aOutputs == null)
+                    if (!oAttributeTable.AttributeLevelValuesInitialized && aValInfo == null)
                     {
                         for (int iAttIdx = 0; iAttIdx < oAttributeTable.AttributeCount; iAttIdx++)
                         {
@@ -467,7 +467,7 @@ namespace LClassWin.LClassProject
                     }
 
                     // Default label if the table was not initialize
-                    if (!oAttributeTable.AttributeLabelsInitialized && aOutputs == null)
+                    if (!oAttributeTable.AttributeLabelsInitialized && aValInfo == null)
                     {
                         for (int iAttIdx = 0; iAttIdx < oAttributeTable.AttributeCount; iAttIdx++)
                         {
@@ -505,25 +505,25 @@ namespace LClassWin.LClassProject
                     // If the user choose to use output from a VAL file then we want to default to those values as 
                     // well (see below).
                     bUseValInfo = false;
-                    bForceValInfo = aOutputs != null;
+                    bForceValInfo = aValInfo != null;
 
                     bUseValLabel = false;
-                    bForceValLabel = aOutputs != null;
+                    bForceValLabel = aValInfo != null;
                 }
 
                 // Init. the attributes with the scaling if it was not initted with an ATT file
                 // Give priority to the VAL file
-                if (aOutputs != null)
+                if (aValInfo != null)
                 {
                     // The VAL file must match attribute for attribute and level for level. Any
                     // mismatch aborts the whole import.
-                    if (aOutputs.Length != oAttributeTable.AttributeCount)
+                    if (aValInfo.Length != oAttributeTable.AttributeCount)
                         throw new Exception("The number of attributes from the VAL file does not match the ATT");
 
                     for (int iAttIdx = 0; iAttIdx < oAttributeTable.AttributeCount; iAttIdx++)
                     {
                         Attribute att = oAttributeTable[iAttIdx];
-                        VALFile.VALFileInfo valInfo = aOutputs[iAttIdx];
+                        VALFile.VALFileInfo valInfo = aValInfo[iAttIdx];
 
                         if (att.LevelCount != valInfo.Values.Length)
                             throw new Exception(String.Format("The number of levels for attribute {0} from the VAL file" +
@@ -663,12 +663,12 @@ namespace LClassWin.LClassProject
                 }
 
                 // Info from the WT file
-                if (iWeights != -1)
+                if (iWeightVariable != -1)
                 {
                     // The WT file turns weighting on. A PAR file read later in this method sets
                     // bUseRespondentWeights again, and its value wins.
                     bUseRespondentWeights.Value = true;
-                    iWeightingVariable = iWeights;
+                    iWeightingVariable = iWeightVariable;
                 }
 
                 // Info from the PAR file
@@ -1277,7 +1277,7 @@ namespace LClassWin.LClassProject
         {
             try
             {
-                // Only build the attribute table if there is a valid data file
+                // Only build the task list if there is a valid data file
                 if (ChoiceDataFile.IsValidChoiceFile(strDataFile))
                 {
                     // Create the choice data file
@@ -1286,7 +1286,7 @@ namespace LClassWin.LClassProject
                     // Read the data file in
                     oChoiceFile.Read();
 
-                    // Build the attribute table
+                    // Build the task list
                     oTaskList = oChoiceFile.BuildChoiceTaskList();
 
                     // Table needs saving
@@ -1930,17 +1930,17 @@ namespace LClassWin.LClassProject
                                 {
                                     foreach (ChoiceTask task in respondent.Tasks)
                                     {
-                                        int numConcepts = task.NumConcepts;
+                                        int iNumConcepts = task.NumConcepts;
                                         // The None concept is the last column and is left out of
                                         // the range. For example, 4 concepts with None scans only
                                         // 3.
                                         if (task.NoneOption == ChoiceTaskNoneOption.Present)
-                                            numConcepts--;
+                                            iNumConcepts--;
 
-                                        for (int i_concept = 0; i_concept < numConcepts; i_concept++)
+                                        for (int iConcept = 0; iConcept < iNumConcepts; iConcept++)
                                         {
-                                            dMin = Math.Min(dMin, task.Concepts[i_concept, iAtt]);
-                                            dMax = Math.Max(dMax, task.Concepts[i_concept, iAtt]);
+                                            dMin = Math.Min(dMin, task.Concepts[iConcept, iAtt]);
+                                            dMax = Math.Max(dMax, task.Concepts[iConcept, iAtt]);
                                         }
                                     }
                                 }
@@ -2061,16 +2061,16 @@ namespace LClassWin.LClassProject
             // Check out the interactions
             for (int iIAtt = 0; iIAtt < oAttributeTable.InteractionCount; iIAtt++)
             {
-                AttributeInteraction att = oAttributeTable.Interactions[iIAtt];
+                AttributeInteraction interaction = oAttributeTable.Interactions[iIAtt];
                 // Interaction attributes are checked as 0-based indexes, unlike constraint
                 // attributes, which are 1-based.
-                if (att.Attribute1 < 0 || att.Attribute1 >= oAttributeTable.AttributeCount || 
-                    att.Attribute2 < 0 || att.Attribute2 >= oAttributeTable.AttributeCount)
+                if (interaction.Attribute1 < 0 || interaction.Attribute1 >= oAttributeTable.AttributeCount || 
+                    interaction.Attribute2 < 0 || interaction.Attribute2 >= oAttributeTable.AttributeCount)
                     list.Add(ErrorQueryType.Warning, String.Format("Warning: Ignoring interaction #{0} because one of the  " +
                         "attributes does not exist.", iIAtt+1));
-                else if (oAttributeTable[att.Attribute1].CodingMethod == AttributeCodingMethod.Exclude)
+                else if (oAttributeTable[interaction.Attribute1].CodingMethod == AttributeCodingMethod.Exclude)
                     list.Add(ErrorQueryType.Warning, String.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", iIAtt + 1));
-                else if (oAttributeTable[att.Attribute2].CodingMethod == AttributeCodingMethod.Exclude)
+                else if (oAttributeTable[interaction.Attribute2].CodingMethod == AttributeCodingMethod.Exclude)
                     list.Add(ErrorQueryType.Warning, String.Format("Warning: Ignoring interaction #{0} because one of the attributes is excluded.", iIAtt + 1));
             }
 
@@ -2374,7 +2374,7 @@ namespace LClassWin.LClassProject
             LClassProject oProject = null;
             // Captured from the data file during the build and passed to the CSV and LCU exports
             // after estimation.
-            ChoiceTaskNoneOption iNoneOption = ChoiceTaskNoneOption.NotPresent;
+            ChoiceTaskNoneOption enumNoneOption = ChoiceTaskNoneOption.NotPresent;
             ChoiceDataFile oChoiceFile = null;
 
             try
@@ -2441,7 +2441,7 @@ namespace LClassWin.LClassProject
                 if (status != null) status.SetMessage("Preparing data file...");
                 oChoiceFile = new ChoiceDataFile(oProject.strDataFile);
                 oChoiceFile.Read((IProgressMeter)status);
-                iNoneOption = oChoiceFile.NoneOption;
+                enumNoneOption = oChoiceFile.NoneOption;
 
                 // Calculate the number of parameters
                 int iParamCount = oProject.oAttributeTable.VariableCount;
@@ -2510,7 +2510,7 @@ namespace LClassWin.LClassProject
                 // The build options buffer is read back positionally, so every Write below is part
                 // of a fixed layout. Adding, removing or reordering a field, or changing its type,
                 // shifts everything after it. The first field is an int of 262144 (256 * 1024).
-                oBuildFile.Write((int)256 * 1024);  // Sync buffer size
+                oBuildFile.Write(256 * 1024);  // Sync buffer size
 
                 oBuildFile.Write("Estimate - " + oProject.GetProjectFileName());
                 oBuildFile.Write(Path.ChangeExtension(oProject.GetProjectFileName(), null));
@@ -2839,11 +2839,11 @@ namespace LClassWin.LClassProject
                                 // extension at all.
                                 if (oFiles.GetFileOption("csv"))
                                     CSVFileExport.Write(Path.ChangeExtension(oProject.GetProjectFileName(), ".csv"), oProject,
-                                        iNoneOption, oResults, request, appsettings.CurrentCulture);
+                                        enumNoneOption, oResults, request, appsettings.CurrentCulture);
                                 if (oFiles.GetFileOption("prob"))
                                     PROBFileExport.Write(Path.ChangeExtension(oProject.GetProjectFileName(), ".prob"), oResults, request, appsettings.CurrentCulture);
                                 if (oFiles.GetFileOption("lcu"))
-                                    LCUFileExport.Write(Path.ChangeExtension(oProject.GetProjectFileName(), ".lcu"), oProject, iNoneOption, oResults, request);
+                                    LCUFileExport.Write(Path.ChangeExtension(oProject.GetProjectFileName(), ".lcu"), oProject, enumNoneOption, oResults, request);
                                 if (oFiles.GetFileOption("id"))
                                     IDFileExport.Write(Path.ChangeExtension(oProject.GetProjectFileName(), ".id"), oResults, request);
                                 if (oFiles.GetFileOption("pxx"))
