@@ -52,7 +52,6 @@ namespace BRASATEC.Data.CBC
 				}
 
 				int iNone;
-				double dTemp;
 				foreach(CBCRespondent resp in respondents)
 				{
 					iNone = 0;
@@ -78,8 +77,7 @@ namespace BRASATEC.Data.CBC
 					{
 						foreach(double d in resp.Demographics)
 						{
-							dTemp = (double)d;
-							sw.Write("{0} ", dTemp);
+							sw.Write("{0} ", d);
 						}
 						sw.Write("\n");
 					}

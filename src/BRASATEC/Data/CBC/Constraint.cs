@@ -149,9 +149,9 @@ namespace BRASATEC.Data.CBC
             if (iField3 == 0)
             {
                 // A zero third field selects a linear constraint on iField1. The comparator
-                // becomes enum value 1 when iField2 is positive and 0 otherwise. Import never
+                // is GreaterEqual when iField2 is positive and LessEqual otherwise. Import never
                 // produces a TwoLinearsConstraint.
-                return new LinearZeroConstraint(iField1, (ConstraintComparator)((iField2 > 0) ? 1 : 0));
+                return new LinearZeroConstraint(iField1, (iField2 > 0) ? ConstraintComparator.GreaterEqual : ConstraintComparator.LessEqual);
             }
             else
             {
