@@ -526,10 +526,10 @@ namespace LClassWin
                 bool bInterrupt = false;
                 foreach (Form frm in this.MdiChildren)
                 {
-                    FormProject frm2 = frm as FormProject;
+                    FormProject frmProject = frm as FormProject;
                     // Only FormProject windows are compared. Editors and reports never block
                     // opening a project.
-                    if (frm2 != null && string.Compare(frm2.ProjectFileName, strProject, true) == 0)
+                    if (frmProject != null && string.Compare(frmProject.ProjectFileName, strProject, true) == 0)
                     {
                         MessageBox.Show("A project using the same file is already open", "Cannot create project", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         bInterrupt = true;
@@ -783,12 +783,12 @@ namespace LClassWin
             //look to see if this project is already open
             foreach (Form frm in this.MdiChildren)
             {
-                FormProject frm2 = frm as FormProject;
+                FormProject frmProject = frm as FormProject;
                 // The comparison ignores case. An already open project is brought forward rather
                 // than opened twice, and its place in the recent list does not change.
-                if (frm2 != null && string.Compare(frm2.ProjectFileName, strProject, true) == 0)
+                if (frmProject != null && string.Compare(frmProject.ProjectFileName, strProject, true) == 0)
                 {
-                    frm2.BringToFront();
+                    frmProject.BringToFront();
                     return;
                 }
             }

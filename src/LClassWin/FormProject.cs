@@ -489,12 +489,12 @@ namespace LClassWin
 		{
 			// Returns whatever Choice holds after the dialog closes. Per the summary, that is -1
 			// when nothing was chosen.
-			ChoiceForm _form = new ChoiceForm();
-			_form.Caption = strCaption;
-			_form.Description = strText;
-			_form.Options = astrChoiceOptions;
-			_form.ShowDialog(this);
-			return _form.Choice;
+			ChoiceForm frmChoice = new ChoiceForm();
+			frmChoice.Caption = strCaption;
+			frmChoice.Description = strText;
+			frmChoice.Options = astrChoiceOptions;
+			frmChoice.ShowDialog(this);
+			return frmChoice.Choice;
 		}
 
 		#endregion
@@ -1022,11 +1022,11 @@ namespace LClassWin
 			// Create the level info.
 			string strLevelLabel = 
 				String.Format("Level{0}", listViewLevelInfo.Items.Count + 1);
-			double iLevelValue = listViewLevelInfo.Items.Count + 1;
+			double dLevelValue = listViewLevelInfo.Items.Count + 1;
 
 			// Add the item to the currently selected attribute.
 			bIsDirty |= IProject.AddAttributeLevel(listViewAttributes.SelectedIndices[0], 
-				strLevelLabel, iLevelValue);
+				strLevelLabel, dLevelValue);
 			bEventOccurred = true;
 
 			// Add the level to the list view.
@@ -1035,7 +1035,7 @@ namespace LClassWin
 					new string []
 					{
 						strLevelLabel, 
-						iLevelValue.ToString()
+						dLevelValue.ToString()
 					}
 				)
 			);
@@ -1070,24 +1070,24 @@ namespace LClassWin
 		private void menuItemEditLevelValue_Click(object sender, System.EventArgs e)
 		{
 			// Get current information.
-			int iIdx = listViewAttributes.SelectedIndices[0];
+			int iAttIdx = listViewAttributes.SelectedIndices[0];
 			// The menu item is enabled only while a level is selected. An attribute must be
 			// selected too.
 			int iLevelIdx = listViewLevelInfo.SelectedIndices[0];
 
 
 			FormEditLevelValue form = new FormEditLevelValue();
-			form.LevelValue = IProject.GetAttributeLevelValue(iIdx, iLevelIdx);
+			form.LevelValue = IProject.GetAttributeLevelValue(iAttIdx, iLevelIdx);
 
 			// Cancelling leaves the project and the row unchanged.
 			if (form.ShowDialog() == DialogResult.OK)
 			{
 				// Update the project with the new level value.
-				double iNewValue = form.LevelValue;
-				bIsDirty |= IProject.SetAttributeLevelValue(iIdx, iLevelIdx, iNewValue);
+				double dNewValue = form.LevelValue;
+				bIsDirty |= IProject.SetAttributeLevelValue(iAttIdx, iLevelIdx, dNewValue);
 				bEventOccurred = true;
 				listViewLevelInfo.Items[iLevelIdx].SubItems[1].Text = 
-					iNewValue.ToString();
+					dNewValue.ToString();
 			}
 		}
 
@@ -1218,8 +1218,8 @@ namespace LClassWin
 			
 			// Load an attribute list from data file as if project was new.
 			int i;
-			int attCount = IProject.GetAttributeCount();
-			for(i = 0; i < attCount; i++)
+			int iAttCount = IProject.GetAttributeCount();
+			for(i = 0; i < iAttCount; i++)
 			{
 				// Add the item.
 				listViewAttributes.Items.Add(
@@ -1249,8 +1249,8 @@ namespace LClassWin
 			SetLevelValueColumnWidth(AttributeCodingMethod.PartWorth);
 			// Each row is updated by position, so list rows must match project order. The level
 			// pane settings run inside the loop, so with no attributes they stay as they were.
-			int attCount = IProject.GetAttributeCount();
-			for(int i = 0; i < attCount; i++)
+			int iAttCount = IProject.GetAttributeCount();
+			for(int i = 0; i < iAttCount; i++)
 			{
 				bIsDirty |= IProject.SetAttributeCodingMethod(i, 
 					AttributeCodingMethod.PartWorth);
@@ -1270,8 +1270,8 @@ namespace LClassWin
 		{
 			SetCodingMenuCheck(AttributeCodingMethod.Linear);
 			SetLevelValueColumnWidth(AttributeCodingMethod.Linear);
-			int attCount = IProject.GetAttributeCount();
-			for(int i = 0; i < attCount; i++)
+			int iAttCount = IProject.GetAttributeCount();
+			for(int i = 0; i < iAttCount; i++)
 			{
 				bIsDirty |= IProject.SetAttributeCodingMethod(i, AttributeCodingMethod.Linear);
 				bEventOccurred = true;
@@ -1290,8 +1290,8 @@ namespace LClassWin
 		{
 			SetCodingMenuCheck(AttributeCodingMethod.UserSpecified);
 			SetLevelValueColumnWidth(AttributeCodingMethod.UserSpecified);
-			int attCount = IProject.GetAttributeCount();
-			for(int i = 0; i < attCount; i++)
+			int iAttCount = IProject.GetAttributeCount();
+			for(int i = 0; i < iAttCount; i++)
 			{
 				bIsDirty |= IProject.SetAttributeCodingMethod(i, AttributeCodingMethod.UserSpecified);
 				bEventOccurred = true;
@@ -1309,8 +1309,8 @@ namespace LClassWin
 		{
 			SetCodingMenuCheck(AttributeCodingMethod.Excluded);
 			SetLevelValueColumnWidth(AttributeCodingMethod.Excluded);
-			int attCount = IProject.GetAttributeCount();
-			for(int i = 0; i < attCount; i++)
+			int iAttCount = IProject.GetAttributeCount();
+			for(int i = 0; i < iAttCount; i++)
 			{
 				bIsDirty |= IProject.SetAttributeCodingMethod(i, AttributeCodingMethod.Excluded);
 				bEventOccurred = true;
@@ -1415,8 +1415,8 @@ namespace LClassWin
 
 		private void btDataStatistics_Click(object sender, System.EventArgs e)
 		{
-			string datafile = textBoxDataFile.Text;
-			if (File.Exists(datafile))
+			string strDataFile = textBoxDataFile.Text;
+			if (File.Exists(strDataFile))
 			{
 				// Let the user know their request is being worked on.
 				this.Cursor = Cursors.WaitCursor;
@@ -1518,14 +1518,14 @@ namespace LClassWin
 				DialogResult.No) return;
 			
 			// Remove from the project.
-			int iLevelIdx = listViewTaskList.SelectedIndices[0];
+			int iTaskIdx = listViewTaskList.SelectedIndices[0];
 			// The project entry is removed first, then the row, keeping indices aligned. A task
 			// must be selected.
-			bIsDirty |= IProject.RemoveTask(iLevelIdx);
+			bIsDirty |= IProject.RemoveTask(iTaskIdx);
 			bEventOccurred = true;
 
 			// Remove from the list view.
-			listViewTaskList.Items.RemoveAt(iLevelIdx);
+			listViewTaskList.Items.RemoveAt(iTaskIdx);
 		}
 
 		private void menuItemTaskTypeRandom_Click(object sender, System.EventArgs e)
