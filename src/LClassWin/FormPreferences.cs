@@ -539,7 +539,7 @@ namespace LClassWin
 
       // Output Files
       IOptionalFiles optFiles = (IOptionalFiles)LClassApplication.AppSettings;
-      // Same keys as on load. A key spelled differently would be saved under a separate option.
+      // Same keys as on load. A key outside the known file options throws.
       optFiles.SetFileOption("CSV", this.CSV);
       optFiles.SetFileOption("PROB", this.PROB);
       optFiles.SetFileOption("LCU", this.LCU);

@@ -625,19 +625,19 @@ namespace LClassWin
 		/// </summary>
 		public int[] GetManualSizes(params string[] astrRequestedSizes)
 		{
-			int[] Sizes = new int[astrRequestedSizes.Length];
+			int[] aiSizes = new int[astrRequestedSizes.Length];
 			for (int i=0; i < astrRequestedSizes.Length; i++)
 			{
 				if (astrRequestedSizes[i] == "FileSize")
 				{	
-					Sizes[i] = oParameters.FileSize;
+					aiSizes[i] = oParameters.FileSize;
 				}
 				else
 				{
 					throw new Exception("Unknown size type");
 				}
 			}
-			return Sizes;
+			return aiSizes;
 		}
 
 		/// <summary>
