@@ -70,12 +70,12 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         for (i = 0; i < nRespondents; i++)
                         {
                             string strName = string.Empty;
-                            double nWeight = 0;
+                            double dWeight = 0;
                             double[] adProb = null;
 
-                            results.GetNextRespondent(i, ref strName, ref nWeight, ref adProb);
+                            results.GetNextRespondent(i, ref strName, ref dWeight, ref adProb);
 
-                            var adUtilities2 = new double[nSegmentVariables];
+                            var adIndivUtilities = new double[nSegmentVariables];
 
                             for (int j = 0; j < nSegmentVariables; j++)
                             {
@@ -83,13 +83,13 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                                 {
                                     // iOffset skips the probabilities of smaller solution sizes;
                                     // e.g. for sizes 2 to 4, size 3 starts at offset 2.
-                                    adUtilities2[j] += adSegments[k, j] * adProb[iOffset + k];
+                                    adIndivUtilities[j] += adSegments[k, j] * adProb[iOffset + k];
                                 }
                             }
 
                             var respColumns = new List<string>();
-                            respColumns.AddRange(new string[] { strName, nWeight.ToString(locale) });
-                            respColumns.AddRange(from u in adUtilities2 select u.ToString(locale));
+                            respColumns.AddRange(new string[] { strName, dWeight.ToString(locale) });
+                            respColumns.AddRange(from u in adIndivUtilities select u.ToString(locale));
 
                             file.WriteLine(respColumns.FormatLine(locale));
                         }

@@ -40,22 +40,22 @@ namespace BRASATEC.Analysis.CBC.LatentClass
             {
                 // The field defaults only matter if the reader leaves a field unset. A successful
                 // read overwrites all of them.
-                LClassv2SettingsFileInfo lst = new LClassv2SettingsFileInfo();
+                LClassv2SettingsFileInfo settings = new LClassv2SettingsFileInfo();
 
-                lst.MinGroups = tfr.GetPositiveInteger("minimum groups");
-                lst.MaxGroups = tfr.GetPositiveInteger("maximum groups");
-                lst.UseRespondentWeights = tfr.GetPositiveInteger("choice for respondent weights") > 0;
-                lst.ReportStandardErrors = tfr.GetPositiveInteger("choice to report standard errors") > 0;
-                lst.TabulateSolutions = tfr.GetPositiveInteger("choice to tabulate all solutions") > 0;
+                settings.MinGroups = tfr.GetPositiveInteger("minimum groups");
+                settings.MaxGroups = tfr.GetPositiveInteger("maximum groups");
+                settings.UseRespondentWeights = tfr.GetPositiveInteger("choice for respondent weights") > 0;
+                settings.ReportStandardErrors = tfr.GetPositiveInteger("choice to report standard errors") > 0;
+                settings.TabulateSolutions = tfr.GetPositiveInteger("choice to tabulate all solutions") > 0;
                 // Any positive value turns a flag on.
-                lst.SaveProbabilities = tfr.GetPositiveInteger("choice to save probabilities") > 0;
-                lst.DisplayRescaledUtils = tfr.GetPositiveInteger("choice to display rescaled utilities") > 0;
-                lst.MaxIterations = tfr.GetPositiveInteger("maximum number of iterations");
-                lst.ConvergenceLimit = tfr.GetNumber("convergenc limit");
-                lst.RandomSeed = tfr.GetPositiveInteger("random seed");
-                lst.NumReplications = tfr.GetPositiveInteger("number of replications");
+                settings.SaveProbabilities = tfr.GetPositiveInteger("choice to save probabilities") > 0;
+                settings.DisplayRescaledUtils = tfr.GetPositiveInteger("choice to display rescaled utilities") > 0;
+                settings.MaxIterations = tfr.GetPositiveInteger("maximum number of iterations");
+                settings.ConvergenceLimit = tfr.GetNumber("convergenc limit");
+                settings.RandomSeed = tfr.GetPositiveInteger("random seed");
+                settings.NumReplications = tfr.GetPositiveInteger("number of replications");
 
-                return lst;
+                return settings;
             }
         }
     }

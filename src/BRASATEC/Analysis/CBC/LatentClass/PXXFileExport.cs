@@ -37,7 +37,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     aPXXFile[i] = new CoPxxFileClass();
                     var n = i + nMinGroups;
                     aPXXFile[i].CreateNew(
-                        Path.ChangeExtension(strBaseFile, ".p" + ((n).ToString()).PadLeft(2, '0')).ToString(),
+                        Path.ChangeExtension(strBaseFile, ".p" + n.ToString().PadLeft(2, '0')),
                         ENUM_LEGACY_FILE_ENCODING.ENUM_LEGACY_FILE_ENCODING_UTF8,
                         ENUM_LEGACY_FILE_LINEFEED.ENUM_LEGACY_FILE_LINEFEED_CRLF);
                 }
@@ -45,20 +45,20 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 for (int i = 0; i < nRespondents; i++)
                 {
                     string strName = String.Empty;
-                    double nWeight = 0;
+                    double dWeight = 0;
                     double[] adProb = null;
 
-                    results.GetNextRespondent(i, ref strName, ref nWeight, ref adProb);
+                    results.GetNextRespondent(i, ref strName, ref dWeight, ref adProb);
 
                     // The probabilities are stored size after size, so n runs through all blocks
                     // for one respondent.
                     int n = 0;
                     for (int j = nMinGroups; j <= nMaxGroups; j++)
                     {
-                        var m = new double[j];
+                        var adGroupProb = new double[j];
                         for (int k = 0; k < j; k++)
                         {
-                            m[k] = adProb[n];
+                            adGroupProb[k] = adProb[n];
                             n++;
                         }
 
@@ -66,16 +66,16 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         // row position as its ID.
                         if (strName.IsInteger())
                         {
-                            aPXXFile[j - nMinGroups].AddRespondent(Convert.ToInt32(strName), ref m);
+                            aPXXFile[j - nMinGroups].AddRespondent(Convert.ToInt32(strName), ref adGroupProb);
                         }
                         else
                         {
-                            aPXXFile[j - nMinGroups].AddRespondent(i + 1, ref m);
+                            aPXXFile[j - nMinGroups].AddRespondent(i + 1, ref adGroupProb);
                         }
                     }
                 }
 
-                // Files are closed after every respondent is written; after an exception the
+                // Files are closed after all respondents are written; after an exception the
                 // catch below closes those that were created.
                 for (int i = 0; i < aPXXFile.Length; i++)
                 {
