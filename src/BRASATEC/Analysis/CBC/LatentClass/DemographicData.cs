@@ -249,9 +249,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
         /// </summary>
         public void SetDirty()
         {
-            bool bWasDirty = true;
-
-            this.bIsDirty |= bWasDirty;
+            this.bIsDirty = true;
 
             if (this.DirtyChanged != null)
             {

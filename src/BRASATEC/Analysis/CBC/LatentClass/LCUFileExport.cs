@@ -97,8 +97,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                 }
 
                 int nLabel = 0;
-                // Labels are filled for attributes and interactions only; the None slot added
-                // below is left null at the end of the array.
+                // Labels are filled for attributes and interactions only; the array has no slot
+                // for the None.
                 var aLabels = new string[nParameters];
                 for (int i = 0; i < nAttributes; i++)
                 {
@@ -165,8 +165,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
 
                 if (enumNone != ChoiceTaskNoneOption.NotPresent && ((IEstimationSettings)project).EstimateNone)
                 {
-                    // Counted after the array is allocated, so aLabels holds one more element than
-                    // labels written when None is estimated.
+                    // Counted after the array is allocated, so aLabels holds no element for the
+                    // None.
                     nParameters++;
                 }
 

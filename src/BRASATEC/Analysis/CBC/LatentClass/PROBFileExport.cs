@@ -41,8 +41,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
 
                     for (int i = nMinGroups; i <= nMaxGroups; i++)
                     {
-                        // One column per group of each solution, e.g. sizes 2 to 3 give 2/2...
-                        // wait order: Group 1/2, Group 2/2, Group 1/3, Group 2/3, Group 3/3.
+                        // One column per group of each solution, e.g. sizes 2 to 3 give
+                        // Group 1/2, Group 2/2, Group 1/3, Group 2/3, Group 3/3.
                         for (int j = 1; j <= i; j++)
                         {
                             file.Write(sListSep + " Group " + j + "/" + i);
@@ -55,10 +55,10 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                     for (int i = 0; i < nRespondents; i++)
                     {
                         var strName = String.Empty;
-                        double nWeight = 0;
+                        double dWeight = 0;
                         var adProb = default(double[]);
 
-                        results.GetNextRespondent(i, ref strName, ref nWeight, ref adProb);
+                        results.GetNextRespondent(i, ref strName, ref dWeight, ref adProb);
 
                         file.Write(strName);
 

@@ -95,7 +95,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass
                         levels = new double[attTable.GetAttributeLevelCount(i)];
                         for (int j = 0; j < attTable.GetAttributeLevelCount(i); j++)
                         {
-                            levels[j] = (double)j + 1;
+                            levels[j] = j + 1;
                         }
                         break;
 
