@@ -303,7 +303,8 @@ namespace LClassWin
                     }
                 }
             }
-            // Reset here as well, because Cancel leaves the loop without passing the other resets.
+            // Reset here as well, because opening a project leaves the loop without passing the other
+            // resets.
             Cursor = Cursors.Default;
             // The startup option is stored after every OK at the top of the loop, and again here.
             // Writing it here also keeps a change the user made in the wizard and then cancelled.

@@ -256,7 +256,7 @@ namespace LClassWin
 								frmImport.ImportFile, LClassApp.AppSettings.CurrentCulture);
 
 						// Imported labels and values go to every attribute except those coded
-						// Unique. When Query returns false, that level keeps its current label and
+						// Specified. When Query returns false, that level keeps its current label and
 						// value.
 						for (int i = 0; i < Project.AttributeInfo.AttributeCount; i++)
 						{
@@ -544,7 +544,7 @@ namespace LClassWin
 			}
 			
 			// The menu asks for confirmation before restoring and passes false. The restore button
-			// passes true and does not ask.
+			// passes true, so the settings view asks instead.
 			viewEstimationSettings.RestoreDefaultSettings(false);
         }
 
@@ -565,7 +565,7 @@ namespace LClassWin
         /// <param name="e"></param>
         private void menuItemEditViewDataFile_Click(object sender, EventArgs e)
         {
-            // For the RespOptCSVSets file type the respondent file is shown; every other type
+            // For the DualCSV file type the respondent file is shown; every other type
             // shows the data file.
             if (Project.DataInfo.GetFileType() ==
 				DataFileTypes.DualCSV)
