@@ -4,8 +4,8 @@ using BRASATEC.Application.Licensing;
 namespace LClassWin
 {
     /// <summary>
-    /// Facts about this product for the application shell. The code reveals no website or support
-    /// address, so both are placeholders in the reserved example.com domain.
+    /// Facts about this product for the application shell. The website and support address are
+    /// placeholders in the reserved example.com domain.
     /// </summary>
     public class LClassAppInfo : IApplicationInfo
     {
