@@ -275,7 +275,6 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 }
 
                 // save project
-                LClassProjectParams_v4_7_0 par = Parameters;
                 System.Xml.Serialization.XmlSerializer xmlserializer =
                     new System.Xml.Serialization.XmlSerializer(typeof(LClassProjectParams_v4_7_0), "LClassProject");
                 // The file is always written as indented UTF-8 in the current parameter format, so
@@ -283,7 +282,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
                 System.Xml.XmlTextWriter xmlwriter = new System.Xml.XmlTextWriter(GetProjectFileName(), System.Text.Encoding.UTF8);
                 xmlwriter.Formatting = System.Xml.Formatting.Indented;
                 try {
-                    xmlserializer.Serialize(xmlwriter, par);
+                    xmlserializer.Serialize(xmlwriter, Parameters);
                 } finally {
                     xmlwriter.Close();
                 }
@@ -747,9 +746,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
         public void SetDirty() {
             // Setting a flag can only make the project dirty, never clean. The event is raised on
             // every call, even when the project was already dirty.
-            bool bKnownDirty = true;
             if (!bUIInitialize) {
-                bIsDirty |= bKnownDirty;
+                bIsDirty = true;
                 if (DirtyChanged != null)
                     DirtyChanged(this, bIsDirty ? BRASATEC.Application.DirtyEventArgs.Dirty : BRASATEC.Application.DirtyEventArgs.NotDirty);
             }
@@ -1019,7 +1017,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
         /// </summary>
         public static ILClassProject OpenProject(string strProjectFile, BRASATEC.Application.IInterfaceRequest request, BRASATEC.Application.IApplicationSettings appsettings) {
             LClassProject project = new LClassProject();
-            // Load only returns true in the code shown, so the null return is never reached.
+            // Load always returns true, so the null return is never reached.
             if (!project.Load(strProjectFile, request))
                 return (null);
             ConnectProjectHooks(ref project, appsettings);
@@ -1699,7 +1697,7 @@ namespace BRASATEC.Analysis.CBC.LatentClass {
             BRASATEC.Data.IO.MemoryFile memfile = new BRASATEC.Data.IO.MemoryFile();
             // Always the first value in the settings buffer; it is written as an unsigned 32-bit
             // value and is never derived from the project.
-            memfile.Write((uint)0xE2E2E2E2);
+            memfile.Write(0xE2E2E2E2);
             // Always the second value in the settings buffer, written as a fixed 32-bit constant.
             memfile.Write(0x00040700);
             memfile.Write("Estimate - " + project.GetProjectFileName());
