@@ -126,8 +126,8 @@ namespace BRASATEC.Analysis.CBC.LatentClass
         public string Notes = string.Empty;
         public BestWorstBuildOptions BestWorstTaskType = BestWorstBuildOptions.Both;
 
-        public IntegerSetting MinGroups = new IntegerSetting(2, 1, 30);
-        public IntegerSetting MaxGroups = new IntegerSetting(5, 1, 30);
+        public IntegerSetting MinGroups = new IntegerSetting(2, 1, LClassLimits_v4_0_0.MaxGroups);
+        public IntegerSetting MaxGroups = new IntegerSetting(5, 1, LClassLimits_v4_0_0.MaxGroups);
         public IntegerSetting NumReplications = new IntegerSetting(5, 1, 1000);
         public IntegerSetting MaxIterations = new IntegerSetting(100, 1, 10000);
         public DoubleSetting ConvergenceLimit = new DoubleSetting(0.01, 0.00001, 1.0);
