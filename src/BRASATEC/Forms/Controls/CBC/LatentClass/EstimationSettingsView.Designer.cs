@@ -244,7 +244,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             this.groupSolutions.TabIndex = 0;
             this.groupSolutions.TabStop = false;
             this.groupSolutions.Text = "Solutions";
-            this.groupSolutions.SizeChanged += new System.EventHandler(this.groupIterations_SizeChanged);
+            this.groupSolutions.SizeChanged += new System.EventHandler(this.groupSolutions_SizeChanged);
             // 
             // panelIterations
             // 
@@ -376,7 +376,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             this.ckpRespFilters.TabIndex = 0;
             this.ckpRespFilters.TabStop = false;
             this.ckpRespFilters.Text = "Use respondent filters";
-            this.ckpRespFilters.CheckedChanged += new System.EventHandler(this.ckUseRespondentFilters_CheckedChanged);
+            this.ckpRespFilters.CheckedChanged += new System.EventHandler(this.ckpRespFilters_CheckedChanged);
             // 
             // viewRespondentFilters
             // 

@@ -259,8 +259,8 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
         {
             Project = project;
 
-            // These three locals are reused by every Get*Default call, and each call overwrites
-            // all of them before they are read.
+            // These three locals are reused by every integer Get*Default call, and each call
+            // overwrites all of them before they are read.
             int nDef = 0, nMin = 0, nMax = 0;
 
             // list solutions settings
@@ -341,7 +341,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             bUseRespFilterDefault = Project.GetUseRespondentFilterDefault();
             ckpRespFilters.Checked = Project.UseRespondentFilter;
             // The filter editor follows the same rule: it is enabled only while filtering is on,
-            // and it is kept in step by ckUseRespondentFilters_CheckedChanged.
+            // and it is kept in step by ckpRespFilters_CheckedChanged.
             viewRespondentFilters.Enabled = Project.UseRespondentFilter;
             viewRespondentFilters.Initialize(Project.DemographicData, Project.RespondentFilterInfo);
 
@@ -412,7 +412,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
         }
 
         #region Event handlers
-        private void groupIterations_SizeChanged(object sender, EventArgs e)
+        private void groupSolutions_SizeChanged(object sender, EventArgs e)
         {
             // Centers the panel and never lets it go left of the group edge. For example, a 520 px
             // group, a 500 px panel and a 17 px scroll bar give (520 - 500 + 17) / 2 = 18. A group
@@ -469,7 +469,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
 
         private void numTaskWeight_ValueChanged(object sender, EventArgs e)
         {
-            Project.TaskWeight = Convert.ToDouble(numTaskWeight.Value);
+            Project.TaskWeight = numTaskWeight.Value;
         }
 
         private void ckEstimateNone_CheckedChanged(object sender, EventArgs e)
@@ -515,7 +515,7 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             groupOther.Top = groupRespWeights.Bottom + 5;
         }
 
-        private void ckUseRespondentFilters_CheckedChanged(object sender, EventArgs e)
+        private void ckpRespFilters_CheckedChanged(object sender, EventArgs e)
         {
             viewRespondentFilters.Enabled = ckpRespFilters.Checked;
             Project.UseRespondentFilter = ckpRespFilters.Checked;
@@ -562,13 +562,13 @@ namespace BRASATEC.Forms.Controls.CBC.LatentClass
             // make sure validation has happened, and that the minimum is not above the maximum
             if (numMinGroups.IsValid() && numMaxGroups.IsValid() && numNumReplications.IsValid() && numMinGroups.Value <= numMaxGroups.Value)
             {
-                int minGroups = SafeConvert.ToInt32(numMinGroups.Value, 0);
-                int maxGroups = SafeConvert.ToInt32(numMaxGroups.Value, 0);
-                int num = SafeConvert.ToInt32(numNumReplications.Value, 0);
+                int nMinGroups = SafeConvert.ToInt32(numMinGroups.Value, 0);
+                int nMaxGroups = SafeConvert.ToInt32(numMaxGroups.Value, 0);
+                int nReplications = SafeConvert.ToInt32(numNumReplications.Value, 0);
                 // Each group count from min to max inclusive is one solution, and each solution is
-                // replicated num times. With min 2, max 5 and 3 replications that is (5 - 2 + 1) *
-                // 3 = 12 replications.
-                lblSummary.Text = string.Format(strSolutionsSummary, minGroups, maxGroups, num, (maxGroups - minGroups + 1) * num);
+                // replicated nReplications times. With min 2, max 5 and 3 replications that is
+                // (5 - 2 + 1) * 3 = 12 replications.
+                lblSummary.Text = string.Format(strSolutionsSummary, nMinGroups, nMaxGroups, nReplications, (nMaxGroups - nMinGroups + 1) * nReplications);
             }
             else
             {
